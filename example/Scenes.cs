@@ -1,0 +1,403 @@
+// The scenes as Unity would load them: objects, components, their serialized data and references.
+using System.Collections.Generic;
+using UnityEngine;
+using static Host;
+
+public class MapScene
+{
+	public sc_info info;
+	public sc_global_game game;
+	public global_windows windows;
+	public sc_global_player player;
+	public sc_language language;
+	public Camera camera;
+}
+
+public static class Scenes
+{
+	public static ClassLanguage Text(params string[] text)
+	{
+		ClassString s = new ClassString();
+		s.text.AddRange(text);
+		ClassLanguage l = new ClassLanguage();
+		l.language = new List<ClassString> { s };
+		return l;
+	}
+
+	static string[] Filler(int count, params object[] set)
+	{
+		string[] t = new string[count];
+		for (int i = 0; i < count; i++)
+		{
+			t[i] = "text " + i;
+		}
+		for (int i = 0; i < set.Length; i += 2)
+		{
+			t[(int)set[i]] = (string)set[i + 1];
+		}
+		return t;
+	}
+
+	public static sc_language Language()
+	{
+		GameObject go = Prefab(Obj("Language"));
+		return Add<sc_language>(go,
+			"menu_button", Text("OK", "Cancel", "Back"),
+			"other", Text(Filler(20, 4, "Price", 6, "Talk", 7, "Sell", 8, "Sale price", 9, "Empty", 17, "Saved")),
+			"gwn_king", Text("Kingdom", "Declare war", "Make peace"),
+			"gwn_other", Text(Filler(26, 0, "New game", 11, "Give", 12, "Take", 13, "Soldiers", 15, "Sell all", 16, "Quick sale", 18, "Start", 25, "Pay and")),
+			"gwn_town", Text("Recruit", "Mercenaries", "Market", "Oath", "Attack", "Wait", "Control"),
+			"global_menu", Text("Map", "Kingdom", "My soldiers"),
+			"game_menu", Text("Return", "Save", "Exit to menu", "Exit"),
+			"gwn_war", Text("declares war on", "makes peace with"),
+			"gwn_profit", Text("Income", "Soldiers' pay"),
+			"object_info", Text("Armour", "Damage", "Range", "Damage", "Reach", "arrows", "bolts", "Food", "Heals", "at once", "over time"),
+			"object_name", Text("Nothing", "Helmet", "Mail", "Boots", "Sword", "Bow", "Shield", "Silver cup", "Fur", "Body", "Horse"),
+			"gwn_open_windows", new ClassLanguage[] { Text("Menu", "Map", "Diplomacy"), Text("Declare war", "Make peace") });
+	}
+
+	static ClassObject Item(int name_index, int type, int price, float info0, float info1)
+	{
+		ClassObject o = new ClassObject();
+		o.name = "item " + name_index;
+		o.name_index = name_index;
+		o.type = type;
+		o.price = price;
+		o.image = new Texture2D { name = "icon " + name_index };
+		o.objects = new Transform[1];
+		o.objects_name = new string[1];
+		o.info = new float[] { info0, info1 };
+		o.value = new bool[1];
+		return o;
+	}
+
+	public static ClassObject[] Objects()
+	{
+		ClassObject[] o = new ClassObject[403];
+		for (int i = 0; i < o.Length; i++)
+		{
+			o[i] = Item(0, 0, 0, 0, 0);
+		}
+		o[1] = Item(1, 0, 120, 5, 0);
+		o[2] = Item(2, 1, 300, 10, 0);
+		o[3] = Item(3, 2, 60, 3, 0);
+		o[10] = Item(4, 3, 240, 20, 1.5f);
+		o[11] = Item(5, 4, 180, 15, 40);
+		o[12] = Item(6, 5, 90, 10, 0);
+		o[91] = Item(7, 10, 90, 1, 0);
+		o[92] = Item(8, 10, 150, 1, 0);
+		o[100] = Item(9, 8, 0, 0, 0);
+		return o;
+	}
+
+	static ClassInt Slot(params int[] value)
+	{
+		return new ClassInt { value = value };
+	}
+
+	public static ClassGlobalUnit UnitType(string name, int health, int level, int power, int accuracy, int weapon)
+	{
+		ClassGlobalUnit u = new ClassGlobalUnit();
+		u.name = name;
+		u.health = health;
+		u.level = level;
+		u.power = power;
+		u.accuracy = accuracy;
+		u.armor = new ClassInt[] { Slot(1), Slot(100), Slot(2), Slot(weapon), Slot(0), Slot(0), Slot(0) };
+		return u;
+	}
+
+	public static ClassClan Clan(string name, Color color, int index, int[] respect)
+	{
+		ClassClan c = new ClassClan();
+		c.name = name;
+		c.color = color;
+		c.index = index;
+		c.units = new ClassGlobalUnit[] {
+			UnitType(index == 0 ? "Player" : "Spearman", 100, 1, 5, 5, 10),
+			UnitType("Swordsman", 120, 2, 8, 5, 10),
+			UnitType("Archer", 80, 2, 5, 30, 11),
+			UnitType("Rider", 150, 3, 10, 10, 10),
+			UnitType("Knight", 200, 5, 15, 10, 10) };
+		c.swordsmans = new int[] { 1 };
+		c.archers = new int[] { 2 };
+		c.horses = new int[] { 3 };
+		c.infantryman = new int[] { 0, 1, 4 };
+		c.respect = respect;
+		c.booty = new ClassInt[0];
+		c.type = new ClassClanType[0];
+		return c;
+	}
+
+	public static List<ClassClan> Clans()
+	{
+		return new List<ClassClan> {
+			Clan("PlayerClan", Color.white, 0, new int[] { 1, 0, 0 }),
+			Clan("Red Kingdom", Color.red, 1, new int[] { 0, 1, -1 }),
+			Clan("Blue Kingdom", Color.blue, 2, new int[] { 0, -1, 1 }) };
+	}
+
+	static ClassGlobalMapUnit MapUnit(string name, int type, int clan, int home, int point, int max_units)
+	{
+		ClassGlobalMapUnit u = new ClassGlobalMapUnit();
+		u.name = name;
+		u.type = type;
+		u.clan = clan;
+		u.home = home;
+		u.point = point;
+		u.max_units = max_units;
+		u.min_units = max_units / 3;
+		u.commander = new ClassGlobalTypeUnit { clan = clan, count = 1 };
+		return u;
+	}
+
+	static List<ClassGlobalMapUnit> MapUnits()
+	{
+		ClassGlobalMapUnit player = MapUnit("Player", 0, 0, -1, 0, 0);
+		player.unit.Add(player.commander);
+		player.unit.Add(new ClassGlobalTypeUnit { clan = 0, type = 1, count = 5 });
+		ClassGlobalMapUnit redburg = MapUnit("Redburg", 1, 1, -1, 0, 30);
+		redburg.recruit = 1;
+		ClassGlobalMapUnit bluefort = MapUnit("Bluefort", 1, 2, -1, 1, 30);
+		bluefort.recruit = 1;
+		ClassGlobalMapUnit greenvale = MapUnit("Greenvale", 1, 1, -1, 2, 20);
+		greenvale.owner = -1;
+		greenvale.profit = 3000;
+		ClassGlobalMapUnit roderic = MapUnit("Sir Roderic", 0, 1, 1, 0, 40);
+		roderic.horses = 1;
+		ClassGlobalMapUnit maren = MapUnit("Lady Maren", 0, 2, 2, 0, 40);
+		maren.horses = 1;
+		return new List<ClassGlobalMapUnit> { player, redburg, bluefort, greenvale, roderic, maren };
+	}
+
+	static GameObject Icon()
+	{
+		GameObject go = Prefab(Obj("Icon"));
+		MeshFilter filter = Add<MeshFilter>(go);
+		MeshRenderer renderer = Add<MeshRenderer>(go);
+		Add<sc_global_anim>(go, "mesh_filter", filter, "mesh_renderer", renderer,
+			"idle_mesh", new Mesh { name = "idle" }, "run_mesh", new Mesh[] { new Mesh { name = "run 0" }, new Mesh { name = "run 1" } });
+		return go;
+	}
+
+	static T Window<T>(global_windows windows, int index, string name) where T : Component
+	{
+		GameObject go = Obj(name, windows.transform);
+		windows.window[index] = go.transform;
+		return go.AddComponent<T>();
+	}
+
+	static gui_button2 Button(Transform parent, string name, float x, float y)
+	{
+		return Widget<gui_button2>(parent, name, x, y, 160, 30);
+	}
+
+	static gui_label Label(Transform parent, string name, float x, float y)
+	{
+		return Widget<gui_label>(parent, name, x, y, 300, 30);
+	}
+
+	public static MapScene Map()
+	{
+		Engine.NewScene();
+		Random.seed = 1;
+		Engine.BeginLoad();
+		MapScene s = new MapScene();
+
+		s.language = Language();
+		GameObject ground = Obj("Ground");
+		ground.tag = "ground";
+		Add<BoxCollider>(ground, "center", new Vector3(0, -0.5f, 0), "size", new Vector3(1000, 1, 1000));
+
+		GameObject cam = Obj("Camera", null, new Vector3(0, 60, -60));
+		cam.tag = "MainCamera";
+		cam.transform.eulerAngles = new Vector3(45, 0, 0);
+		s.camera = Add<Camera>(cam);
+
+		GameObject unit_ob = Prefab(Obj("GlobalUnit"));
+		Add<sc_global_unit>(unit_ob);
+		GameObject clan_ai_ob = Prefab(Obj("ClanAI"));
+		Add<sc_clan_ai>(clan_ai_ob);
+
+		s.info = Add<sc_info>(Obj("Info"),
+			"language", s.language.transform,
+			"clans", new int[] { 1, 2 },
+			"all_clans", new int[] { 0, 1, 2 },
+			"clan", Clans(),
+			"icon", new Transform[] { Icon().transform },
+			"global_unit_ob", unit_ob.transform,
+			"global_unit", MapUnits(),
+			"clan_ai_ob", clan_ai_ob.transform,
+			"objects", Objects());
+
+		GameObject global = Obj("GlobalGame");
+		s.game = Add<sc_global_game>(global);
+		Transform[] points = new Transform[3];
+		Vector3[] point_pos = { new Vector3(0, 0, 40), new Vector3(80, 0, -20), new Vector3(-60, 0, -30) };
+		for (int i = 0; i < points.Length; i++)
+		{
+			points[i] = Obj("Point " + i, global.transform, point_pos[i]).transform;
+			Add<sc_point_radius>(points[i].gameObject, "radius", 5f);
+		}
+		Add<sc_global_place>(Obj("Place 0", global.transform, new Vector3(0, 0, 0)), "size", new Vector2(30, 30), "target", new ClassTarget());
+		Add<sc_global_place>(Obj("Place 1", global.transform, new Vector3(40, 0, -10)), "size", new Vector2(20, 20), "target", new ClassTarget());
+
+		Transform hud = Obj("HUD").transform;
+		gui_label lab_money = Label(hud, "Money", 10, 10);
+		gui_label lab_save = Label(hud, "Saving", 10, 40);
+		lab_save.text = "Saving...";
+		lab_save.enabled = false;
+
+		GameObject target = Obj("Target");
+		s.windows = Add<global_windows>(Obj("Windows"), "window", new Transform[34]);
+		s.player = Add<sc_global_player>(Obj("MapPlayer"),
+			"lab_money", lab_money, "main_camera", s.camera, "target", target.transform,
+			"script_windows", s.windows, "script_info", s.info);
+		Set(s.game, "_camera", cam.transform, "building_points", points, "lab_save", lab_save,
+			"window_player_menu", 1, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player);
+		Set(s.windows, "script_game", s.game);
+
+		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,
+			"button_back", Button(hud, "HUD back", 850, 10),
+			"button", new gui_button2[] { Button(hud, "HUD menu", 850, 50), Button(hud, "HUD map", 850, 90), Button(hud, "HUD diplomacy", 850, 130) },
+			"window", new int[] { 0, 3, 4 }, "index", 0);
+		Windows(s);
+		Set(launcher, "script_windows", s.windows, "language", s.language, "script_info", s.info);
+
+		foreach (Transform w in s.windows.window)
+		{
+			if (w)
+			{
+				w.gameObject.SetActive(false);
+			}
+		}
+		target.SetActive(false);
+		Engine.EndLoad();
+		return s;
+	}
+
+	static void Common(Component window, MapScene s)
+	{
+		foreach (string field in new string[] { "script_windows", "script_info", "language", "script_game", "script_player" })
+		{
+			if (window.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public) != null)
+			{
+				object value = field == "script_windows" ? s.windows : field == "script_info" ? s.info : field == "language" ? s.language : field == "script_game" ? (object)s.game : s.player;
+				Set(window, field, value);
+			}
+		}
+	}
+
+	static void Windows(MapScene s)
+	{
+		global_windows w = s.windows;
+		foreach (int empty in new int[] { 2, 5, 7, 9, 12, 16, 17, 24, 33 })
+		{
+			w.window[empty] = Obj("Window " + empty, w.transform).transform;
+		}
+
+		gwn_menu menu = Window<gwn_menu>(w, 0, "Game menu");
+		Transform t = menu.transform;
+		Set(menu, "label", Add<gui_text>(Obj("Title", t)),
+			"button", new gui_button2[] { Button(t, "Return", 400, 200), Button(t, "Save", 400, 240), Button(t, "Exit to menu", 400, 280), Button(t, "Exit", 400, 320) });
+		Common(menu, s);
+
+		gwn_player_menu player_menu = Window<gwn_player_menu>(w, 1, "New player");
+		t = player_menu.transform;
+		Set(player_menu, "button_ok", Button(t, "OK", 400, 500),
+			"lab_name", Widget<gui_mobile_label>(t, "Name", 400, 200, 200, 30),
+			"lab_clan_name", Widget<gui_mobile_label>(t, "Clan name", 400, 240, 200, 30),
+			"lab_0", Label(t, "Title", 400, 150),
+			"list_clan", Widget<gui_list>(t, "Clans", 400, 300, 200, 30, "script_windows", w),
+			"clan", new int[] { 1, 2 });
+		Common(player_menu, s);
+
+		gwn_map map = Window<gwn_map>(w, 3, "Map");
+		t = map.transform;
+		GameObject map_cam = Obj("Map camera", t, new Vector3(0, 100, 0));
+		map_cam.transform.eulerAngles = new Vector3(90, 0, 0);
+		Camera map_camera = Add<Camera>(map_cam, "orthographic", true, "orthographicSize", 60f);
+		Set(map, "button_ok", Button(t, "Map OK", 400, 700), "button_zoom_plus", Button(t, "Zoom +", 10, 300),
+			"button_zoom_minus", Button(t, "Zoom -", 10, 340), "size_x_max", new Vector2(100, -100), "size_y_max", new Vector2(100, -100),
+			"_camera", map_camera, "gui_style", new GUIStyle());
+		Common(map, s);
+
+		gwn_open_window kingdom = Window<gwn_open_window>(w, 4, "Diplomacy");
+		t = kingdom.transform;
+		Set(kingdom, "button_back", Button(t, "Back", 400, 500),
+			"button", new gui_button2[] { Button(t, "Declare war", 400, 200), Button(t, "Make peace", 400, 240) },
+			"window", new int[] { 13, 14 }, "index", 1);
+		Common(kingdom, s);
+
+		gwn_profit profit = Window<gwn_profit>(w, 6, "Profit");
+		t = profit.transform;
+		Add<AudioSource>(profit.gameObject, "clip", new AudioClip { name = "coins" });
+		Set(profit, "button_back", Button(t, "Back", 400, 600), "list", Widget<gui_list2>(t, "Rows", 300, 200, 400, 30));
+		Common(profit, s);
+
+		gwn_menu_town menu_town = Window<gwn_menu_town>(w, 8, "Town menu");
+		t = menu_town.transform;
+		Set(menu_town, "button_back", Button(t, "Back", 400, 500), "button_recruit", Button(t, "Recruit", 400, 200),
+			"button_mercenary", Button(t, "Mercenaries", 400, 240), "button_market", Button(t, "Market", 400, 280),
+			"button_fight", Button(t, "Attack", 400, 320), "button_oath", Button(t, "Oath", 400, 360), "button_wait", Button(t, "Wait", 400, 400));
+		Common(menu_town, s);
+
+		gwn_menu_st menu_st = Window<gwn_menu_st>(w, 10, "Own town menu");
+		t = menu_st.transform;
+		Set(menu_st, "button_back", Button(t, "Back", 400, 500), "button_recruit", Button(t, "Recruit", 400, 200),
+			"button_mercenary", Button(t, "Mercenaries", 400, 240), "button_market", Button(t, "Market", 400, 280),
+			"button_solders", Button(t, "My soldiers", 400, 320), "button_control", Button(t, "Control", 400, 360), "button_wait", Button(t, "Wait", 400, 400));
+		Common(menu_st, s);
+
+		gwn_units_town units_town = Window<gwn_units_town>(w, 11, "Soldiers");
+		t = units_town.transform;
+		GameObject body_screen = Obj("Body screen", t);
+		Set(units_town, "button_back", Button(t, "Back", 400, 600), "button_give_0", Button(t, "Give", 400, 200), "button_give_1", Button(t, "Take", 400, 240),
+			"list_0", Widget<gui_units>(t, "Army", 100, 200, 250, 30, "list", 0, "script_windows", w, "script_info", s.info),
+			"list_1", Widget<gui_units>(t, "Garrison", 650, 200, 250, 30, "list", 1, "script_windows", w, "script_info", s.info),
+			"label_count_0", Label(t, "Army count", 100, 160), "label_count_1", Label(t, "Garrison count", 650, 160),
+			"body_screen", Add<sc_body_screen>(body_screen));
+		Common(units_town, s);
+		body_screen.SetActive(false);
+
+		for (int i = 0; i < 2; i++)
+		{
+			gwn_war_peace war_peace = Window<gwn_war_peace>(w, 13 + i, i == 0 ? "War" : "Peace");
+			t = war_peace.transform;
+			Set(war_peace, "button_back", Button(t, "Back", 400, 500), "button_go", Button(t, "Go", 400, 460),
+				"list", Widget<gui_list>(t, "Clans", 400, 200, 200, 30, "script_windows", w), "war", i == 0);
+			Common(war_peace, s);
+		}
+
+		gwn_war war = Window<gwn_war>(w, 15, "War news");
+		t = war.transform;
+		Set(war, "button_back", Button(t, "Back", 400, 500), "lab_0", Label(t, "Sentence", 400, 240),
+			"lab_fra_0", Label(t, "Clan 0", 400, 200), "lab_fra_1", Label(t, "Clan 1", 400, 280));
+		Common(war, s);
+
+		gwn_sale sale = Window<gwn_sale>(w, 18, "Sale");
+		t = sale.transform;
+		Add<AudioSource>(sale.gameObject, "clip", new AudioClip { name = "coins" });
+		gui_label[] labels = new gui_label[8];
+		for (int i = 0; i < labels.Length; i++)
+		{
+			labels[i] = Label(t, "Label " + i, 650, 200 + 40 * i);
+		}
+		Set(sale, "button_back", Button(t, "Back", 400, 650), "button_lock_plus", Button(t, "Lock +", 100, 600),
+			"button_lock_minus", Button(t, "Lock -", 100, 640), "button_sale", Button(t, "Sell", 650, 540),
+			"button_sale_all", Button(t, "Sell all", 650, 580), "button_sale_mode", Widget<gui_tumbler>(t, "Quick sale", 650, 620, 160, 30),
+			"inventory", Widget<gui_inventory>(t, "Inventory", 100, 100, 50, 50, "scale", new Vector2(10, 10), "script_windows", w, "script_info", s.info),
+			"info", Label(t, "Info", 650, 160), "label", labels);
+		Common(sale, s);
+
+		gwn_self_lord self_lord = Window<gwn_self_lord>(w, 20, "Self lord");
+		Set(self_lord, "button_back", Button(self_lord.transform, "Back", 400, 500));
+		Common(self_lord, s);
+
+		gwn_wp_aply aply = Window<gwn_wp_aply>(w, 32, "War or peace");
+		t = aply.transform;
+		Set(aply, "button_back", Button(t, "Back", 400, 500), "button_ok", Button(t, "OK", 400, 460),
+			"label", Label(t, "Question", 400, 200), "lab_money", Label(t, "Price", 400, 240));
+		Common(aply, s);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_hitarea : MonoBehaviour
+{
+    public bool hit;
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class ClassTransformList
+{
+	public List<Transform> _transform = new List<Transform>();
+}

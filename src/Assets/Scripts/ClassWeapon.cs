@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ClassWeapon
+{
+	public int type;
+	public ClassObject info;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ClassProfit
+{
+	public int type;
+	public int money;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_point_radius : MonoBehaviour
+{
+	public float radius;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class sc_test_point : MonoBehaviour
+{
+}

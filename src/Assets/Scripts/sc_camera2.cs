@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class sc_camera2 : MonoBehaviour {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class sc_weather : MonoBehaviour {
+	public void StopSound( bool _stop ){
+	}
+}

@@ -1,0 +1,259 @@
+// Stand-in for Unity's engine API (not Unity): Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines, attributes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        string _name = "";
+        [NonSerialized] internal bool destroyed, dying;
+
+        public Object() { if (!(this is GameObject) && !(this is Component)) Engine.plainObjects.Add(this); }
+
+        public virtual string name { get => _name; set => _name = value ?? ""; }
+
+        static bool IsNull(Object o) => (object)o == null || o.destroyed;
+        public static implicit operator bool(Object o) => !IsNull(o);
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            return an || bn ? an && bn : ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object o) => ReferenceEquals(this, o);
+        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
+        public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
+        public static void DestroyImmediate(Object obj) { if (obj) Engine.ApplyDestroy(obj); }
+
+        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
+
+        internal Object CloneShallow() => (Object)MemberwiseClone();
+    }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject go;
+        [NonSerialized] internal int addOrder;
+
+        public GameObject gameObject => go;
+        public Transform transform => go?.transform;
+        public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
+        public string tag { get => go?.tag; set { if (go != null) go.tag = value; } }
+        public bool active { get => go != null && go.activeSelf; set => go?.SetActive(value); }
+
+        public T GetComponent<T>() where T : class => go?.GetComponent<T>();
+        public Component GetComponent(Type type) => go?.GetComponent(type);
+        public T GetComponentInChildren<T>() where T : class => go?.GetComponentInChildren<T>();
+        public T[] GetComponents<T>() where T : class => go?.GetComponents<T>();
+
+        public Rigidbody rigidbody => GetComponent<Rigidbody>();
+        public AudioSource audio => GetComponent<AudioSource>();
+        public Renderer renderer => GetComponent<Renderer>();
+        public Collider collider => GetComponent<Collider>();
+        public Camera camera => GetComponent<Camera>();
+
+        public void SendMessage(string methodName) => go?.SendMessage(methodName, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => go?.SendMessage(methodName, options);
+        public bool CompareTag(string t) => tag == t;
+    }
+
+    public class Behaviour : Component
+    {
+        bool _enabled = true;
+        public bool enabled { get => _enabled; set => _enabled = value; }
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal double waitUntil;
+        internal Coroutine waitFor;
+        internal bool done;
+        internal int frame;
+    }
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; } = true;
+        public float progress { get; internal set; } = 1f;
+        public bool allowSceneActivation { get; set; } = true;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool awoken, started;
+
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
+        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.target == this && i.method == methodName);
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var c = new Coroutine { owner = this, routine = routine };
+            if (go == null || go.isAsset || !go.activeInHierarchy)
+            {
+                Engine.ReportError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                c.done = true;
+            }
+            else if (Engine.StepCoroutine(c)) Engine.coroutines.Add(c);
+            return c;
+        }
+        public void StopAllCoroutines()
+        {
+            foreach (var c in Engine.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true;
+        }
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public sealed class GameObject : Object
+    {
+        [NonSerialized] internal List<Component> components = new List<Component>();
+        [NonSerialized] internal bool isAsset;
+        readonly Transform _transform;
+        string _tag = "Untagged";
+        internal bool _activeSelf = true;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            _transform = new Transform();
+            Engine.Attach(this, _transform);
+            Engine.objects.Add(this);
+        }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public Transform transform => _transform;
+        public GameObject gameObject => this;
+        public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
+        public int layer { get; set; }
+        public bool activeSelf => _activeSelf;
+        public bool activeInHierarchy => _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
+        public bool CompareTag(string t) => _tag == t;
+
+        public void SetActive(bool value)
+        {
+            if (_activeSelf == value) return;
+            _activeSelf = value;
+            if (value && activeInHierarchy) Engine.AwakeTree(this);
+        }
+
+        public T GetComponent<T>() where T : class
+        {
+            foreach (var c in components) if (!c.destroyed && c is T t) return t;
+            return null;
+        }
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>() where T : class
+        {
+            var l = new List<T>();
+            foreach (var c in components) if (!c.destroyed && c is T t) l.Add(t);
+            return l.ToArray();
+        }
+        public T GetComponentInChildren<T>() where T : class
+        {
+            if (activeInHierarchy) { var t = GetComponent<T>(); if (t != null) return t; }
+            foreach (var ch in _transform.children) { var t = ch.gameObject.GetComponentInChildren<T>(); if (t != null) return t; }
+            return null;
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Transform))
+            {
+                Debug.LogError("AddComponent failed: " + type);
+                return null;
+            }
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+            var c = (Component)Activator.CreateInstance(type, true);
+            Engine.Attach(this, c);
+            Engine.OnAdded(c);
+            return c;
+        }
+
+        public void SendMessage(string methodName) => SendMessage(methodName, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            if (isAsset || destroyed || !activeInHierarchy) return;
+            bool found = false;
+            foreach (var c in components.ToArray())
+            {
+                if (c.destroyed) continue;
+                var m = Engine.FindMethod(c.GetType(), methodName);
+                if (m == null) continue;
+                found = true;
+                Engine.Call(c, m);
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver)
+                Engine.ReportError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public static GameObject Find(string name)
+        {
+            foreach (var g in Engine.objects)
+                if (!g.destroyed && !g.isAsset && g.name == name && g.activeInHierarchy) return g;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (var g in Engine.objects)
+                if (!g.destroyed && !g.isAsset && g.tag == tag && g.activeInHierarchy) return g;
+            return null;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type type) { m_Type0 = type; }
+        public RequireComponent(Type type, Type type2) { m_Type0 = type; m_Type1 = type2; }
+        public RequireComponent(Type type, Type type2, Type type3) { m_Type0 = type; m_Type1 = type2; m_Type2 = type3; }
+    }
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : Attribute
+    {
+        public readonly float min, max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+}
