@@ -13,7 +13,8 @@ public class gui_list : MonoBehaviour
 	{
 		for(int i = 0; i < names.Count; i++)
 		{
-			GUI.color = i == script_windows.list_index_0 ? Color.white : colors[i];
+			GUI.color = colors[i];
+			GUI.backgroundColor = i == script_windows.list_index_0 ? Color.white : Color.gray;
 			if(GUI.Button(new Rect(rect.x, rect.y + rect.height * i, rect.width, rect.height), names[i]))
 			{
 				script_windows.SelectList(i, 0);
