@@ -254,7 +254,7 @@ public static class Scenes
 			"lab_money", lab_money, "main_camera", s.camera, "target", target.transform,
 			"script_windows", s.windows, "script_info", s.info);
 		Set(s.game, "_camera", cam.transform, "building_points", points, "lab_save", lab_save,
-			"window_player_menu", 1, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player);
+			"window_player_menu", 1, "window_war", 15, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player);
 		Set(s.windows, "script_game", s.game);
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,

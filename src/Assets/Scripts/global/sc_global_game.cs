@@ -16,6 +16,7 @@ public class sc_global_game : MonoBehaviour
 	public gui_label lab_save;
 	
 	[SerializeField] private int window_player_menu;
+	[SerializeField] private int window_war;
 	[SerializeField] private GUIStyle gui_style_0;
 	[SerializeField] private global_windows script_windows;
 	[SerializeField] private sc_global_player script_player;
@@ -97,18 +98,32 @@ public class sc_global_game : MonoBehaviour
 	
 	public void AddRespect(int _respect)
 	{
+		script_info.respect += _respect;
 	}
 	
 	public void AddMoney(int _money, bool _add)
 	{
+		script_info.AddMoney(_money);
 	}
 	
 	public void DeclareWarSingle(int _clan, int _clan2)
 	{
+		SetClanRespect(_clan, _clan2, -1, 0);
 	}
 	
 	public void MakesPeaceSingle(int _clan, int _clan2)
 	{
+		SetClanRespect(_clan, _clan2, 0, 1);
+	}
+	
+	private void SetClanRespect(int _clan, int _clan2, int _respect, int _war_index)
+	{
+		script_info.clan[_clan].respect[_clan2] = _respect;
+		script_info.clan[_clan2].respect[_clan] = _respect;
+		script_windows.clan_0 = _clan;
+		script_windows.clan_1 = _clan2;
+		script_windows.war_index = _war_index;
+		script_windows.ActivateWindow(true, window_war, 0, true);
 	}
 	
 	public void AddDeclareWar(int _clan, int _clan2)
