@@ -1,5 +1,6 @@
 // Starts the game's scenes the way the Unity player would, plays the user's input and prints what the screen shows.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using static Host;
 
@@ -21,5 +22,73 @@ public static class Program
 		Engine.Run(1);
 		Print("map: the new campaign window");
 		Console.WriteLine("money " + s.info.money + ", language object " + (GameObject.Find("Language") != null));
+		MapSave();
+	}
+
+	static sc_global_unit MapUnit(MapScene s, int index)
+	{
+		return s.info.global_unit_transform[index].GetComponent<sc_global_unit>();
+	}
+
+	static void PrintCampaign(MapScene s)
+	{
+		ClassTime t = s.game.time;
+		Console.WriteLine("money " + s.info.money + ", clock " + t.day + "." + t.mounth + "." + t.year + " " + t.hour + "h, Red to Blue " + s.info.clan[1].respect[2]);
+		for (int i = 0; i < s.info.global_unit.Count; i++)
+		{
+			ClassGlobalMapUnit u = s.info.global_unit[i];
+			u.ColculateSolders();
+			Console.WriteLine(u.name + ": " + s.info.clan[u.clan].name + " at " + s.info.global_unit_transform[i].position.ToString("f1") + ", " + u.unit_count + " soldiers in " + u.unit.Count + " stacks");
+		}
+	}
+
+	static void MapSave()
+	{
+		PlayerPrefs.DeleteAll();
+		MapScene s = Scenes.Map();
+		Engine.Run(0.5f);
+		Press("Start");
+		s.windows.ActivateWindow(false, 0, 0, true);
+		Engine.Run(0.5f);
+		Console.WriteLine("new campaign: the player at " + MapUnit(s, 0).transform.position.ToString("f1"));
+		Engine.Click(300, 500);
+		Engine.Run(6);
+		Console.WriteLine("the player walked to " + MapUnit(s, 0).transform.position.ToString("f1"));
+		s.info.AddMoney(750);
+		MapUnit(s, 3).NewClan(2);
+		Console.WriteLine("earned 750 (a fight's booty, issue 4), Greenvale taken by the Blue Kingdom (NewClan, issue 4)");
+		Press("Menu");
+		Print("map: the game menu");
+		Press("Return");
+		Console.WriteLine("Return: menu open " + s.windows.window[0].gameObject.activeSelf + ", paused " + s.game.pause);
+		Press("Menu");
+		Press("Save", 3);
+		Print("map: Save pressed");
+		Engine.Run(0.1f);
+		Console.WriteLine("0.1 s later: label shown " + Shows("Saving...") + ", save " + PlayerPrefs.GetInt("save") + ", saved money " + PlayerPrefs.GetInt("money"));
+		Press("Menu");
+		Press("Exit");
+		Console.WriteLine("Exit: quit asked " + Application.quitRequested + "; the campaign saved:");
+		PrintCampaign(s);
+
+		s = Scenes.Map();
+		Engine.Frame();
+		Console.WriteLine("the map scene built again, the campaign continued:");
+		PrintCampaign(s);
+		Engine.Run(0.5f);
+		Print("map: the continued campaign");
+		MapUnit(s, 4).RemoveSolders(1);
+		MapUnit(s, 4).RemoveSolders(1);
+		MapUnit(s, 1).NewClan(2);
+		s.info.SaveUnits(new List<ClassGlobalMapUnit> { MapUnit(s, 4).global_unit });
+		s.info.SaveUnit(MapUnit(s, 1).global_unit);
+		Console.WriteLine("a fight (issue 4): Sir Roderic lost 2 soldiers (SaveUnits), Redburg went to the Blue Kingdom (SaveUnit); built again:");
+		s = Scenes.Map();
+		Engine.Frame();
+		PrintCampaign(s);
+		Obj("FightInfo");
+		Press("Menu");
+		Press("Exit to menu");
+		Console.WriteLine("Exit to menu: FightInfo " + (GameObject.Find("FightInfo") != null) + ", LoadLevel " + PlayerPrefs.GetInt("LoadLevel") + ", level asked " + Application.requestedLevel);
 	}
 }

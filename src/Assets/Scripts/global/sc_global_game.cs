@@ -27,6 +27,11 @@ public class sc_global_game : MonoBehaviour
 		script_info = GameObject.Find("Info").GetComponent<sc_info>();
 		if(PlayerPrefs.GetInt("save") == 1)
 		{
+			time.hour = PlayerPrefs.GetInt("time_hour");
+			time.day = PlayerPrefs.GetInt("time_day");
+			time.day1 = PlayerPrefs.GetInt("time_day1");
+			time.mounth = PlayerPrefs.GetInt("time_mounth");
+			time.year = PlayerPrefs.GetInt("time_year");
 			script_info.CreateGlobalUnits();
 		}
 		else
@@ -117,5 +122,6 @@ public class sc_global_game : MonoBehaviour
 	
 	public void VisualSave()
 	{
+		lab_save.enabled = true;
 	}
 }
