@@ -17,8 +17,7 @@ public class gui_inventory : MonoBehaviour
 		{
 			Rect r = new Rect(rect.x + rect.width * (i % (int)scale.x), rect.y + rect.height * (i / (int)scale.x), rect.width, rect.height);
 			GUI.color = i < not_sell_index ? Color.gray : i == script_windows.select_index ? Color.yellow : Color.white;
-			GUI.DrawTexture(r, script_info.objects[objects[i]].image);
-			if(GUI.Button(r, ""))
+			if(GUI.Button(r, script_info.objects[objects[i]].image))
 			{
 				script_windows.SelectObject(0, objects, i);
 			}

@@ -16,6 +16,7 @@ public class sc_global_game : MonoBehaviour
 	public gui_label lab_save;
 	
 	[SerializeField] private int window_player_menu;
+	[SerializeField] private int window_profit;
 	[SerializeField] private GUIStyle gui_style_0;
 	[SerializeField] private global_windows script_windows;
 	[SerializeField] private sc_global_player script_player;
@@ -33,6 +34,60 @@ public class sc_global_game : MonoBehaviour
 		{
 			script_windows.ActivateWindow(true, window_player_menu, 0, true);
 		}
+		Invoke("TimerHour", 1);
+	}
+	
+	private void TimerHour()
+	{
+		Invoke("TimerHour", 1);
+		if(pause)
+		{
+			return;
+		}
+		time.hour ++;
+		if(time.hour < 24)
+		{
+			return;
+		}
+		time.hour = 0;
+		time.day ++;
+		time.day1 ++;
+		if(time.day >= 30)
+		{
+			time.day = 0;
+			time.mounth ++;
+			if(time.mounth >= 12)
+			{
+				time.mounth = 0;
+				time.year ++;
+			}
+		}
+		if(time.day1 >= 7)
+		{
+			time.day1 = 0;
+			Profit();
+		}
+	}
+	
+	private void Profit()
+	{
+		profit.Clear();
+		int money = 0;
+		for(int i = 0; i < buildings.Count; i++)
+		{
+			if(buildings[i].global_unit.owner == script_unit.global_unit.index)
+			{
+				profit.Add(new ClassProfit { type = 0, money = buildings[i].global_unit.profit });
+				money += buildings[i].global_unit.profit;
+			}
+		}
+		int pay = -5 * script_unit.global_unit.unit_count;
+		profit.Add(new ClassProfit { type = 1, money = pay });
+		money += pay;
+		
+		script_info.AddMoney(money);
+		script_info.PayDept();
+		script_windows.ActivateWindow(true, window_profit, 0, true);
 	}
 	
 	public void SetPlayer(Transform _player)
