@@ -334,6 +334,8 @@ public static class Scenes
 		Add<AudioSource>(profit.gameObject, "clip", new AudioClip { name = "coins" });
 		Set(profit, "button_back", Button(t, "Back", 400, 600), "list", Widget<gui_list2>(t, "Rows", 300, 200, 400, 30));
 		Common(profit, s);
+		Set(w, "icons_profit", new Texture2D[] { new Texture2D { name = "icon town" }, new Texture2D { name = "icon soldiers" } });
+		Set(s.game, "window_profit", 6);
 
 		gwn_menu_town menu_town = Window<gwn_menu_town>(w, 8, "Town menu");
 		t = menu_town.transform;
@@ -383,8 +385,8 @@ public static class Scenes
 		{
 			labels[i] = Label(t, "Label " + i, 650, 200 + 40 * i);
 		}
-		Set(sale, "button_back", Button(t, "Back", 400, 650), "button_lock_plus", Button(t, "Lock +", 100, 600),
-			"button_lock_minus", Button(t, "Lock -", 100, 640), "button_sale", Button(t, "Sell", 650, 540),
+		Set(sale, "button_back", Button(t, "Back", 400, 650), "button_lock_plus", Widget<gui_button2>(t, "Lock +", 100, 600, 40, 30, "text", "+"),
+			"button_lock_minus", Widget<gui_button2>(t, "Lock -", 100, 640, 40, 30, "text", "-"), "button_sale", Button(t, "Sell", 650, 540),
 			"button_sale_all", Button(t, "Sell all", 650, 580), "button_sale_mode", Widget<gui_tumbler>(t, "Quick sale", 650, 620, 160, 30),
 			"inventory", Widget<gui_inventory>(t, "Inventory", 100, 100, 50, 50, "scale", new Vector2(10, 10), "script_windows", w, "script_info", s.info),
 			"info", Label(t, "Info", 650, 160), "label", labels);
