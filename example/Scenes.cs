@@ -162,6 +162,7 @@ public static class Scenes
 		bluefort.recruit = 1;
 		ClassGlobalMapUnit greenvale = MapUnit("Greenvale", 1, 1, -1, 2, 20);
 		greenvale.owner = -1;
+		greenvale.recruit = 1;
 		greenvale.profit = 3000;
 		ClassGlobalMapUnit roderic = MapUnit("Sir Roderic", 0, 1, 1, 0, 40);
 		roderic.horses = 1;
@@ -216,6 +217,8 @@ public static class Scenes
 
 		GameObject unit_ob = Prefab(Obj("GlobalUnit"));
 		Add<sc_global_unit>(unit_ob);
+		GameObject fight_ob = Prefab(Obj("GlobalFight"));
+		Add<sc_global_fight>(fight_ob, "gui_style", new GUIStyle());
 		GameObject clan_ai_ob = Prefab(Obj("ClanAI"));
 		Add<sc_clan_ai>(clan_ai_ob);
 
@@ -254,7 +257,7 @@ public static class Scenes
 			"lab_money", lab_money, "main_camera", s.camera, "target", target.transform,
 			"script_windows", s.windows, "script_info", s.info);
 		Set(s.game, "_camera", cam.transform, "building_points", points, "lab_save", lab_save,
-			"window_player_menu", 1, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player);
+			"window_player_menu", 1, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player, "fight_ob", fight_ob.transform);
 		Set(s.windows, "script_game", s.game);
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,

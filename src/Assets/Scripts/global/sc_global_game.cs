@@ -19,6 +19,7 @@ public class sc_global_game : MonoBehaviour
 	[SerializeField] private GUIStyle gui_style_0;
 	[SerializeField] private global_windows script_windows;
 	[SerializeField] private sc_global_player script_player;
+	[SerializeField] private Transform fight_ob;
 	
 	private sc_info script_info;
 	
@@ -70,18 +71,143 @@ public class sc_global_game : MonoBehaviour
 	
 	public void HitUnit(sc_global_unit _unit, sc_global_unit _target)
 	{
+		if(_unit.player && _target.global_unit.type == 1)
+		{
+			script_windows.global_unit_0 = _unit;
+			script_windows.global_unit_1 = _target;
+			script_windows.unit_1 = new List<sc_global_unit> { _target };
+			if(_target.global_unit.clan == _unit.global_unit.clan)
+			{
+				script_windows.ActivateWindow(true, 10, 0, true);
+			}
+			else
+			{
+				script_windows.ActivateWindow(true, 8, 0, true);
+			}
+		}
+		else if(_target.fight)
+		{
+			sc_global_fight script_fight = _target.fight.GetComponent<sc_global_fight>();
+			if(script_info.clan[_unit.global_unit.clan].respect[script_fight.units_all_1[0].global_unit.clan] == -1)
+			{
+				AddToFight(_unit, _target.fight, script_fight.units2, script_fight.units_all_2);
+			}
+			else if(script_info.clan[_unit.global_unit.clan].respect[script_fight.units_all_2[0].global_unit.clan] == -1)
+			{
+				AddToFight(_unit, _target.fight, script_fight.units1, script_fight.units_all_1);
+			}
+		}
+		else if(script_info.clan[_unit.global_unit.clan].respect[_target.global_unit.clan] == -1)
+		{
+			Transform fight = Instantiate(fight_ob, (_unit.transform.position + _target.transform.position) / 2, Quaternion.identity) as Transform;
+			sc_global_fight script_fight = fight.GetComponent<sc_global_fight>();
+			AddToFight(_unit, fight, script_fight.units1, script_fight.units_all_1);
+			AddToFight(_target, fight, script_fight.units2, script_fight.units_all_2);
+		}
+		else if(_target.global_unit.type == 1)
+		{
+			_unit.GetComponent<sc_global_move>().Hide(true, _target.transform);
+		}
+	}
+	
+	private void AddToFight(sc_global_unit _unit, Transform _fight, List<sc_global_unit> _units, List<sc_global_unit> _units_all)
+	{
+		_unit.fight = _fight;
+		_unit.ActivateComponents(false);
+		_units.Add(_unit);
+		_units_all.Add(_unit);
 	}
 	
 	public void GlobalFight(List<sc_global_unit> _units1, List<sc_global_unit> _units2)
 	{
+		int loss_1 = Mathf.CeilToInt(Power(_units2) / 10f);
+		int loss_2 = Mathf.CeilToInt(Power(_units1) / 10f);
+		RemoveSolders(_units1, loss_1);
+		RemoveSolders(_units2, loss_2);
+	}
+	
+	private int Power(List<sc_global_unit> _units)
+	{
+		int power = 0;
+		for(int i = 0; i < _units.Count; i++)
+		{
+			power += _units[i].power;
+		}
+		return power;
+	}
+	
+	private void RemoveSolders(List<sc_global_unit> _units, int _loss)
+	{
+		List<sc_global_unit> alive = new List<sc_global_unit>(_units);
+		RemoveEmpty(alive);
+		for(int i = 0; i < _loss && alive.Count > 0; i++)
+		{
+			sc_global_unit u = alive[Random.Range(0, alive.Count)];
+			List<ClassGlobalTypeUnit> stacks = u.global_unit.unit;
+			int first = stacks[0].lord ? 1 : 0;
+			if(stacks.Count > first)
+			{
+				u.RemoveSolders(Random.Range(first, stacks.Count));
+			}
+			else
+			{
+				u.RemoveSolders(0);
+				if(stacks.Count == 0)
+				{
+					u.global_unit.lord_death = 1;
+				}
+			}
+			if(u.global_unit.unit_count <= 0)
+			{
+				alive.Remove(u);
+			}
+		}
 	}
 	
 	public void EndFight(List<sc_global_unit> _units1, List<sc_global_unit> _units2, List<sc_global_unit> _units_all_1, List<sc_global_unit> _units_all_2, Transform _fight, bool _end)
 	{
+		RemoveEmpty(_units1);
+		RemoveEmpty(_units2);
+		if(_units1.Count > 0 && _units2.Count > 0)
+		{
+			return;
+		}
+		List<sc_global_unit> losers = _units_all_2;
+		sc_global_unit winner = _units1.Count > 0 ? _units1[0] : null;
+		if(_units1.Count == 0)
+		{
+			losers = _units_all_1;
+			winner = _units2.Count > 0 ? _units2[0] : _units_all_2[0];
+		}
+		foreach(sc_global_unit u in _units_all_1)
+		{
+			u.fight = null;
+		}
+		foreach(sc_global_unit u in _units_all_2)
+		{
+			u.fight = null;
+		}
+		foreach(sc_global_unit u in losers)
+		{
+			u.Loss(winner.global_unit);
+		}
+		_fight.GetComponent<sc_global_fight>().End();
+	}
+	
+	private void RemoveEmpty(List<sc_global_unit> _units)
+	{
+		for(int i = _units.Count - 1; i >= 0; i--)
+		{
+			if(_units[i].global_unit.unit_count <= 0)
+			{
+				_units.RemoveAt(i);
+			}
+		}
 	}
 	
 	public void TownLoss(sc_global_unit _town)
 	{
+		_town.global_unit.owner = script_unit.global_unit.index;
 	}
 	
 	public bool AddSoldersOldClan(ClassGlobalTypeUnit _solders)
