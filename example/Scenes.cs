@@ -87,6 +87,7 @@ public static class Scenes
 		o[91] = Item(7, 10, 90, 1, 0);
 		o[92] = Item(8, 10, 150, 1, 0);
 		o[100] = Item(9, 8, 0, 0, 0);
+		o[100].objects[0] = Prefab(Obj("Body")).transform;
 		return o;
 	}
 
@@ -257,7 +258,7 @@ public static class Scenes
 			"lab_money", lab_money, "main_camera", s.camera, "target", target.transform,
 			"script_windows", s.windows, "script_info", s.info);
 		Set(s.game, "_camera", cam.transform, "building_points", points, "lab_save", lab_save,
-			"window_player_menu", 1, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player, "fight_ob", fight_ob.transform);
+			"window_player_menu", 1, "window_war", 15, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player, "fight_ob", fight_ob.transform);
 		Set(s.windows, "script_game", s.game);
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,
@@ -359,7 +360,7 @@ public static class Scenes
 			"list_0", Widget<gui_units>(t, "Army", 100, 200, 250, 30, "list", 0, "script_windows", w, "script_info", s.info),
 			"list_1", Widget<gui_units>(t, "Garrison", 650, 200, 250, 30, "list", 1, "script_windows", w, "script_info", s.info),
 			"label_count_0", Label(t, "Army count", 100, 160), "label_count_1", Label(t, "Garrison count", 650, 160),
-			"body_screen", Add<sc_body_screen>(body_screen));
+			"body_screen", Add<sc_body_screen>(body_screen, "script_info", s.info));
 		Common(units_town, s);
 		body_screen.SetActive(false);
 

@@ -155,7 +155,7 @@ namespace UnityEngine
         {
             if (_activeSelf == value) return;
             _activeSelf = value;
-            if (value && activeInHierarchy) Engine.AwakeTree(this);
+            if (value && activeInHierarchy) Engine.AwakeTree(this, true);
         }
 
         public T GetComponent<T>() where T : class

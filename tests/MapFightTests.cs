@@ -23,7 +23,7 @@ public class MapFightTests
 	[Fact]
 	public void PlayerReachingATownOpensItsMenu()
 	{
-		Engine.ClickWorld(U(1).transform.position);
+		Program.ClickTown(U(1));
 		Engine.Run(2);
 		Assert.True(s.windows.window[8].gameObject.activeSelf);
 		Assert.True(Shows("Oath"));

@@ -7,6 +7,12 @@ public class gui_button2 : MonoBehaviour
 	public bool pressed;
 	public bool down_pressed;
 	
+	private void OnEnable()
+	{
+		pressed = false;
+		down_pressed = false;
+	}
+	
 	private void OnGUI()
 	{
 		bool held = GUI.RepeatButton(rect, text);

@@ -16,6 +16,7 @@ public class sc_global_game : MonoBehaviour
 	public gui_label lab_save;
 	
 	[SerializeField] private int window_player_menu;
+	[SerializeField] private int window_war;
 	[SerializeField] private GUIStyle gui_style_0;
 	[SerializeField] private global_windows script_windows;
 	[SerializeField] private sc_global_player script_player;
@@ -231,6 +232,12 @@ public class sc_global_game : MonoBehaviour
 	
 	public void DeclareWarSingle(int _clan, int _clan2)
 	{
+		script_info.clan[_clan].respect[_clan2] = -1;
+		script_info.clan[_clan2].respect[_clan] = -1;
+		script_windows.clan_0 = _clan;
+		script_windows.clan_1 = _clan2;
+		script_windows.war_index = 0;
+		script_windows.ActivateWindow(true, window_war, 0, true);
 	}
 	
 	public void MakesPeaceSingle(int _clan, int _clan2)
@@ -239,9 +246,11 @@ public class sc_global_game : MonoBehaviour
 	
 	public void AddDeclareWar(int _clan, int _clan2)
 	{
+		DeclareWarSingle(_clan, _clan2);
 	}
 	
 	public void VisualSave()
 	{
+		lab_save.enabled = true;
 	}
 }
