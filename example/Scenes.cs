@@ -87,6 +87,7 @@ public static class Scenes
 		o[91] = Item(7, 10, 90, 1, 0);
 		o[92] = Item(8, 10, 150, 1, 0);
 		o[100] = Item(9, 8, 0, 0, 0);
+		o[100].objects[0] = Prefab(Obj("Body")).transform;
 		return o;
 	}
 
@@ -162,6 +163,7 @@ public static class Scenes
 		bluefort.recruit = 1;
 		ClassGlobalMapUnit greenvale = MapUnit("Greenvale", 1, 1, -1, 2, 20);
 		greenvale.owner = -1;
+		greenvale.recruit = 1;
 		greenvale.profit = 3000;
 		ClassGlobalMapUnit roderic = MapUnit("Sir Roderic", 0, 1, 1, 0, 40);
 		roderic.horses = 1;
@@ -216,6 +218,8 @@ public static class Scenes
 
 		GameObject unit_ob = Prefab(Obj("GlobalUnit"));
 		Add<sc_global_unit>(unit_ob);
+		GameObject fight_ob = Prefab(Obj("GlobalFight"));
+		Add<sc_global_fight>(fight_ob, "gui_style", new GUIStyle());
 		GameObject clan_ai_ob = Prefab(Obj("ClanAI"));
 		Add<sc_clan_ai>(clan_ai_ob);
 
@@ -254,7 +258,7 @@ public static class Scenes
 			"lab_money", lab_money, "main_camera", s.camera, "target", target.transform,
 			"script_windows", s.windows, "script_info", s.info);
 		Set(s.game, "_camera", cam.transform, "building_points", points, "lab_save", lab_save,
-			"window_player_menu", 1, "window_war", 15, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player);
+			"window_player_menu", 1, "window_war", 15, "gui_style_0", new GUIStyle(), "script_windows", s.windows, "script_player", s.player, "fight_ob", fight_ob.transform);
 		Set(s.windows, "script_game", s.game);
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,
@@ -358,7 +362,7 @@ public static class Scenes
 			"list_0", Widget<gui_units>(t, "Army", 100, 200, 250, 30, "list", 0, "script_windows", w, "script_info", s.info),
 			"list_1", Widget<gui_units>(t, "Garrison", 650, 200, 250, 30, "list", 1, "script_windows", w, "script_info", s.info),
 			"label_count_0", Label(t, "Army count", 100, 160), "label_count_1", Label(t, "Garrison count", 650, 160),
-			"body_screen", Add<sc_body_screen>(body_screen));
+			"body_screen", Add<sc_body_screen>(body_screen, "script_info", s.info));
 		Common(units_town, s);
 		body_screen.SetActive(false);
 
