@@ -209,7 +209,7 @@ public static class Scenes
 		ground.tag = "ground";
 		Add<BoxCollider>(ground, "center", new Vector3(0, -0.5f, 0), "size", new Vector3(1000, 1, 1000));
 
-		GameObject cam = Obj("Camera", null, new Vector3(0, 60, -60));
+		GameObject cam = Obj("Camera", null, new Vector3(40, 50, -70));
 		cam.tag = "MainCamera";
 		cam.transform.eulerAngles = new Vector3(45, 0, 0);
 		s.camera = Add<Camera>(cam);
@@ -258,8 +258,8 @@ public static class Scenes
 		Set(s.windows, "script_game", s.game);
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,
-			"button_back", Button(hud, "HUD back", 850, 10),
-			"button", new gui_button2[] { Button(hud, "HUD menu", 850, 50), Button(hud, "HUD map", 850, 90), Button(hud, "HUD diplomacy", 850, 130) },
+			"button_back", Button(hud, "HUD back", 170, 735),
+			"button", new gui_button2[] { Button(hud, "HUD menu", 340, 735), Button(hud, "HUD map", 510, 735), Button(hud, "HUD diplomacy", 680, 735) },
 			"window", new int[] { 0, 3, 4 }, "index", 0);
 		Windows(s);
 		Set(launcher, "script_windows", s.windows, "language", s.language, "script_info", s.info);
@@ -317,8 +317,8 @@ public static class Scenes
 		GameObject map_cam = Obj("Map camera", t, new Vector3(0, 100, 0));
 		map_cam.transform.eulerAngles = new Vector3(90, 0, 0);
 		Camera map_camera = Add<Camera>(map_cam, "orthographic", true, "orthographicSize", 60f);
-		Set(map, "button_ok", Button(t, "Map OK", 400, 700), "button_zoom_plus", Button(t, "Zoom +", 10, 300),
-			"button_zoom_minus", Button(t, "Zoom -", 10, 340), "size_x_max", new Vector2(100, -100), "size_y_max", new Vector2(100, -100),
+		Set(map, "button_ok", Widget<gui_button2>(t, "Map OK", 400, 700, 160, 30, "text", "OK"), "button_zoom_plus", Widget<gui_button2>(t, "Zoom +", 10, 300, 40, 30, "text", "+"),
+			"button_zoom_minus", Widget<gui_button2>(t, "Zoom -", 10, 340, 40, 30, "text", "-"), "size_x_max", new Vector2(100, -100), "size_y_max", new Vector2(100, -100),
 			"_camera", map_camera, "gui_style", new GUIStyle());
 		Common(map, s);
 

@@ -13,8 +13,13 @@ public class gui_list : MonoBehaviour
 	{
 		for(int i = 0; i < names.Count; i++)
 		{
-			GUI.color = i == script_windows.list_index_0 ? Color.white : colors[i];
-			if(GUI.Button(new Rect(rect.x, rect.y + rect.height * i, rect.width, rect.height), names[i]))
+			Rect row = new Rect(rect.x, rect.y + rect.height * i, rect.width, rect.height);
+			GUI.color = colors[i];
+			if(i == script_windows.list_index_0)
+			{
+				GUI.Box(row, "");
+			}
+			if(GUI.Button(row, names[i]))
 			{
 				script_windows.SelectList(i, 0);
 			}

@@ -56,8 +56,9 @@ public class sc_global_game : MonoBehaviour
 	
 	public void DrawText(Vector3 _position, string _text, int _gui_style, Color _color)
 	{
+		float px = (Screen.width + Screen.height) * 0.01f;
 		GUI.color = Color.black;
-		GUI.Label(new Rect(_position.x - 1, Screen.height - _position.y - 1, 100, 100), _text, gui_style_0);
+		GUI.Label(new Rect(_position.x - px / 10, Screen.height - _position.y - px / 10, 100, 100), _text, gui_style_0);
 		GUI.color = _color;
 		GUI.Label(new Rect(_position.x, Screen.height - _position.y, 100, 100), _text, gui_style_0);
 	}
