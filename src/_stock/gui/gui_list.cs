@@ -13,9 +13,13 @@ public class gui_list : MonoBehaviour
 	{
 		for(int i = 0; i < names.Count; i++)
 		{
+			Rect row = new Rect(rect.x, rect.y + rect.height * i, rect.width, rect.height);
 			GUI.color = colors[i];
-			GUI.backgroundColor = i == script_windows.list_index_0 ? Color.white : Color.gray;
-			if(GUI.Button(new Rect(rect.x, rect.y + rect.height * i, rect.width, rect.height), names[i]))
+			if(i == script_windows.list_index_0)
+			{
+				GUI.Box(row, "");
+			}
+			if(GUI.Button(row, names[i]))
 			{
 				script_windows.SelectList(i, 0);
 			}
