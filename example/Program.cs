@@ -12,6 +12,29 @@ public static class Program
 		{
 			Map();
 		}
+		if (scene == null || scene == "battle")
+		{
+			Battle();
+		}
+	}
+
+	static int Living(sc_game game, int team)
+	{
+		return game.team_units[team]._transform.Count;
+	}
+
+	static void Battle()
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Battle();
+		Engine.Frame();
+		Console.WriteLine("battle: " + s.game.units.Count + " men, green " + Living(s.game, 0) + " (the player among them), red " + Living(s.game, 1));
+		for (int i = 1; i <= 60 && Living(s.game, 0) > 0 && Living(s.game, 1) > 0; i++)
+		{
+			Engine.Run(5);
+			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: living green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + "; dead " + s.game.death_units.Count);
+		}
+		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
 	}
 
 	static void Map()

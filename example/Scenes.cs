@@ -13,6 +13,15 @@ public class MapScene
 	public Camera camera;
 }
 
+public class BattleScene
+{
+	public sc_info info;
+	public sc_game game;
+	public sc_fight fight;
+	public sc_player player;
+	public Camera camera;
+}
+
 public static class Scenes
 {
 	public static ClassLanguage Text(params string[] text)
@@ -399,5 +408,79 @@ public static class Scenes
 		Set(aply, "button_back", Button(t, "Back", 400, 500), "button_ok", Button(t, "OK", 400, 460),
 			"label", Label(t, "Question", 400, 200), "lab_money", Label(t, "Price", 400, 240));
 		Common(aply, s);
+	}
+
+	static AudioClip[] Sound(string name)
+	{
+		return new AudioClip[] { new AudioClip { name = name } };
+	}
+
+	static ClassFightTeam Army(Transform parent, int team, int clan, float z, float yaw, params int[] stacks)
+	{
+		ClassFightTeam army = new ClassFightTeam();
+		army.spawn = new Transform[4];
+		for (int i = 0; i < army.spawn.Length; i++)
+		{
+			army.spawn[i] = Obj("Spawn " + team + "." + i, parent, new Vector3(i * 3 - 4.5f, 0, z)).transform;
+			army.spawn[i].eulerAngles = new Vector3(0, yaw, 0);
+		}
+		for (int i = 0; i < stacks.Length; i += 2)
+		{
+			army.unit.Add(new ClassGlobalTypeUnit { clan = clan, type = stacks[i], count = stacks[i + 1] });
+		}
+		return army;
+	}
+
+	public static BattleScene Battle()
+	{
+		Engine.NewScene();
+		Random.seed = 1;
+		Engine.BeginLoad();
+		BattleScene s = new BattleScene();
+
+		GameObject ground = Obj("Ground");
+		Add<BoxCollider>(ground, "center", new Vector3(0, -0.5f, 0), "size", new Vector3(1000, 1, 1000));
+
+		GameObject cam = Obj("Camera", null, new Vector3(0, 12, -36));
+		cam.tag = "MainCamera";
+		cam.transform.eulerAngles = new Vector3(20, 0, 0);
+		s.camera = Add<Camera>(cam);
+		Add<sc_camera2>(cam);
+
+		GameObject body = Prefab(Obj("Body"));
+		body.layer = 8;
+		Add<BoxCollider>(body, "center", new Vector3(0, 0.9f, 0), "size", new Vector3(0.6f, 1.8f, 0.6f));
+		Add<Rigidbody>(body);
+		ClassObject[] objects = Objects();
+		objects[100].objects[0] = body.transform;
+
+		s.info = Add<sc_info>(Obj("Info"), "language", Language().transform, "clans", new int[] { 1, 2 }, "all_clans", new int[] { 0, 1, 2 },
+			"clan", Clans(), "objects", objects);
+
+		Transform[] arrows = new Transform[3];
+		for (int i = 0; i < arrows.Length; i++)
+		{
+			arrows[i] = Add<sc_arrow>(Prefab(Obj("Arrow " + i))).transform;
+		}
+
+		GameObject go = Obj("Game");
+		Widget<gui_label>(go.transform, "death_effect", 0, 0, 1024, 768, "alpha", 0f);
+		s.game = Add<sc_game>(go, "team_units", new ClassTransformList[] { new ClassTransformList(), new ClassTransformList(), new ClassTransformList() },
+			"team_siege", new ClassTransformList[] { new ClassTransformList(), new ClassTransformList(), new ClassTransformList() },
+			"sound_man_attack", Sound("attack"), "sound_man_death", Sound("death"), "sound_hit_shield", Sound("hit shield"),
+			"sound_weapon_select", Sound("weapon select"), "sound_shot_bow", Sound("shot bow"), "sound_destroy_shield", Sound("destroy shield"),
+			"sound_arrow_hit_target", Sound("arrow hit target"), "arrow", arrows,
+			"grass", new Transform[0], "trees", new Transform[0], "interior", new Transform[0], "other_objects", new Transform[0],
+			"textures", new Texture2D[] { new Texture2D { name = "health back" }, new Texture2D { name = "health" } },
+			"script_info", s.info, "_camera", cam.transform, "input", Obj("Input").transform,
+			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "gui_style_0", new GUIStyle());
+		s.player = Add<sc_player>(go);
+		Transform spawns = Obj("Spawns").transform;
+		s.fight = Add<sc_fight>(go, "spawn_player", Obj("Spawn player", spawns, new Vector3(0, 0, -30)).transform,
+			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
+		Set(s.game, "scrip_fight", s.fight);
+
+		Engine.EndLoad();
+		return s;
 	}
 }

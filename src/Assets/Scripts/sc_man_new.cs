@@ -20,6 +20,31 @@ public class sc_man_new : MonoBehaviour {
 	public ClassWeapon weapon_current;
 	public Vector3 target_position;
 
+	void Start(){
+		health_max = health;
+		level = unit.level;
+		if( team == 0 ){
+			team_enemy = 1;
+		}else{
+			team_enemy = 0;
+		};
+		script_game.units.Add(transform);
+		if( team >= 0 ){
+			script_game.team_units[team]._transform.Add(transform);
+		};
+
+		weapon_current = new ClassWeapon();
+		weapon_current.info = script_info.objects[0];
+		for( int i = 0; i < unit.armor.Length; i++ ){
+			ClassObject o = script_info.objects[unit.armor[i].value[0]];
+			if( o.type == 3 || o.type == 4 ){
+				weapon_current.type = o.type - 3;
+				weapon_current.info = o;
+				break;
+			};
+		};
+	}
+
 	public void Run( Vector3 _direction, float _angle, bool _run ){
 	}
 

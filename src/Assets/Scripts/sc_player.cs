@@ -5,6 +5,7 @@ public class sc_player : MonoBehaviour {
 	public int stamina;
 
 	public void SetPlayer( Transform _player ){
+		player = _player;
 	}
 
 	public void AddStamina( int _stamina ){
