@@ -23,16 +23,35 @@ public static class Program
 		return game.team_units[team]._transform.Count;
 	}
 
+	static int Bars(Color color)
+	{
+		int n = 0;
+		foreach (ScreenItem item in Engine.screen)
+		{
+			if (item.text == "health" && item.color == color)
+			{
+				n++;
+			}
+		}
+		return n;
+	}
+
 	static void Battle()
 	{
 		PlayerPrefs.DeleteAll();
 		BattleScene s = Scenes.Battle();
 		Engine.Frame();
-		Console.WriteLine("battle: " + s.game.units.Count + " men, green " + Living(s.game, 0) + " (the player among them), red " + Living(s.game, 1));
+		int riders = 0;
+		foreach (Transform t in s.game.units)
+		{
+			riders += t.GetComponent<sc_man_new>().horse ? 1 : 0;
+		}
+		Console.WriteLine("battle: " + s.game.units.Count + " men, green " + Living(s.game, 0) + " (the player among them), red " + Living(s.game, 1) + ", riders " + riders);
 		for (int i = 1; i <= 60 && Living(s.game, 0) > 0 && Living(s.game, 1) > 0; i++)
 		{
 			Engine.Run(5);
-			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: living green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + "; dead " + s.game.death_units.Count);
+			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: living green " + Living(s.game, 0) + ", red " + Living(s.game, 1)
+				+ "; dead " + s.game.death_units.Count + "; health bars on screen: " + Bars(Color.green) + " green, " + Bars(Color.red) + " red");
 		}
 		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
 	}

@@ -473,7 +473,7 @@ public static class Scenes
 			"grass", new Transform[0], "trees", new Transform[0], "interior", new Transform[0], "other_objects", new Transform[0],
 			"textures", new Texture2D[] { new Texture2D { name = "health back" }, new Texture2D { name = "health" } },
 			"script_info", s.info, "_camera", cam.transform, "input", Obj("Input").transform,
-			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "gui_style_0", new GUIStyle());
+			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "health_distance", 60, "gui_style_0", new GUIStyle());
 		s.player = Add<sc_player>(go);
 		Transform spawns = Obj("Spawns").transform;
 		s.fight = Add<sc_fight>(go, "spawn_player", Obj("Spawn player", spawns, new Vector3(0, 0, -30)).transform,

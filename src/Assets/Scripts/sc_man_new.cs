@@ -19,6 +19,14 @@ public class sc_man_new : MonoBehaviour {
 	public Transform script_horse;
 	public ClassWeapon weapon_current;
 	public Vector3 target_position;
+	public float speed = 2f;
+	public float speed_run = 5f;
+	public float speed_rotate = 360f;
+	private sc_man_new enemy;
+	private Vector3 move;
+	private Vector3 aim;
+	private int shield = -1;
+	private float kick_time;
 
 	void Start(){
 		health_max = health;
@@ -43,23 +51,108 @@ public class sc_man_new : MonoBehaviour {
 				break;
 			};
 		};
+
+	}
+
+	void LateUpdate(){
+		if( death ){
+			return;
+		};
+		transform.position += move * Time.deltaTime;
+		rigidbody.velocity = move;
+		move = Vector3.zero;
 	}
 
 	public void Run( Vector3 _direction, float _angle, bool _run ){
+		RotateTo(_angle);
+		float sp = speed;
+		if( _run ){
+			sp = speed_run;
+		};
+		move = Quaternion.Euler(0, _angle, 0) * Vector3.ClampMagnitude(_direction, 1) * sp;
 	}
 
 	public void RotateTo( float _angle ){
+		transform.eulerAngles = new Vector3(0, Mathf.MoveTowardsAngle(transform.eulerAngles.y, _angle, speed_rotate * Time.deltaTime), 0);
 	}
 
 	public void RotateVer( float _angle, float _angle_y ){
+		aim = new Vector3(_angle, _angle_y, 0);
 	}
 
 	public void Kick(){
+		if( death || Time.time < kick_time ){
+			return;
+		};
+		if( weapon_current.type == 0 ){
+			kick_time = Time.time + 1f;
+			script_game.Attack(transform.position);
+			Invoke("Blow", 0.5f);
+		}else{
+			kick_time = Time.time + 1.5f;
+			Invoke("Shot", 1f);
+		};
+	}
+
+	void Blow(){
+		Vector3 dir = transform.forward;
+		if( enemy && !enemy.death && Vector3.Angle(dir, enemy.transform.position - transform.position) < 90 ){
+			dir = enemy.transform.position - transform.position;
+			dir.y = 0;
+		};
+		RaycastHit hit;
+		if( Physics.Raycast(transform.position + new Vector3(0, 1.5f, 0), dir, out hit, weapon_current.info.info[1] + 1.5f, script_game.layer_mask_kick) ){
+			sc_man_new man = hit.transform.root.GetComponent<sc_man_new>();
+			if( man && man.team != team ){
+				man.Damage(unit.power + (int)weapon_current.info.info[0], transform.position);
+			};
+		};
+	}
+
+	void Shot(){
+		Vector3 pos = transform.position + new Vector3(0, 1.5f, 0) + Quaternion.Euler(aim.x, transform.eulerAngles.y + aim.y, 0) * Vector3.forward * 0.6f;
+		script_game.AttackArcher(this, pos, Quaternion.LookRotation(target_position - pos).eulerAngles, unit.power + (int)weapon_current.info.info[0], unit.accuracy, arrow);
+		AudioSource.PlayClipAtPoint(script_game.sound_shot_bow[Random.Range(0, script_game.sound_shot_bow.Length)], pos, 1);
+	}
+
+	public void Damage( int _power, Vector3 _from ){
+		if( death ){
+			return;
+		};
+		if( shield >= 0 && Vector3.Angle(transform.forward, _from - transform.position) < 90 ){
+			script_game.HitShield(transform.position);
+			return;
+		};
+		health -= Mathf.Max(0, _power - script_game.CalculateArmor(unit, false));
+		if( health > 0 ){
+			return;
+		};
+		health = 0;
+		death = true;
+		CancelInvoke();
+		collider.enabled = false;
+		rigidbody.velocity = Vector3.zero;
+		script_game.Death(transform.position);
+		script_game.units.Remove(transform);
+		if( team >= 0 ){
+			script_game.team_units[team]._transform.Remove(transform);
+		};
+		script_game.death_units.Add(transform);
+		sc_bot_new bot = GetComponent<sc_bot_new>();
+		if( bot ){
+			bot.enabled = false;
+			bot.CancelInvoke();
+		};
+		if( player ){
+			script_game.PlayerDeath();
+		};
 	}
 
 	public void Shield( int _shield ){
+		shield = _shield;
 	}
 
 	public void Enemy( sc_man_new _enemy ){
+		enemy = _enemy;
 	}
 }
