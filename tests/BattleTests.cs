@@ -113,4 +113,26 @@ public class BattleTests
 		Assert.False(s.game.input.gameObject.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void RidersRideTheirHorses()
+	{
+		BattleScene s = Start();
+		s.game.pause = true;
+		sc_man_new rider = Man(s, 0, 7), foot = Man(s, 0, 1);
+		Transform horse = rider.script_horse;
+		Assert.True(rider.horse && !foot.horse && !foot.script_horse && horse.rigidbody && !horse.parent && !rider.transform.parent);
+		Vector3 start = horse.position;
+		for (int i = 0; i < 40; i++)
+		{
+			rider.Run(Vector3.forward, 90, true);
+			Engine.Frame();
+		}
+		Assert.Equal(90, horse.eulerAngles.y, 1);
+		Assert.Equal(10, horse.rigidbody.velocity.magnitude, 1);
+		Assert.True(horse.position.x > start.x + 5 && rider.transform.position == horse.position);
+		Engine.Run(0.5f);
+		Assert.Equal(7.5f, rider.rigidbody.velocity.magnitude, 1);
+		Assert.Empty(Engine.errors);
+	}
 }

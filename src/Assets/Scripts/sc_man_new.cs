@@ -27,6 +27,7 @@ public class sc_man_new : MonoBehaviour {
 	private Vector3 aim;
 	private int shield = -1;
 	private float kick_time;
+	private float speed_horse;
 
 	void Start(){
 		health_max = health;
@@ -52,13 +53,35 @@ public class sc_man_new : MonoBehaviour {
 			};
 		};
 
+		foreach( ClassClan c in script_info.clan ){
+			foreach( int h in c.horses ){
+				if( c.units[h] == unit ){
+					horse = true;
+				};
+			};
+		};
+		if( horse ){
+			script_horse = new GameObject("Horse").transform;
+			script_horse.gameObject.AddComponent<Rigidbody>();
+			script_horse.position = transform.position;
+			script_horse.rotation = transform.rotation;
+		};
 	}
 
 	void LateUpdate(){
 		if( death ){
 			return;
 		};
-		transform.position += move * Time.deltaTime;
+		if( horse ){
+			speed_horse = Mathf.MoveTowards(speed_horse, move.magnitude, speed_run * Time.deltaTime);
+			script_horse.rigidbody.velocity = script_horse.forward * speed_horse;
+			script_horse.position += script_horse.rigidbody.velocity * Time.deltaTime;
+			transform.position = script_horse.position;
+			transform.rotation = script_horse.rotation;
+			move = script_horse.rigidbody.velocity;
+		}else{
+			transform.position += move * Time.deltaTime;
+		};
 		rigidbody.velocity = move;
 		move = Vector3.zero;
 	}
@@ -70,9 +93,16 @@ public class sc_man_new : MonoBehaviour {
 			sp = speed_run;
 		};
 		move = Quaternion.Euler(0, _angle, 0) * Vector3.ClampMagnitude(_direction, 1) * sp;
+		if( horse ){
+			move = script_horse.forward * Mathf.Clamp01(_direction.magnitude) * sp * 2.5f;
+		};
 	}
 
 	public void RotateTo( float _angle ){
+		if( horse ){
+			script_horse.eulerAngles = new Vector3(0, Mathf.MoveTowardsAngle(script_horse.eulerAngles.y, _angle, speed_rotate / 4 * Time.deltaTime), 0);
+			return;
+		};
 		transform.eulerAngles = new Vector3(0, Mathf.MoveTowardsAngle(transform.eulerAngles.y, _angle, speed_rotate * Time.deltaTime), 0);
 	}
 
@@ -132,6 +162,9 @@ public class sc_man_new : MonoBehaviour {
 		CancelInvoke();
 		collider.enabled = false;
 		rigidbody.velocity = Vector3.zero;
+		if( horse ){
+			script_horse.rigidbody.velocity = Vector3.zero;
+		};
 		script_game.Death(transform.position);
 		script_game.units.Remove(transform);
 		if( team >= 0 ){
