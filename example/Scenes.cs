@@ -431,6 +431,16 @@ public static class Scenes
 		return army;
 	}
 
+	static Vector3[] Row(int count, float z)
+	{
+		Vector3[] points = new Vector3[count];
+		for (int i = 0; i < count; i++)
+		{
+			points[i] = new Vector3(i * 2 - count, 0, z);
+		}
+		return points;
+	}
+
 	public static BattleScene Battle()
 	{
 		Engine.NewScene();
@@ -477,6 +487,7 @@ public static class Scenes
 		s.player = Add<sc_player>(go);
 		Transform spawns = Obj("Spawns").transform;
 		s.fight = Add<sc_fight>(go, "spawn_player", Obj("Spawn player", spawns, new Vector3(0, 0, -30)).transform,
+			"points_sworder", Row(6, -10), "points_archer", Row(2, -14), "points_attack", Row(8, 10),
 			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
 		Set(s.game, "scrip_fight", s.fight);
 

@@ -4,10 +4,11 @@ using Xunit;
 
 public class BattleTests
 {
-	static BattleScene Start()
+	static BattleScene Start(bool castle = false)
 	{
 		PlayerPrefs.DeleteAll();
 		BattleScene s = Scenes.Battle();
+		s.fight.castle = castle;
 		Engine.Frame();
 		return s;
 	}
@@ -25,9 +26,10 @@ public class BattleTests
 	[Fact]
 	public void ArmiesStartAndComeBackAfterRestart()
 	{
-		BattleScene s = Start();
+		BattleScene s = Start(true);
 		for (int i = 0; i < 2; i++)
 		{
+			Engine.Run(2);
 			Assert.Equal(new[] { 9, 8 }, new[] { s.game.team_units[0]._transform.Count, s.game.team_units[1]._transform.Count });
 			Assert.Equal(17, s.game.units.Count);
 			Assert.Same(s.game.player, s.player.player);
@@ -35,13 +37,12 @@ public class BattleTests
 			{
 				sc_bot_new bot = t.GetComponent<sc_bot_new>();
 				Assert.Equal(t == s.game.player, bot == null);
-				Assert.True(t == s.game.player || bot.script_fight == s.fight);
+				Assert.True(t == s.game.player || bot.script_fight == s.fight && bot.castle && bot.tactic_defence);
 			}
-			s.fight.sworder_num = 3;
+			Assert.Equal(new[] { 6, 2, 8 }, new[] { s.fight.sworder_num, s.fight.archer_num, s.fight.attack_num });
 			s.game.Restart();
-			Engine.Run(4);
+			Engine.Run(2);
 		}
-		Assert.Equal(0, s.fight.sworder_num);
 		Assert.Empty(Engine.errors);
 	}
 
