@@ -55,6 +55,49 @@ public static class Program
 				+ "; dead " + s.game.death_units.Count + "; health bars on screen: " + Bars(Color.green) + " green, " + Bars(Color.red) + " red");
 		}
 		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
+		OldSoldiers(false);
+		OldSoldiers(true);
+	}
+
+	static int Sounds(string name)
+	{
+		return Engine.sounds.FindAll(c => c.name == name).Count;
+	}
+
+	static void OldSoldiers(bool siege)
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Battle(true);
+		List<sc_bot> bots = new List<sc_bot>();
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			if (go.GetComponent<sc_bot>())
+			{
+				bots.Add(go.GetComponent<sc_bot>());
+				Set(go.GetComponent<sc_bot>(), "script_fight", s.fight, "castle", siege, "tactic_defence", siege);
+			}
+		}
+		Engine.Frame();
+		Console.WriteLine(siege ? "siege: old soldiers A-C hold the walls for green, D-F (red) attack" : "old soldiers (sc_man with sc_bot): A-C green, D-F red, and the player");
+		for (int i = 1; i <= 24 && Living(s.game, 0) > 0 && Living(s.game, 1) > 0; i++)
+		{
+			if (siege && i == 5)
+			{
+				s.fight.can_attack = true;
+				Console.WriteLine("the gate falls (sc_fight.can_attack)");
+			}
+			Engine.Run(5);
+			string line = "t=" + Time.time.ToString("f0") + " s: living green " + Living(s.game, 0) + ", red " + Living(s.game, 1)
+				+ "; blows " + Sounds("attack") + ", blocked " + Sounds("hit shield") + ", arrows " + Sounds("shot bow") + " |";
+			foreach (sc_bot b in bots)
+			{
+				sc_man m = b.GetComponent<sc_man>();
+				line += " " + m.name[12] + (m.weapon_current.type == 1 ? " bow " : " ") + m.health + " hp"
+					+ (b.enemy ? " " + Vector3.Distance(m.transform.position, b.enemy.position).ToString("f0") + " m from foe" : " at " + m.transform.position.ToString("f0")) + (m.defence ? " shield up" : "") + ",";
+			}
+			Console.WriteLine(line);
+		}
+		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
 	}
 
 	static void Map()

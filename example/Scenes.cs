@@ -447,7 +447,32 @@ public static class Scenes
 		return points;
 	}
 
-	public static BattleScene Battle()
+	static GameObject Man(string name, Vector3 position)
+	{
+		GameObject go = Obj(name, null, position);
+		go.layer = 8;
+		Add<BoxCollider>(go, "center", new Vector3(0, 0.9f, 0), "size", new Vector3(0.6f, 1.8f, 0.6f));
+		Add<Rigidbody>(go);
+		return go;
+	}
+
+	static void OldSoldier(BattleScene s, int i)
+	{
+		int team = i / 3, type = i % 3 == 2 ? 2 : 1;
+		s.fight.team[team].unit.Clear();
+		GameObject go = Man("Old soldier " + (char)('A' + i), new Vector3(i % 3 * 3 - 3, 0, team * 40 - 20));
+		go.transform.eulerAngles = new Vector3(0, team * 180, 0);
+		List<ClassWeapon> weapon = new List<ClassWeapon> { new ClassWeapon { type = 0, info = s.info.objects[10] } };
+		if (type == 2)
+		{
+			weapon.Add(new ClassWeapon { type = 1, info = s.info.objects[11] });
+		}
+		ClassGlobalUnit unit = s.info.clan[team].units[type];
+		Add<sc_man>(go, "script_game", s.game, "script_info", s.info, "unit", unit, "health", unit.health, "team", team, "weapon", weapon, "defence_num", 50);
+		Add<sc_bot>(go);
+	}
+
+	public static BattleScene Battle(bool old_soldiers = false)
 	{
 		Engine.NewScene();
 		Random.seed = 1;
@@ -463,10 +488,8 @@ public static class Scenes
 		s.camera = Add<Camera>(cam);
 		Add<sc_camera2>(cam);
 
-		GameObject body = Prefab(Obj("Body"));
-		body.layer = 8;
-		Add<BoxCollider>(body, "center", new Vector3(0, 0.9f, 0), "size", new Vector3(0.6f, 1.8f, 0.6f));
-		Add<Rigidbody>(body);
+		GameObject body = Prefab(Man("Body", Vector3.zero));
+		Add<sc_man>(body);
 		ClassObject[] objects = Objects();
 		objects[100].objects[0] = body.transform;
 
@@ -496,6 +519,10 @@ public static class Scenes
 			"points_sworder", Row(6, -10), "points_archer", Row(2, -14), "points_attack", Row(8, 10),
 			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
 		Set(s.game, "scrip_fight", s.fight);
+		for (int i = 0; old_soldiers && i < 6; i++)
+		{
+			OldSoldier(s, i);
+		}
 
 		Engine.EndLoad();
 		return s;

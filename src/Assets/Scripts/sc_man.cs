@@ -9,15 +9,40 @@ public class sc_man : sc_man_new {
 	public int defence_num;
 	public bool kick;
 
+	void Update(){
+		if( death ){
+			enabled = false;
+			sc_bot bot = GetComponent<sc_bot>();
+			if( bot ){
+				bot.enabled = false;
+				bot.CancelInvoke();
+			};
+			return;
+		};
+		can_attack = IsInvoking("Blow");
+		kick = can_attack || IsInvoking("Shot");
+	}
+
 	public void WeaponSelect( int _weapon ){
+		weapon_current = weapon[_weapon];
+		script_game.WeaponSelect(transform.position);
 	}
 
 	public void Defence( bool _defence ){
+		defence = _defence;
+		if( _defence ){
+			Shield(0);
+		}else{
+			Shield(-1);
+		};
 	}
 
 	public void Attack(){
+		Defence(false);
+		Kick();
 	}
 
 	public void Run( Vector3 _direction, float _angle ){
+		Run(_direction, _angle, runing);
 	}
 }

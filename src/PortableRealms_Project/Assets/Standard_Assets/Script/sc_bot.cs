@@ -170,7 +170,7 @@ public class sc_bot : MonoBehaviour {
                             int num = Random.Range(0, 100);
                             defence = true;
                             if (num <= script_man.defence_num) {
-                                script_man.Defence(false);
+                                script_man.Defence(true);
                                 can_attack = true;
                             }
                         }
@@ -245,11 +245,13 @@ public class sc_bot : MonoBehaviour {
         Invoke("FindTargetPosition", Random.Range(5f, 10f));
         if ((tactic_defence || script_game.team_units[team_enemy]._transform.Count > 0) && !other_doing) {
             //Выбирает одного из вражеских юнитов для перемещения к нему
-            if (!tactic_defence && !enemy_target2) {
+            if (!tactic_defence && !(enemy_target2 && script_man_enemy.enabled)) {
                 enemy_target2 = script_game.team_units[team_enemy]._transform[Random.Range(0, script_game.team_units[team_enemy]._transform.Count)];
+                script_man_enemy = enemy_target2.GetComponent<sc_man>();
             }
             if (enemy_target2) {
                 target_position = enemy_target2.position;
+                enemy = enemy_target2;
             }
             //If for NavMeshAgent or not
             if (script_game.navmesh) {
