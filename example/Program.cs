@@ -55,6 +55,61 @@ public static class Program
 				+ "; dead " + s.game.death_units.Count + "; health bars on screen: " + Bars(Color.green) + " green, " + Bars(Color.red) + " red");
 		}
 		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
+		Range();
+	}
+
+	static string Health(sc_game game, int team)
+	{
+		string text = "";
+		foreach (Transform t in game.team_units[team]._transform)
+		{
+			text += t.GetComponent<sc_man_new>().health + " ";
+		}
+		return text;
+	}
+
+	static string Engines(sc_game game)
+	{
+		string text = "";
+		foreach (Transform t in game.siege)
+		{
+			sc_siege e = t.GetComponent<sc_siege>();
+			text += t.name + " (health " + e.health + (e.dinamic ? ", dynamic" : "") + (e.tower ? ", archers ignore it" : "") + ") ";
+		}
+		return text;
+	}
+
+	static void Range()
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Range();
+		Engine.Frame();
+		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
+		Transform target = GameObject.Find("Target").transform;
+		Console.WriteLine("range: the player (a bow) stands " + Vector3.Distance(man.transform.position, target.position) + " m before a practice target");
+		for (int i = 1; i <= 3; i++)
+		{
+			man.target_position = s.game.CalcArrow(man.transform.position, target.position);
+			man.Kick();
+			int hits = Engine.sounds.FindAll(c => c.name == "arrow hit target").Count;
+			Engine.Run(1.5f);
+			string points = s.game.help_text[s.game.help_text.Count - 1];
+			Console.WriteLine("shot " + i + ": " + (Engine.sounds.FindAll(c => c.name == "arrow hit target").Count > hits
+				? "the target is hit (sound), the screen shows " + (Find(points, "label") != null ? points + " points" : "no points") : "missed the target"));
+		}
+		Transform tower = GameObject.Find("Tower(Clone)").transform;
+		Console.WriteLine("castle tower at " + tower.position + ": body " + tower.renderer.material.name + ", roof '" + tower.FindChild("Roof 1").name + "' "
+			+ (tower.FindChild("Roof 1").gameObject.activeSelf ? "on" : "off") + " in " + tower.FindChild("Roof 1").renderer.material.name + ", team " + tower.GetComponent<sc_tower>().team);
+		Console.WriteLine("siege engines: " + Engines(s.game));
+		for (int i = 1; i <= 6; i++)
+		{
+			Engine.Run(2);
+			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: red archers' health " + Health(s.game, 1) + "; siege engines: " + Engines(s.game)
+				+ "; bow shots heard: " + Engine.sounds.FindAll(c => c.name == "shot bow").Count);
+		}
+		s.game.Restart();
+		Engine.Run(2);
+		Console.WriteLine("after restart: siege engines: " + Engines(s.game));
 	}
 
 	static void Map()

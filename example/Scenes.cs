@@ -500,4 +500,63 @@ public static class Scenes
 		Engine.EndLoad();
 		return s;
 	}
+
+	static Material[] Materials(params string[] names)
+	{
+		Material[] m = new Material[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			m[i] = new Material { name = names[i] };
+		}
+		return m;
+	}
+
+	static MeshRenderer Roof(Transform parent)
+	{
+		GameObject roof = Obj("Roof 1", parent);
+		roof.SetActive(false);
+		return Add<MeshRenderer>(roof);
+	}
+
+	public static sc_castle Castle(BattleScene s, int type_castle, Vector3 position, params Vector3[] points)
+	{
+		Transform t = Obj("Castle", null, position).transform;
+		GameObject tower = Prefab(Obj("Tower"));
+		MeshRenderer roof = Roof(tower.transform);
+		Add<sc_tower>(tower, "body_mesh", Add<MeshRenderer>(tower), "roof", new Transform[] { null, roof.transform }, "roof_mesh", new MeshRenderer[] { null, roof });
+		Transform[] tower_point = new Transform[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			tower_point[i] = Obj("Tower point " + i, t, position + points[i]).transform;
+		}
+		roof = Roof(t);
+		return Add<sc_castle>(t.gameObject, "type_castle", type_castle, "tower", 1, "towers", new Transform[] { null, tower.transform }, "tower_point", tower_point,
+			"castle_mesh", Add<MeshRenderer>(Obj("Walls", t)), "roof_mesh", new MeshRenderer[] { null, roof }, "roof", new Transform[] { null, roof.transform },
+			"type", new ClassCastleType[] { new ClassCastleType { name = "Fort" }, new ClassCastleType { name = "Stone castle", tex_body = 1, tex_roof = 1, roof = 1 } },
+			"mat_body", Materials("wood", "stone"), "mat_roof", Materials("straw", "slate"), "script_fight", s.fight);
+	}
+
+	static sc_siege SiegeEngine(string name, Vector3 position, int team, bool tower, bool dinamic)
+	{
+		GameObject go = Obj(name, null, position);
+		Add<BoxCollider>(go, "center", new Vector3(0, 1.5f, 0), "size", new Vector3(3, 3, 3));
+		return Add<sc_siege>(go, "team", team, "tower", tower, "dinamic", dinamic);
+	}
+
+	public static BattleScene Range()
+	{
+		BattleScene s = Battle();
+		Engine.BeginLoad();
+		s.info.clan[0].units[0].armor[3] = Slot(11);
+		Set(s.fight, "team", new ClassFightTeam[] { Army(s.fight.spawn_player.parent, 0, 0, -20, 0), Army(s.fight.spawn_player.parent, 1, 1, 60, 180, 2, 2) });
+		GameObject target = Obj("Target", null, new Vector3(0, 0, -10));
+		Add<BoxCollider>(target, "center", new Vector3(0, 1.5f, 0), "size", new Vector3(1.6f, 1.6f, 0.2f));
+		Obj("point", target.transform, new Vector3(0, 1.5f, -10.1f));
+		Castle(s, 1, new Vector3(25, 0, 60), new Vector3(0, 0, -15));
+		SiegeEngine("Catapult", new Vector3(15, 0, 0), 0, false, false);
+		SiegeEngine("Siege tower", new Vector3(-15, 0, 5), 0, true, false);
+		SiegeEngine("Ram", new Vector3(-80, 0, -60), 0, false, true);
+		Engine.EndLoad();
+		return s;
+	}
 }

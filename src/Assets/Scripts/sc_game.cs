@@ -392,7 +392,7 @@ public class sc_game : MonoBehaviour {
 	}
 
 	public void HitTarget( Transform _man, Transform _bullet, Transform _hit ){
-		if( _man.GetComponent<sc_man>().player ){
+		if( _man.GetComponent<sc_man_new>().player ){
 			Transform hit = _hit.FindChild("point");
 			float dist = Vector3.Distance(_man.position, _hit.position);
 			if( hit ){
