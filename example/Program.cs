@@ -1,6 +1,7 @@
 // Starts the game's scenes the way the Unity player would, plays the user's input and prints what the screen shows.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static Host;
 
@@ -16,6 +17,10 @@ public static class Program
 		if (scene == null || scene == "battle")
 		{
 			Battle();
+		}
+		if (scene == null || scene == "siege")
+		{
+			Siege();
 		}
 	}
 
@@ -110,6 +115,69 @@ public static class Program
 		s.game.Restart();
 		Engine.Run(2);
 		Console.WriteLine("after restart: siege engines: " + Engines(s.game));
+	}
+
+	static string Posts(BattleScene s, int team)
+	{
+		int posts = 0, holding = 0, living = 0;
+		float x = 0;
+		foreach (Transform t in s.game.team_units[team]._transform)
+		{
+			sc_bot_new bot = t.GetComponent<sc_bot_new>();
+			if (bot)
+			{
+				Vector3[] points = team == s.fight.tactic_team ? s.fight.points_sworder.Concat(s.fight.points_archer).ToArray() : s.fight.points_attack;
+				posts += points.Any(p => Vector3.Distance(p, t.position) < 1.5f) && Mathf.Abs(Mathf.DeltaAngle(t.eulerAngles.y, team == s.fight.tactic_team ? -90 : 90)) < 6 ? 1 : 0;
+				holding += bot.tactic_defence ? 1 : 0;
+				living++;
+				x += t.position.x;
+			}
+		}
+		return living + " men, " + posts + " at their posts facing " + (team == s.fight.tactic_team ? "-90" : "90") + ", " + holding + " holding, mean x " + (x / Mathf.Max(living, 1)).ToString("f0");
+	}
+
+	static void Siege()
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Siege();
+		Engine.Frame();
+		Transform castle = GameObject.Find("Castle").transform;
+		Console.WriteLine("siege: the castle takes type " + GameObject.Find("FightInfo").GetComponent<sc_fight_info>().type_castle + " from FightInfo: walls "
+			+ castle.FindChild("Walls").renderer.material.name + ", roof " + (castle.FindChild("Roof 1").gameObject.activeSelf ? "on" : "off"));
+		foreach (GameObject g in Engine.SceneObjects().Where(g => g.GetComponent<sc_tower>()))
+		{
+			Console.WriteLine("tower at " + g.transform.position + ": body " + g.transform.renderer.material.name + ", roof " + (g.transform.FindChild("Roof 1").gameObject.activeSelf ? "on" : "off")
+				+ ", team " + g.GetComponent<sc_tower>().team);
+		}
+		Engine.Run(30);
+		Console.WriteLine("t=30 s, can_attack " + s.fight.can_attack + ": defenders " + Posts(s, 1) + "; attackers " + Posts(s, 0));
+		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
+		while (man.transform.position.x < -3)
+		{
+			man.Run(Vector3.forward, 90, true);
+			Engine.Frame();
+		}
+		Console.WriteLine("t=" + Time.time.ToString("f0") + " s: the player reaches the gate, health " + man.health);
+		sc_gate gate = GameObject.Find("Gate").GetComponent<sc_gate>();
+		while (gate)
+		{
+			man.Kick();
+			Engine.Run(1.1f);
+			ScreenItem bar = Engine.screen.Find(i => i.text == "health" && i.color == Color.blue);
+			Console.WriteLine("blow: " + (gate ? "gate health " + gate.health + ", bar " + bar.rect.width.ToString("f0") + " px of " + Find("health back").rect.width + ", leaves pushed at "
+				+ gate.gate_0.rigidbody.velocity.magnitude.ToString("f0") + " m/s" : "the gate breaks: " + string.Join(", ", Engine.sounds.ConvertAll(c => c.name).FindAll(n => n.StartsWith("gate")))
+				+ ", broken model " + (GameObject.Find("Broken gate") ? "shown" : "absent") + ", blocker " + (GameObject.Find("Blocker") ? "on" : "off") + ", can_attack " + s.fight.can_attack));
+		}
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.Run(5);
+			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: attackers " + Posts(s, 0) + "; defenders " + Posts(s, 1) + "; dead " + s.game.death_units.Count + " (the player's health " + man.health + ")"
+				+ "; broken gate " + (GameObject.Find("Broken gate") ? "lies" : "gone"));
+		}
+		s.game.DestroyShield(GameObject.Find("Shield").transform);
+		Engine.Frame();
+		Console.WriteLine("a shield is smashed: sound " + Engine.sounds.Exists(c => c.name == "destroy shield") + ", shield " + (GameObject.Find("Shield") ? "stays" : "gone")
+			+ ", its model " + (GameObject.Find("default") ? "stays" : "broken apart"));
 	}
 
 	static void Map()

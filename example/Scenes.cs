@@ -559,4 +559,49 @@ public static class Scenes
 		Engine.EndLoad();
 		return s;
 	}
+
+	static Vector3[] Column(int count, float x)
+	{
+		Vector3[] points = new Vector3[count];
+		for (int i = 0; i < count; i++)
+		{
+			points[i] = new Vector3(x, 0, i * 2 - count);
+		}
+		return points;
+	}
+
+	public static BattleScene Siege()
+	{
+		BattleScene s = Battle();
+		Engine.BeginLoad();
+		Add<sc_fight_info>(Obj("FightInfo"), "type_castle", 0, "tower", new int[] { 1, 0, 1, 0 });
+		Add<Exploder.ExploderObject>(Obj("Exploder"));
+		Set(s.fight, "castle", true, "tactic_team", 1, "points_sworder", Column(6, 15), "points_archer", new Vector3[] { new Vector3(3, 0, -6), new Vector3(3, 0, 6) },
+			"points_attack", Column(8, -70));
+		s.fight.spawn_player.position = new Vector3(-60, 0, 0);
+		s.fight.spawn_player.eulerAngles = new Vector3(0, 90, 0);
+		s.camera.transform.position = new Vector3(-40, 12, 0);
+		for (int i = 0; i < 4; i++)
+		{
+			s.fight.team[0].spawn[i].position = new Vector3(-80, 0, i * 3 - 4.5f);
+			s.fight.team[1].spawn[i].position = new Vector3(25, 0, i * 3 - 4.5f);
+		}
+		Castle(s, 1, new Vector3(10, 0, 0), new Vector3(-10, 0, -15), new Vector3(-10, 0, 15), new Vector3(10, 0, -15), new Vector3(10, 0, 15));
+
+		GameObject gate = Obj("Gate");
+		gate.layer = 8;
+		Add<BoxCollider>(gate, "center", new Vector3(0, 2, 0), "size", new Vector3(1, 4, 4));
+		Transform model = Obj("Gate model", gate.transform).transform;
+		GameObject broken = Obj("Broken gate", gate.transform);
+		broken.SetActive(false);
+		Add<AudioSource>(broken, "clip", new AudioClip { name = "gate crush" });
+		Set(s.game, "gate", Add<sc_gate>(gate, "gate", model, "gate_destoy", broken.transform, "stop_ob", Obj("Blocker", gate.transform).transform, "health", 100,
+			"gate_0", Add<Rigidbody>(Obj("Leaf 0", model, new Vector3(0, 0, -1)), "mass", 500f).transform, "gate_1", Add<Rigidbody>(Obj("Leaf 1", model, new Vector3(0, 0, 1)), "mass", 500f).transform,
+			"textures", s.game.textures, "script_game", s.game, "script_fight", s.fight).transform);
+
+		Transform shield = Obj("Shield", null, new Vector3(-5, 0, 3)).transform;
+		Obj("default", Obj("root", Obj("root", shield).transform).transform);
+		Engine.EndLoad();
+		return s;
+	}
 }

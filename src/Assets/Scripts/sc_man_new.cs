@@ -135,6 +135,8 @@ public class sc_man_new : MonoBehaviour {
 			sc_man_new man = hit.transform.root.GetComponent<sc_man_new>();
 			if( man && man.team != team ){
 				man.Damage(unit.power + (int)weapon_current.info.info[0], transform.position);
+			}else if( hit.transform.GetComponent<sc_gate>() ){
+				hit.transform.GetComponent<sc_gate>().Damage(unit.power + (int)weapon_current.info.info[0], dir.normalized);
 			};
 		};
 	}
