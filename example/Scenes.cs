@@ -527,4 +527,108 @@ public static class Scenes
 		Engine.EndLoad();
 		return s;
 	}
+
+	static Material[] Materials(params string[] names)
+	{
+		Material[] m = new Material[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			m[i] = new Material { name = names[i] };
+		}
+		return m;
+	}
+
+	static MeshRenderer Roof(Transform parent)
+	{
+		GameObject roof = Obj("Roof 1", parent);
+		roof.SetActive(false);
+		return Add<MeshRenderer>(roof);
+	}
+
+	public static sc_castle Castle(BattleScene s, int type_castle, Vector3 position, params Vector3[] points)
+	{
+		Transform t = Obj("Castle", null, position).transform;
+		GameObject tower = Prefab(Obj("Tower"));
+		MeshRenderer roof = Roof(tower.transform);
+		Add<sc_tower>(tower, "body_mesh", Add<MeshRenderer>(tower), "roof", new Transform[] { null, roof.transform }, "roof_mesh", new MeshRenderer[] { null, roof });
+		Transform[] tower_point = new Transform[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			tower_point[i] = Obj("Tower point " + i, t, position + points[i]).transform;
+		}
+		roof = Roof(t);
+		return Add<sc_castle>(t.gameObject, "type_castle", type_castle, "tower", 1, "towers", new Transform[] { null, tower.transform }, "tower_point", tower_point,
+			"castle_mesh", Add<MeshRenderer>(Obj("Walls", t)), "roof_mesh", new MeshRenderer[] { null, roof }, "roof", new Transform[] { null, roof.transform },
+			"type", new ClassCastleType[] { new ClassCastleType { name = "Fort" }, new ClassCastleType { name = "Stone castle", tex_body = 1, tex_roof = 1, roof = 1 } },
+			"mat_body", Materials("wood", "stone"), "mat_roof", Materials("straw", "slate"), "script_fight", s.fight);
+	}
+
+	static sc_siege SiegeEngine(string name, Vector3 position, int team, bool tower, bool dinamic)
+	{
+		GameObject go = Obj(name, null, position);
+		Add<BoxCollider>(go, "center", new Vector3(0, 1.5f, 0), "size", new Vector3(3, 3, 3));
+		return Add<sc_siege>(go, "team", team, "tower", tower, "dinamic", dinamic);
+	}
+
+	public static BattleScene Range()
+	{
+		BattleScene s = Battle();
+		Engine.BeginLoad();
+		s.info.clan[0].units[0].armor[3] = Slot(11);
+		Set(s.fight, "team", new ClassFightTeam[] { Army(s.fight.spawn_player.parent, 0, 0, -20, 0), Army(s.fight.spawn_player.parent, 1, 1, 60, 180, 2, 2) });
+		GameObject target = Obj("Target", null, new Vector3(0, 0, -10));
+		Add<BoxCollider>(target, "center", new Vector3(0, 1.5f, 0), "size", new Vector3(1.6f, 1.6f, 0.2f));
+		Obj("point", target.transform, new Vector3(0, 1.5f, -10.1f));
+		Castle(s, 1, new Vector3(25, 0, 60), new Vector3(0, 0, -15));
+		SiegeEngine("Catapult", new Vector3(15, 0, 0), 0, false, false);
+		SiegeEngine("Siege tower", new Vector3(-15, 0, 5), 0, true, false);
+		SiegeEngine("Ram", new Vector3(-80, 0, -60), 0, false, true);
+		Engine.EndLoad();
+		return s;
+	}
+
+	static Vector3[] Column(int count, float x)
+	{
+		Vector3[] points = new Vector3[count];
+		for (int i = 0; i < count; i++)
+		{
+			points[i] = new Vector3(x, 0, i * 2 - count);
+		}
+		return points;
+	}
+
+	public static BattleScene Siege()
+	{
+		BattleScene s = Battle();
+		Engine.BeginLoad();
+		Add<sc_fight_info>(Obj("FightInfo"), "type_castle", 0, "tower", new int[] { 1, 0, 1, 0 });
+		Add<Exploder.ExploderObject>(Obj("Exploder"));
+		Set(s.fight, "castle", true, "tactic_team", 1, "points_sworder", Column(6, 15), "points_archer", new Vector3[] { new Vector3(3, 0, -6), new Vector3(3, 0, 6) },
+			"points_attack", Column(8, -70));
+		s.fight.spawn_player.position = new Vector3(-60, 0, 0);
+		s.fight.spawn_player.eulerAngles = new Vector3(0, 90, 0);
+		s.camera.transform.position = new Vector3(-40, 12, 0);
+		for (int i = 0; i < 4; i++)
+		{
+			s.fight.team[0].spawn[i].position = new Vector3(-80, 0, i * 3 - 4.5f);
+			s.fight.team[1].spawn[i].position = new Vector3(25, 0, i * 3 - 4.5f);
+		}
+		Castle(s, 1, new Vector3(10, 0, 0), new Vector3(-10, 0, -15), new Vector3(-10, 0, 15), new Vector3(10, 0, -15), new Vector3(10, 0, 15));
+
+		GameObject gate = Obj("Gate");
+		gate.layer = 8;
+		Add<BoxCollider>(gate, "center", new Vector3(0, 2, 0), "size", new Vector3(1, 4, 4));
+		Transform model = Obj("Gate model", gate.transform).transform;
+		GameObject broken = Obj("Broken gate", gate.transform);
+		broken.SetActive(false);
+		Add<AudioSource>(broken, "clip", new AudioClip { name = "gate crush" });
+		Set(s.game, "gate", Add<sc_gate>(gate, "gate", model, "gate_destoy", broken.transform, "stop_ob", Obj("Blocker", gate.transform).transform, "health", 100,
+			"gate_0", Add<Rigidbody>(Obj("Leaf 0", model, new Vector3(0, 0, -1)), "mass", 500f).transform, "gate_1", Add<Rigidbody>(Obj("Leaf 1", model, new Vector3(0, 0, 1)), "mass", 500f).transform,
+			"textures", s.game.textures, "script_game", s.game, "script_fight", s.fight).transform);
+
+		Transform shield = Obj("Shield", null, new Vector3(-5, 0, 3)).transform;
+		Obj("default", Obj("root", Obj("root", shield).transform).transform);
+		Engine.EndLoad();
+		return s;
+	}
 }
