@@ -55,6 +55,67 @@ public static class Program
 				+ "; dead " + s.game.death_units.Count + "; health bars on screen: " + Bars(Color.green) + " green, " + Bars(Color.red) + " red");
 		}
 		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
+		Soldier();
+	}
+
+	static string Soldier(sc_man_new me, BattleScene s)
+	{
+		return "health " + me.health + ", stamina " + s.player.stamina + ", experience " + s.info.experience + ", level " + s.info.clan[0].units[0].level
+			+ ", inventory [" + string.Join(", ", s.info.inventory) + "], red living " + Living(s.game, 1);
+	}
+
+	static void Soldier()
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("save", 1);
+		PlayerPrefs.SetInt("power", 100);
+		PlayerPrefs.SetInt("armor3", 10);
+		PlayerPrefs.SetInt("stamina", 3);
+		BattleScene s = Scenes.Battle();
+		Engine.Frame();
+		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
+		Console.WriteLine("a new battle, the player's soldier: " + Soldier(me, s) + "; camera " + s.camera.transform.position + " behind the body " + me.transform.position);
+		for (int clicks = 0; !me.death && Living(s.game, 1) > 0 && Time.time < 200;)
+		{
+			Transform foe = null;
+			foreach (Transform t in s.game.team_units[1]._transform)
+			{
+				foe = !foe || Vector3.Distance(t.position, me.transform.position) < Vector3.Distance(foe.position, me.transform.position) ? t : foe;
+			}
+			Vector3 to = foe.position - me.transform.position;
+			Input.SetAxis("Mouse X", Mathf.DeltaAngle(s.camera.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y) / 3f);
+			Input.SetAxis("Vertical", to.magnitude > 2f ? 1f : 0.01f);
+			Engine.Frame();
+			Input.SetAxis("Mouse X", 0);
+			if (clicks < 5 && to.magnitude <= 2.2f && Mathf.Abs(Mathf.DeltaAngle(me.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y)) < 5f)
+			{
+				Input.SetAxis("Vertical", 0);
+				Input.PressKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
+				Engine.Run(clicks > 0 ? 1.1f : 5f);
+				Input.ReleaseKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
+				Console.WriteLine("t=" + Time.time.ToString("f1") + (clicks++ > 0 ? " left click " + (clicks - 1) : " 5 s behind the shield (right button), blows on it " + Engine.sounds.FindAll(c => c.name == "hit shield").Count)
+					+ ", a red man " + to.magnitude.ToString("f1") + " m ahead: " + Soldier(me, s)
+					+ (Engine.screen.Exists(i => i.text.StartsWith("+ ")) ? "; help shows \"" + Engine.screen.Find(i => i.text.StartsWith("+ ")).text + "\"" : ""));
+			}
+		}
+		Input.SetAxis("Vertical", 0);
+		Engine.Frame();
+		Print("the player falls");
+		Console.WriteLine("input object on " + s.game.input.gameObject.activeSelf);
+		Press("Restart");
+		Console.WriteLine("field after restart: units " + s.game.units.Count + ", dead " + s.game.death_units.Count);
+		Engine.Run(4);
+		Console.WriteLine("4 s later: green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + ", the player's body " + (s.player.player ? "back" : "gone") + ", game over shown " + s.game.lab_gameover.enabled);
+		s.windows.ActivateWindow(true, 0, 0, false, false);
+		Engine.Frame();
+		Console.WriteLine("window 0 open: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
+			+ ", sc_player on " + s.player.enabled);
+		s.windows.ActivateWindow(false, 0, 0, false, false);
+		Engine.Frame();
+		Console.WriteLine("window 0 closed: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
+			+ ", sc_player on " + s.player.enabled);
+		Press("Exit");
+		Console.WriteLine("Exit: level asked " + Application.requestedLevel + "; script errors: " + string.Join("; ", Engine.errors));
 	}
 
 	static void Map()

@@ -20,6 +20,8 @@ public class BattleScene
 	public sc_fight fight;
 	public sc_player player;
 	public Camera camera;
+	public windows windows;
+	public AudioSource weather;
 }
 
 public static class Scenes
@@ -447,7 +449,7 @@ public static class Scenes
 		return points;
 	}
 
-	public static BattleScene Battle()
+	static BattleScene Field(List<ClassClan> clans)
 	{
 		Engine.NewScene();
 		Random.seed = 1;
@@ -461,7 +463,6 @@ public static class Scenes
 		cam.tag = "MainCamera";
 		cam.transform.eulerAngles = new Vector3(20, 0, 0);
 		s.camera = Add<Camera>(cam);
-		Add<sc_camera2>(cam);
 
 		GameObject body = Prefab(Obj("Body"));
 		body.layer = 8;
@@ -470,8 +471,9 @@ public static class Scenes
 		ClassObject[] objects = Objects();
 		objects[100].objects[0] = body.transform;
 
-		s.info = Add<sc_info>(Obj("Info"), "language", Language().transform, "clans", new int[] { 1, 2 }, "all_clans", new int[] { 0, 1, 2 },
-			"clan", Clans(), "objects", objects);
+		sc_language language = Language();
+		s.info = Add<sc_info>(Obj("Info"), "language", language.transform, "clans", new int[] { 1, 2 }, "all_clans", new int[] { 0, 1, 2 },
+			"clan", clans, "objects", objects);
 
 		Transform[] arrows = new Transform[3];
 		for (int i = 0; i < arrows.Length; i++)
@@ -481,6 +483,18 @@ public static class Scenes
 
 		GameObject go = Obj("Game");
 		Widget<gui_label>(go.transform, "death_effect", 0, 0, 1024, 768, "alpha", 0f);
+		gui_label gameover = Label(go.transform, "Game over", 400, 300);
+		gameover.text = "Game over";
+		gameover.enabled = false;
+		GameObject weather = Obj("Weather");
+		s.weather = Add<AudioSource>(weather, "clip", new AudioClip { name = "rain" }, "loop", true);
+		GameObject wins = Obj("Windows");
+		Transform[] window = new Transform[18];
+		for (int i = 0; i < window.Length; i++)
+		{
+			window[i] = Obj("Window " + i, wins.transform).transform;
+			window[i].gameObject.SetActive(false);
+		}
 		s.game = Add<sc_game>(go, "team_units", new ClassTransformList[] { new ClassTransformList(), new ClassTransformList(), new ClassTransformList() },
 			"team_siege", new ClassTransformList[] { new ClassTransformList(), new ClassTransformList(), new ClassTransformList() },
 			"sound_man_attack", Sound("attack"), "sound_man_death", Sound("death"), "sound_hit_shield", Sound("hit shield"),
@@ -489,10 +503,22 @@ public static class Scenes
 			"grass", new Transform[0], "trees", new Transform[0], "interior", new Transform[0], "other_objects", new Transform[0],
 			"textures", new Texture2D[] { new Texture2D { name = "health back" }, new Texture2D { name = "health" } },
 			"script_info", s.info, "_camera", cam.transform, "input", Obj("Input").transform,
-			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "health_distance", 60, "gui_style_0", new GUIStyle());
-		s.player = Add<sc_player>(go);
+			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "health_distance", 60, "gui_style_0", new GUIStyle(),
+			"lab_gameover", gameover, "but_exit", Widget<gui_button>(go.transform, "Exit", 900, 10, 100, 30, "text", "Exit"),
+			"script_weather", Add<sc_weather>(weather), "script_windows", s.windows = Add<windows>(wins, "window", window, "language", language, "script_info", s.info));
+		Set(s.windows, "script_game", s.game);
+		Add<sc_camera2>(cam, "script_game", s.game);
+		gui_button restart = Widget<gui_button>(go.transform, "Restart", 400, 340, 160, 30, "text", "Restart");
+		restart.enabled = false;
+		s.player = Add<sc_player>(go, "script_info", s.info, "but_restart", restart);
+		return s;
+	}
+
+	public static BattleScene Battle()
+	{
+		BattleScene s = Field(Clans());
 		Transform spawns = Obj("Spawns").transform;
-		s.fight = Add<sc_fight>(go, "spawn_player", Obj("Spawn player", spawns, new Vector3(0, 0, -30)).transform,
+		s.fight = Add<sc_fight>(s.game.gameObject, "spawn_player", Obj("Spawn player", spawns, new Vector3(0, 0, -30)).transform,
 			"points_sworder", Row(6, -10), "points_archer", Row(2, -14), "points_attack", Row(8, 10),
 			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
 		Set(s.game, "scrip_fight", s.fight);

@@ -135,6 +135,10 @@ public class sc_man_new : MonoBehaviour {
 			sc_man_new man = hit.transform.root.GetComponent<sc_man_new>();
 			if( man && man.team != team ){
 				man.Damage(unit.power + (int)weapon_current.info.info[0], transform.position);
+				if( player && man.death ){
+					script_game.AddExperience(man.level * 10);
+					script_game.AddToInventoryDeath(System.Array.IndexOf(script_info.objects, man.weapon_current.info));
+				};
 			};
 		};
 	}

@@ -1,0 +1,128 @@
+using UnityEngine;
+using Xunit;
+using static Host;
+
+public class PlayerTests
+{
+	static BattleScene Start(out sc_man_new me, out sc_man_new foe)
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("stamina", 2);
+		BattleScene s = Scenes.Battle();
+		Engine.Frame();
+		s.game.pause = true;
+		me = s.game.player.GetComponent<sc_man_new>();
+		foe = s.game.team_units[1]._transform[0].GetComponent<sc_man_new>();
+		foe.transform.position = me.transform.position + new Vector3(0, 0, 2);
+		return s;
+	}
+
+	static void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Run(1.1f);
+		Input.ReleaseKey(key);
+	}
+
+	[Fact]
+	public void SoldierMovesStrikesWhileStaminaLastsAndShields()
+	{
+		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
+		for (int i = 0; i < 3; i++)
+		{
+			Key(KeyCode.Mouse0);
+		}
+		s.player.AddStamina(-5);
+		Assert.Equal(new[] { 80, 0, 0 }, new[] { foe.health, s.player.stamina, PlayerPrefs.GetInt("stamina") });
+		Input.PressKey(KeyCode.Mouse1);
+		Input.SetAxis("Mouse X", 30);
+		Engine.Frame();
+		me.Damage(50, foe.transform.position);
+		Input.SetAxis("Mouse X", 0);
+		Input.SetAxis("Vertical", 1);
+		Engine.Run(1);
+		Transform cam = s.camera.transform;
+		Assert.True(me.health == 100 && me.transform.position.x > 4 && Mathf.Abs(me.transform.position.z + 30) < 0.1f && Mathf.Abs(me.transform.eulerAngles.y - 90) < 1);
+		Assert.True(Vector3.Distance(cam.position, me.transform.position + new Vector3(0, 2, 0) - cam.forward * 4) < 0.5f);
+		cam.GetComponent<sc_camera2>().enabled = false;
+		Vector3 at = cam.position;
+		Engine.Run(0.5f);
+		Assert.Equal(at, cam.position);
+	}
+
+	[Fact]
+	public void KillsAndTargetHitsGiveExperienceAndLevels()
+	{
+		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
+		foe.health = 5;
+		Key(KeyCode.Mouse0);
+		Transform target = Obj("Target", null, new Vector3(0, 0, -10)).transform, bullet = Obj("Arrow", null, target.position).transform;
+		Obj("point", target, target.position);
+		s.game.HitTarget(foe.transform, bullet, target);
+		s.game.HitTarget(me.transform, bullet, target);
+		Assert.Equal("10", s.game.help_text[s.game.help_text.Count - 1]);
+		ClassGlobalUnit u = s.info.clan[0].units[0];
+		s.player.AddExperience(90);
+		Assert.Equal(new[] { 2, 110, 6, 6, 10, 120, 18 }, new[] { u.level, u.health, u.power, u.accuracy, s.info.experience, s.info.experience_max, PlayerPrefs.GetInt("score") });
+		u.level = 25;
+		s.player.AddExperience(500);
+		Assert.Equal(new[] { 25, 10 }, new[] { u.level, s.info.experience });
+	}
+
+	[Fact]
+	public void DeathGameOverRestartAndExit()
+	{
+		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
+		me.Damage(1000, foe.transform.position);
+		Engine.Frame();
+		Assert.True(Shows("Game over") && !s.game.input.gameObject.activeSelf);
+		Press("Restart");
+		Assert.Null(s.player.player);
+		Engine.Run(4);
+		Assert.Equal(new[] { 9, 8 }, new[] { s.game.team_units[0]._transform.Count, s.game.team_units[1]._transform.Count });
+		Assert.True(s.player.player && !me && s.game.input.gameObject.activeSelf && !Shows("Game over"));
+		Press("Exit");
+		Assert.Equal("Loading", Application.requestedLevel);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void WindowPausesAndClosingResumes()
+	{
+		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
+		System.Func<bool[]> state = () => new[] { s.windows.window[3].gameObject.activeSelf, Time.timeScale == 0, s.weather.mute, !s.camera.gameObject.activeSelf,
+			!me.gameObject.activeSelf, !s.player.enabled, !s.camera.GetComponent<sc_camera2>().enabled, !s.game.input.gameObject.activeSelf };
+		for (int i = 0; i < 2; i++)
+		{
+			s.windows.ActivateWindow(true, 3, 0, i == 1, i == 1);
+			Assert.Equal(new[] { true, true, i == 0, i == 0, i == 0, true, true, true }, state());
+			s.windows.ActivateWindow(false, 3, 0, false, false);
+			Assert.Equal(new bool[8], state());
+		}
+	}
+
+	[Fact]
+	public void LootHelpNewBodyAndSave()
+	{
+		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
+		for (int i = 0; i < 30; i++)
+		{
+			s.game.AddToInventoryDeath(0);
+			s.game.AddToInventoryDeath(10);
+		}
+		int n = s.info.inventory.Count;
+		Assert.True(n > 3 && n < 18 && s.info.inventory.TrueForAll(o => o == 10) && s.game.help_text.Count == n);
+		s.game.pause = false;
+		Engine.Run(3.1f);
+		s.info.max_inventory = n;
+		s.game.AddToInventory(new[] { 11 });
+		Assert.True(Shows("+ Sword") && s.info.inventory.Count == n && s.game.help_text.Count == n - 1);
+		me.wanted = true;
+		s.game.CreatePlayer(s.info.clan[0].units[0]);
+		Engine.Frame();
+		Assert.True(!me && s.player.player.GetComponent<sc_man_new>().wanted && s.game.player == s.player.player);
+		s.game.ResetSave();
+		s.game.Save();
+		Assert.Equal(new[] { 1000, 100, 402 }, new[] { PlayerPrefs.GetInt("stamina"), PlayerPrefs.GetInt("health_max"), PlayerPrefs.GetInt("armor4") });
+	}
+}
