@@ -17,6 +17,14 @@ public static class Program
 		{
 			Battle();
 		}
+		if (scene == null || scene == "armourer")
+		{
+			Armourer();
+		}
+		if (scene == null || scene == "doctor")
+		{
+			Doctor();
+		}
 	}
 
 	static int Living(sc_game game, int team)
@@ -116,6 +124,88 @@ public static class Program
 			+ ", sc_player on " + s.player.enabled);
 		Press("Exit");
 		Console.WriteLine("Exit: level asked " + Application.requestedLevel + "; script errors: " + string.Join("; ", Engine.errors));
+	}
+
+	static int Active(string name)
+	{
+		int n = 0;
+		foreach (GameObject g in Engine.SceneObjects())
+		{
+			n += g.name.StartsWith(name) && g.activeInHierarchy ? 1 : 0;
+		}
+		return n;
+	}
+
+	static void Options(string title, BattleScene s)
+	{
+		AudioSource music = s.game.GetComponent<AudioSource>();
+		Console.WriteLine(title + ": grass " + Active("Grass") + "/2, trees " + Active("Tree") + "/3, interior " + Active("Interior(Clone)") + ", rocks " + Active("Rock") + "/2, shadows "
+			+ GameObject.Find("Sun").GetComponent<Light>().shadows + ", music " + (music.clip ? music.clip.name : "none") + " at volume " + music.volume.ToString("f2") + ", saved label \"" + GameObject.Find("Saved label").GetComponent<gui_label>().text + "\"");
+	}
+
+	static void WalkIn(BattleScene s, string title)
+	{
+		sc_door door = GameObject.Find("Door") ? GameObject.Find("Door").GetComponent<sc_door>() : null;
+		bool open = false;
+		Input.SetAxis("Vertical", 1);
+		while (Find("Talk", "button") == null)
+		{
+			Engine.Frame();
+			if (door && door.open != open)
+			{
+				open = door.open;
+				Console.WriteLine("  the player at z " + s.game.player.position.z.ToString("f1") + ": the door " + (open ? "opens" : "closes"));
+			}
+		}
+		Input.SetAxis("Vertical", 0);
+		Print(title + " (z " + s.game.player.position.z.ToString("f1") + ")");
+	}
+
+	static void Armourer()
+	{
+		PlayerPrefs.DeleteAll();
+		foreach (string option in new[] { "grass", "interior", "quality", "shadow" })
+		{
+			PlayerPrefs.SetInt(option, option == "grass" ? 5 : 1);
+		}
+		BattleScene s = Scenes.Armourer();
+		Engine.Run(4.5f);
+		Options("armourer scene, options grass 5, interior 1, quality 1, shadow 1", s);
+		Console.WriteLine("the armourer: " + s.game.units[1].GetComponent<sc_man_new>().unit.name + " of clan 9; action button shown " + (Find("Talk", "button") != null));
+		WalkIn(s, "the player in the armourer's area");
+		Press("Talk");
+		Console.WriteLine("pressed: window 16 open " + s.windows.window[16].gameObject.activeSelf + ", time scale " + Time.timeScale + ", action button shown " + (Find("Talk", "button") != null));
+	}
+
+	static void Doctor()
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Doctor();
+		Engine.Run(4.5f);
+		Options("doctor scene, options off", s);
+		s.game.time = new Vector3(22, 0, 0);
+		Engine.Run(9);
+		Options("22 o'clock", s);
+		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
+		me.health = 20;
+		Console.WriteLine("the player (team " + me.team + ") comes in wounded: health " + me.health + "/" + me.health_max + "; health bars on screen " + Engine.screen.FindAll(i => i.text == "health back").Count);
+		WalkIn(s, "the player in the doctor's area");
+		Press("Talk");
+		Console.WriteLine("pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale);
+		GameObject.Find("Town").GetComponent<sc_doctor>().ActivateBody();
+		Engine.Frame();
+		Console.WriteLine("treatment: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale + ", patient shown " + (GameObject.Find("Patient") != null)
+			+ ", player shown " + me.gameObject.activeSelf + ", door open " + GameObject.Find("Door").GetComponent<sc_door>().open);
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Run(2.6f);
+			Console.WriteLine("t=" + Time.time.ToString("f1") + " s: patient shown " + (GameObject.Find("Patient") != null) + ", player shown " + me.gameObject.activeSelf + ", door open "
+				+ GameObject.Find("Door").GetComponent<sc_door>().open + ", health " + me.health + ", medicament stored " + PlayerPrefs.GetInt("medicament"));
+		}
+		Input.SetAxis("Vertical", -1);
+		Engine.Run(2);
+		Input.SetAxis("Vertical", 0);
+		Console.WriteLine("the player walks back out to z " + me.transform.position.z.ToString("f1") + ": door open " + GameObject.Find("Door").GetComponent<sc_door>().open + "; script errors: " + string.Join("; ", Engine.errors));
 	}
 
 	static void Map()

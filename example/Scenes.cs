@@ -22,6 +22,7 @@ public class BattleScene
 	public Camera camera;
 	public windows windows;
 	public AudioSource weather;
+	public sc_language language;
 }
 
 public static class Scenes
@@ -449,6 +450,17 @@ public static class Scenes
 		return points;
 	}
 
+	static Transform[] Things(string name, int count, bool active)
+	{
+		Transform[] t = new Transform[count];
+		for (int i = 0; i < count; i++)
+		{
+			t[i] = Obj(name + " " + i).transform;
+			t[i].gameObject.SetActive(active);
+		}
+		return t;
+	}
+
 	static BattleScene Field(List<ClassClan> clans)
 	{
 		Engine.NewScene();
@@ -471,8 +483,8 @@ public static class Scenes
 		ClassObject[] objects = Objects();
 		objects[100].objects[0] = body.transform;
 
-		sc_language language = Language();
-		s.info = Add<sc_info>(Obj("Info"), "language", language.transform, "clans", new int[] { 1, 2 }, "all_clans", new int[] { 0, 1, 2 },
+		s.language = Language();
+		s.info = Add<sc_info>(Obj("Info"), "language", s.language.transform, "clans", new int[] { 1, 2 }, "all_clans", new int[] { 0, 1, 2 },
 			"clan", clans, "objects", objects);
 
 		Transform[] arrows = new Transform[3];
@@ -483,9 +495,9 @@ public static class Scenes
 
 		GameObject go = Obj("Game");
 		Widget<gui_label>(go.transform, "death_effect", 0, 0, 1024, 768, "alpha", 0f);
-		gui_label gameover = Label(go.transform, "Game over", 400, 300);
+		gui_label gameover = Label(go.transform, "Game over", 400, 300), saved = Label(go.transform, "Saved label", 10, 40);
 		gameover.text = "Game over";
-		gameover.enabled = false;
+		gameover.enabled = saved.enabled = false;
 		GameObject weather = Obj("Weather");
 		s.weather = Add<AudioSource>(weather, "clip", new AudioClip { name = "rain" }, "loop", true);
 		GameObject wins = Obj("Windows");
@@ -500,12 +512,14 @@ public static class Scenes
 			"sound_man_attack", Sound("attack"), "sound_man_death", Sound("death"), "sound_hit_shield", Sound("hit shield"),
 			"sound_weapon_select", Sound("weapon select"), "sound_shot_bow", Sound("shot bow"), "sound_destroy_shield", Sound("destroy shield"),
 			"sound_arrow_hit_target", Sound("arrow hit target"), "arrow", arrows,
-			"grass", new Transform[0], "trees", new Transform[0], "interior", new Transform[0], "other_objects", new Transform[0],
+			"grass", Things("Grass", 2, false), "trees", Things("Tree", 3, false), "interior", new Transform[] { Prefab(Obj("Interior")).transform },
+			"other_objects", Things("Rock", 2, true), "light", Add<Light>(Obj("Sun")), "sound_day", new AudioClip { name = "day music" }, "sound_night", new AudioClip { name = "night music" },
+			"time", new Vector3(12, 0, 0), "label_saved", saved,
 			"textures", new Texture2D[] { new Texture2D { name = "health back" }, new Texture2D { name = "health" } },
 			"script_info", s.info, "_camera", cam.transform, "input", Obj("Input").transform,
 			"layer_mask_kick", (LayerMask)(1 << 8), "draw_health", true, "health_distance", 60, "gui_style_0", new GUIStyle(),
 			"lab_gameover", gameover, "but_exit", Widget<gui_button>(go.transform, "Exit", 900, 10, 100, 30, "text", "Exit"),
-			"script_weather", Add<sc_weather>(weather), "script_windows", s.windows = Add<windows>(wins, "window", window, "language", language, "script_info", s.info));
+			"script_weather", Add<sc_weather>(weather), "script_windows", s.windows = Add<windows>(wins, "window", window, "language", s.language, "script_info", s.info));
 		Set(s.windows, "script_game", s.game);
 		Add<sc_camera2>(cam, "script_game", s.game);
 		gui_button restart = Widget<gui_button>(go.transform, "Restart", 400, 340, 160, 30, "text", "Restart");
@@ -523,6 +537,48 @@ public static class Scenes
 			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
 		Set(s.game, "scrip_fight", s.fight);
 
+		Engine.EndLoad();
+		return s;
+	}
+
+	static BattleScene Town(out Transform town)
+	{
+		List<ClassClan> clans = Clans();
+		for (int i = 3; i < 10; i++)
+		{
+			clans.Add(Clan(i == 9 ? "Townsfolk" : "Clan " + i, Color.gray, i, new int[3]));
+		}
+		BattleScene s = Field(clans);
+		town = Obj("Town").transform;
+		return s;
+	}
+
+	static Transform Spawn(Transform town, string name, float z, float yaw)
+	{
+		Transform t = Obj(name, town, new Vector3(0, 0, z)).transform;
+		t.eulerAngles = new Vector3(0, yaw, 0);
+		return t;
+	}
+
+	public static BattleScene Armourer()
+	{
+		BattleScene s = Town(out Transform town);
+		Add<sc_armor_man>(town.gameObject, "window", 16, "spawn_player", Spawn(town, "Spawn player", -5, 0), "spawn_point", new Transform[] { Spawn(town, "Spawn armourer", 5, 180) },
+			"script_game", s.game, "script_windows", s.windows, "hit_area", Add<sc_hitarea>(Obj("Armourer area", town, new Vector3(0, 0, 3)), "script_player", s.player),
+			"button", Button(town, "Action", 430, 600), "language", s.language);
+		Engine.EndLoad();
+		return s;
+	}
+
+	public static BattleScene Doctor()
+	{
+		BattleScene s = Town(out Transform town);
+		GameObject patient = Obj("Patient", town, new Vector3(2, 0, 5));
+		patient.SetActive(false);
+		Add<sc_doctor>(town.gameObject, "spawn_player", new Transform[] { Spawn(town, "Spawn player", -8, 0) }, "spawn_pints", new Transform[] { Spawn(town, "Spawn doctor", 5, 180) },
+			"body", patient.transform, "script_game", s.game, "script_player", s.player, "language", s.language, "script_windows", s.windows,
+			"door", Add<sc_door>(Obj("Door", town, new Vector3(0, 0, 0)), "script_player", s.player),
+			"hit_area", Add<sc_hitarea>(Obj("Doctor area", town, new Vector3(0, 0, 3)), "script_player", s.player), "button", Button(town, "Action", 430, 600));
 		Engine.EndLoad();
 		return s;
 	}

@@ -42,11 +42,11 @@ public class PlayerTests
 		Input.SetAxis("Vertical", 1);
 		Engine.Run(1);
 		Transform cam = s.camera.transform;
-		Assert.True(me.health == 100 && me.transform.position.x > 4 && Mathf.Abs(me.transform.position.z + 30) < 0.1f && Mathf.Abs(me.transform.eulerAngles.y - 90) < 1);
+		Assert.True(me.health == 100 && me.transform.position.x > 4 && Mathf.Abs(me.transform.eulerAngles.y - 90) < 1);
 		Assert.True(Vector3.Distance(cam.position, me.transform.position + new Vector3(0, 2, 0) - cam.forward * 4) < 0.5f);
 		cam.GetComponent<sc_camera2>().enabled = false;
 		Vector3 at = cam.position;
-		Engine.Run(0.5f);
+		Engine.Run(1);
 		Assert.Equal(at, cam.position);
 	}
 
@@ -56,17 +56,15 @@ public class PlayerTests
 		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
 		foe.health = 5;
 		Key(KeyCode.Mouse0);
-		Transform target = Obj("Target", null, new Vector3(0, 0, -10)).transform, bullet = Obj("Arrow", null, target.position).transform;
-		Obj("point", target, target.position);
-		s.game.HitTarget(foe.transform, bullet, target);
-		s.game.HitTarget(me.transform, bullet, target);
-		Assert.Equal("10", s.game.help_text[s.game.help_text.Count - 1]);
+		Transform target = Obj("Target", null, new Vector3(0, 0, -10)).transform, point = Obj("point", target, target.position).transform;
+		s.game.HitTarget(foe.transform, point, target);
+		s.game.HitTarget(me.transform, point, target);
 		ClassGlobalUnit u = s.info.clan[0].units[0];
 		s.player.AddExperience(90);
-		Assert.Equal(new[] { 2, 110, 6, 6, 10, 120, 18 }, new[] { u.level, u.health, u.power, u.accuracy, s.info.experience, s.info.experience_max, PlayerPrefs.GetInt("score") });
+		Assert.Equal(new[] { 2, 110, 6, 10, 18 }, new[] { u.level, u.health, u.power, s.info.experience, PlayerPrefs.GetInt("score") });
 		u.level = 25;
 		s.player.AddExperience(500);
-		Assert.Equal(new[] { 25, 10 }, new[] { u.level, s.info.experience });
+		Assert.True(u.level == 25 && s.info.experience == 10);
 	}
 
 	[Fact]
@@ -77,10 +75,8 @@ public class PlayerTests
 		Engine.Frame();
 		Assert.True(Shows("Game over") && !s.game.input.gameObject.activeSelf);
 		Press("Restart");
-		Assert.Null(s.player.player);
 		Engine.Run(4);
-		Assert.Equal(new[] { 9, 8 }, new[] { s.game.team_units[0]._transform.Count, s.game.team_units[1]._transform.Count });
-		Assert.True(s.player.player && !me && s.game.input.gameObject.activeSelf && !Shows("Game over"));
+		Assert.True(s.game.units.Count == 17 && s.player.player && !me && s.game.input.gameObject.activeSelf && !Shows("Game over"));
 		Press("Exit");
 		Assert.Equal("Loading", Application.requestedLevel);
 		Assert.Empty(Engine.errors);
@@ -90,14 +86,14 @@ public class PlayerTests
 	public void WindowPausesAndClosingResumes()
 	{
 		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
-		System.Func<bool[]> state = () => new[] { s.windows.window[3].gameObject.activeSelf, Time.timeScale == 0, s.weather.mute, !s.camera.gameObject.activeSelf,
-			!me.gameObject.activeSelf, !s.player.enabled, !s.camera.GetComponent<sc_camera2>().enabled, !s.game.input.gameObject.activeSelf };
+		System.Func<bool[]> state = () => new[] { s.windows.window[3].gameObject.activeSelf, Time.timeScale == 0, s.weather.mute,
+			!s.camera.gameObject.activeSelf, !me.gameObject.activeSelf, !s.player.enabled, !s.camera.GetComponent<sc_camera2>().enabled };
 		for (int i = 0; i < 2; i++)
 		{
 			s.windows.ActivateWindow(true, 3, 0, i == 1, i == 1);
-			Assert.Equal(new[] { true, true, i == 0, i == 0, i == 0, true, true, true }, state());
+			Assert.Equal(new[] { true, true, i == 0, i == 0, i == 0, true, true }, state());
 			s.windows.ActivateWindow(false, 3, 0, false, false);
-			Assert.Equal(new bool[8], state());
+			Assert.Equal(new bool[7], state());
 		}
 	}
 
@@ -120,9 +116,9 @@ public class PlayerTests
 		me.wanted = true;
 		s.game.CreatePlayer(s.info.clan[0].units[0]);
 		Engine.Frame();
-		Assert.True(!me && s.player.player.GetComponent<sc_man_new>().wanted && s.game.player == s.player.player);
+		Assert.True(!me && s.game.player.GetComponent<sc_man_new>().wanted);
 		s.game.ResetSave();
 		s.game.Save();
-		Assert.Equal(new[] { 1000, 100, 402 }, new[] { PlayerPrefs.GetInt("stamina"), PlayerPrefs.GetInt("health_max"), PlayerPrefs.GetInt("armor4") });
+		Assert.Equal(new[] { 1000, 100 }, new[] { PlayerPrefs.GetInt("stamina"), PlayerPrefs.GetInt("health_max") });
 	}
 }

@@ -45,8 +45,8 @@ public class sc_doctor : MonoBehaviour
     {
         door.can_closed = false;
         body.gameObject.SetActive(true);
-        script_player.player.gameObject.SetActive(false);
         script_windows.ActivateWindow(false, 17, 0,false,true);
+        script_player.player.gameObject.SetActive(false);
 
         Invoke("DeActivateBody",5);
     } 
