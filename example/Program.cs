@@ -22,6 +22,14 @@ public static class Program
 		{
 			Siege();
 		}
+		if (scene == null || scene == "armourer")
+		{
+			Armourer();
+		}
+		if (scene == null || scene == "doctor")
+		{
+			Doctor();
+		}
 	}
 
 	static int Living(sc_game game, int team)
@@ -63,6 +71,7 @@ public static class Program
 		OldSoldiers(false);
 		OldSoldiers(true);
 		Range();
+		Soldier();
 	}
 
 	static int Sounds(string name)
@@ -703,5 +712,147 @@ public static class Program
 		Engine.Frame();
 		Console.WriteLine("a shield is smashed: sound " + Engine.sounds.Exists(c => c.name == "destroy shield") + ", shield " + (GameObject.Find("Shield") ? "stays" : "gone")
 			+ ", its model " + (GameObject.Find("default") ? "stays" : "broken apart"));
+	}
+
+	static string Soldier(sc_man_new me, BattleScene s)
+	{
+		return "health " + me.health + ", stamina " + s.player.stamina + ", experience " + s.info.experience + ", level " + s.info.clan[0].units[0].level
+			+ ", inventory [" + string.Join(", ", s.info.inventory) + "], red living " + Living(s.game, 1);
+	}
+
+	static void Soldier()
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("save", 1);
+		PlayerPrefs.SetInt("power", 100);
+		PlayerPrefs.SetInt("armor3", 10);
+		PlayerPrefs.SetInt("stamina", 3);
+		BattleScene s = Scenes.Battle();
+		Engine.Frame();
+		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
+		Console.WriteLine("a new battle, the player's soldier: " + Soldier(me, s) + "; camera " + s.camera.transform.position + " behind the body " + me.transform.position);
+		for (int clicks = 0; !me.death && Living(s.game, 1) > 0 && Time.time < 200;)
+		{
+			Transform foe = null;
+			foreach (Transform t in s.game.team_units[1]._transform)
+			{
+				foe = !foe || Vector3.Distance(t.position, me.transform.position) < Vector3.Distance(foe.position, me.transform.position) ? t : foe;
+			}
+			Vector3 to = foe.position - me.transform.position;
+			Input.SetAxis("Mouse X", Mathf.DeltaAngle(s.camera.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y) / 3f);
+			Input.SetAxis("Vertical", to.magnitude > 2f ? 1f : 0.01f);
+			Engine.Frame();
+			Input.SetAxis("Mouse X", 0);
+			if (clicks < 5 && to.magnitude <= 2.2f && Mathf.Abs(Mathf.DeltaAngle(me.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y)) < 5f)
+			{
+				Input.SetAxis("Vertical", 0);
+				Input.PressKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
+				Engine.Run(clicks > 0 ? 1.1f : 5f);
+				Input.ReleaseKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
+				Console.WriteLine("t=" + Time.time.ToString("f1") + (clicks++ > 0 ? " left click " + (clicks - 1) : " 5 s behind the shield (right button), blows on it " + Engine.sounds.FindAll(c => c.name == "hit shield").Count)
+					+ ", a red man " + to.magnitude.ToString("f1") + " m ahead: " + Soldier(me, s)
+					+ (Engine.screen.Exists(i => i.text.StartsWith("+ ")) ? "; help shows \"" + Engine.screen.Find(i => i.text.StartsWith("+ ")).text + "\"" : ""));
+			}
+		}
+		Input.SetAxis("Vertical", 0);
+		Engine.Frame();
+		Print("the player falls");
+		Console.WriteLine("input object on " + s.game.input.gameObject.activeSelf);
+		Press("Restart");
+		Console.WriteLine("field after restart: units " + s.game.units.Count + ", dead " + s.game.death_units.Count);
+		Engine.Run(4);
+		Console.WriteLine("4 s later: green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + ", the player's body " + (s.player.player ? "back" : "gone") + ", game over shown " + s.game.lab_gameover.enabled);
+		s.windows.ActivateWindow(true, 0, 0, false, false);
+		Engine.Frame();
+		Console.WriteLine("window 0 open: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
+			+ ", sc_player on " + s.player.enabled);
+		s.windows.ActivateWindow(false, 0, 0, false, false);
+		Engine.Frame();
+		Console.WriteLine("window 0 closed: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
+			+ ", sc_player on " + s.player.enabled);
+		Press("Exit");
+		Console.WriteLine("Exit: level asked " + Application.requestedLevel + "; script errors: " + string.Join("; ", Engine.errors));
+	}
+
+	static int Active(string name)
+	{
+		int n = 0;
+		foreach (GameObject g in Engine.SceneObjects())
+		{
+			n += g.name.StartsWith(name) && g.activeInHierarchy ? 1 : 0;
+		}
+		return n;
+	}
+
+	static void Options(string title, BattleScene s)
+	{
+		AudioSource music = s.game.GetComponent<AudioSource>();
+		Console.WriteLine(title + ": grass " + Active("Grass") + "/2, trees " + Active("Tree") + "/3, interior " + Active("Interior(Clone)") + ", rocks " + Active("Rock") + "/2, shadows "
+			+ GameObject.Find("Sun").GetComponent<Light>().shadows + ", music " + (music.clip ? music.clip.name : "none") + " at volume " + music.volume.ToString("f2") + ", saved label \"" + GameObject.Find("Saved label").GetComponent<gui_label>().text + "\"");
+	}
+
+	static void WalkIn(BattleScene s, string title)
+	{
+		sc_door door = GameObject.Find("Door") ? GameObject.Find("Door").GetComponent<sc_door>() : null;
+		bool open = false;
+		Input.SetAxis("Vertical", 1);
+		while (Find("Talk", "button") == null)
+		{
+			Engine.Frame();
+			if (door && door.open != open)
+			{
+				open = door.open;
+				Console.WriteLine("  the player at z " + s.game.player.position.z.ToString("f1") + ": the door " + (open ? "opens" : "closes"));
+			}
+		}
+		Input.SetAxis("Vertical", 0);
+		Print(title + " (z " + s.game.player.position.z.ToString("f1") + ")");
+	}
+
+	static void Armourer()
+	{
+		PlayerPrefs.DeleteAll();
+		foreach (string option in new[] { "grass", "interior", "quality", "shadow" })
+		{
+			PlayerPrefs.SetInt(option, option == "grass" ? 5 : 1);
+		}
+		BattleScene s = Scenes.Armourer();
+		Engine.Run(4.5f);
+		Options("armourer scene, options grass 5, interior 1, quality 1, shadow 1", s);
+		Console.WriteLine("the armourer: " + s.game.units[1].GetComponent<sc_man_new>().unit.name + " of clan 9; action button shown " + (Find("Talk", "button") != null));
+		WalkIn(s, "the player in the armourer's area");
+		Press("Talk");
+		Console.WriteLine("pressed: window 16 open " + s.windows.window[16].gameObject.activeSelf + ", time scale " + Time.timeScale + ", action button shown " + (Find("Talk", "button") != null));
+	}
+
+	static void Doctor()
+	{
+		PlayerPrefs.DeleteAll();
+		BattleScene s = Scenes.Doctor();
+		Engine.Run(4.5f);
+		Options("doctor scene, options off", s);
+		s.game.time = new Vector3(22, 0, 0);
+		Engine.Run(9);
+		Options("22 o'clock", s);
+		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
+		me.health = 20;
+		Console.WriteLine("the player (team " + me.team + ") comes in wounded: health " + me.health + "/" + me.health_max + "; health bars on screen " + Engine.screen.FindAll(i => i.text == "health back").Count);
+		WalkIn(s, "the player in the doctor's area");
+		Press("Talk");
+		Console.WriteLine("pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale);
+		GameObject.Find("Town").GetComponent<sc_doctor>().ActivateBody();
+		Engine.Frame();
+		Console.WriteLine("treatment: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale + ", patient shown " + (GameObject.Find("Patient") != null)
+			+ ", player shown " + me.gameObject.activeSelf + ", door open " + GameObject.Find("Door").GetComponent<sc_door>().open);
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Run(2.6f);
+			Console.WriteLine("t=" + Time.time.ToString("f1") + " s: patient shown " + (GameObject.Find("Patient") != null) + ", player shown " + me.gameObject.activeSelf + ", door open "
+				+ GameObject.Find("Door").GetComponent<sc_door>().open + ", health " + me.health + ", medicament stored " + PlayerPrefs.GetInt("medicament"));
+		}
+		Input.SetAxis("Vertical", -1);
+		Engine.Run(2);
+		Input.SetAxis("Vertical", 0);
+		Console.WriteLine("the player walks back out to z " + me.transform.position.z.ToString("f1") + ": door open " + GameObject.Find("Door").GetComponent<sc_door>().open + "; script errors: " + string.Join("; ", Engine.errors));
 	}
 }
