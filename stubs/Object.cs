@@ -155,7 +155,7 @@ namespace UnityEngine
         {
             if (_activeSelf == value) return;
             _activeSelf = value;
-            if (value && activeInHierarchy) Engine.AwakeTree(this, true);
+            if (value && activeInHierarchy) Engine.AwakeTree(this);
         }
 
         public T GetComponent<T>() where T : class

@@ -14,12 +14,6 @@ public class gui_button2 : MonoBehaviour
 		set { down_frame = value ? Time.frameCount : -1; }
 	}
 	
-	private void OnEnable()
-	{
-		pressed = false;
-		down_pressed = false;
-	}
-	
 	private void OnGUI()
 	{
 		bool held = GUI.RepeatButton(rect, text);
