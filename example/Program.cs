@@ -209,12 +209,7 @@ public static class Program
 
 	static void MapSave()
 	{
-		PlayerPrefs.DeleteAll();
-		MapScene s = Scenes.Map();
-		Engine.Run(0.5f);
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Run(0.5f);
+		MapScene s = NewCampaign();
 		Console.WriteLine("new campaign: the player at " + MapUnit(s, 0).transform.position.ToString("f1"));
 		Engine.Click(300, 500);
 		Engine.Run(6);
@@ -259,12 +254,7 @@ public static class Program
 
 	static void MarketProfit()
 	{
-		PlayerPrefs.DeleteAll();
-		MapScene s = Scenes.Map();
-		Engine.Run(1);
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Run(1);
+		MapScene s = NewCampaign();
 		s.info.inventory.AddRange(new int[] { 1, 10, 11, 91, 92 });
 		s.windows.ActivateWindow(true, 18, 0, true);
 		Engine.Frame();

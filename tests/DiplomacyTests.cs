@@ -4,17 +4,6 @@ using static Host;
 
 public class DiplomacyTests
 {
-	static MapScene Campaign()
-	{
-		PlayerPrefs.DeleteAll();
-		MapScene s = Scenes.Map();
-		Engine.Run(0.5f);
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Run(0.5f);
-		return s;
-	}
-
 	static void Apply(string go, string clan)
 	{
 		Press("Diplomacy");
@@ -41,7 +30,7 @@ public class DiplomacyTests
 	[Fact]
 	public void DiplomacyListsClansInTheirColoursAndGoesOnWithTheSelectedOne()
 	{
-		MapScene s = Campaign();
+		MapScene s = Program.NewCampaign();
 		Press("Diplomacy");
 		Press("Declare war");
 		Assert.Equal(Color.red, Find("Red Kingdom", "button").color);
@@ -63,7 +52,7 @@ public class DiplomacyTests
 	[Fact]
 	public void DeclaringWarCostsRespectAndAnnouncesTheWar()
 	{
-		MapScene s = Campaign();
+		MapScene s = Program.NewCampaign();
 		Apply("Declare war", "Red Kingdom");
 		Press("OK", 3);
 		Assert.Equal(-50, s.info.respect);
@@ -85,7 +74,7 @@ public class DiplomacyTests
 	[Fact]
 	public void PeaceWithASmallClanIsFree()
 	{
-		MapScene s = Campaign();
+		MapScene s = Program.NewCampaign();
 		Apply("Declare war", "Blue Kingdom");
 		Press("OK", 3);
 		PressBack();
@@ -104,7 +93,7 @@ public class DiplomacyTests
 	[Fact]
 	public void PeaceWithABigClanCostsAThirdOfTheMoneyOrShowsTheHelp()
 	{
-		MapScene s = Campaign();
+		MapScene s = Program.NewCampaign();
 		Apply("Declare war", "Red Kingdom");
 		Press("OK", 3);
 		PressBack();
@@ -135,7 +124,7 @@ public class DiplomacyTests
 	[InlineData(6, 600000, 100000)]
 	public void PeacePriceNeedsMoreThanFiveTownsAndStopsAtTheCap(int towns, int money, int price)
 	{
-		MapScene s = Campaign();
+		MapScene s = Program.NewCampaign();
 		Apply("Declare war", "Red Kingdom");
 		Press("OK", 3);
 		PressBack();

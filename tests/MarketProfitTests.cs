@@ -5,20 +5,9 @@ using static Host;
 
 public class MarketProfitTests
 {
-	static MapScene Started()
-	{
-		PlayerPrefs.DeleteAll();
-		MapScene s = Scenes.Map();
-		Engine.Run(0.2f);
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Run(0.2f);
-		return s;
-	}
-
 	static MapScene Sale(int locked)
 	{
-		MapScene s = Started();
+		MapScene s = Program.NewCampaign();
 		PlayerPrefs.SetInt("not_sell_index", locked);
 		s.info.inventory.AddRange(new int[] { 1, 10, 11, 91, 92 });
 		s.windows.ActivateWindow(true, 18, 0, true);
@@ -74,7 +63,7 @@ public class MarketProfitTests
 
 	static MapScene EveOfPayday(int day1, MapScene s = null)
 	{
-		s = s ?? Started();
+		s = s ?? Program.NewCampaign();
 		s.info.global_unit[3].owner = 0;
 		s.game.time.day1 = day1;
 		s.game.time.hour = 23;
@@ -104,7 +93,7 @@ public class MarketProfitTests
 	[Fact]
 	public void PayBeyondTheMoneyIsDebtPaidOnTheNextPayday()
 	{
-		MapScene s = Started();
+		MapScene s = Program.NewCampaign();
 		s.info.money = 10;
 		s.game.time.day1 = 6;
 		s.game.time.hour = 23;

@@ -5,17 +5,6 @@ using static Host;
 
 public class SaveTests
 {
-	static MapScene NewCampaign()
-	{
-		PlayerPrefs.DeleteAll();
-		MapScene s = Scenes.Map();
-		Engine.Frame();
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Frame();
-		return s;
-	}
-
 	static MapScene Continue()
 	{
 		MapScene s = Scenes.Map();
@@ -31,7 +20,7 @@ public class SaveTests
 	[Fact]
 	public void MenuShowsTextsReturnClosesAndReopens()
 	{
-		MapScene s = NewCampaign();
+		MapScene s = Program.NewCampaign();
 		Press("Menu");
 		Assert.True(s.game.pause);
 		foreach (string text in new string[] { "Return", "Save", "Exit to menu", "Exit" })
@@ -48,7 +37,7 @@ public class SaveTests
 	[Fact]
 	public void SaveShowsLabelThenStoresTheCampaign()
 	{
-		MapScene s = NewCampaign();
+		MapScene s = Program.NewCampaign();
 		s.info.AddMoney(250);
 		Press("Menu");
 		Press("Save", 3);
@@ -64,7 +53,7 @@ public class SaveTests
 	[Fact]
 	public void ExitToMenuLeavesForLoading()
 	{
-		NewCampaign();
+		Program.NewCampaign();
 		Obj("FightInfo");
 		Press("Menu");
 		Press("Exit to menu");
@@ -77,7 +66,7 @@ public class SaveTests
 	[Fact]
 	public void ExitSavesAndContinueRestoresTheCampaign()
 	{
-		MapScene s = NewCampaign();
+		MapScene s = Program.NewCampaign();
 		ClassGlobalUnit player = s.info.clan[0].units[0];
 		s.info.experience = 40;
 		s.info.fame = 7;
@@ -124,7 +113,7 @@ public class SaveTests
 	[Fact]
 	public void SaveUnitAndSaveUnitsAreReadBackByContinue()
 	{
-		MapScene s = NewCampaign();
+		MapScene s = Program.NewCampaign();
 		s.info.Save();
 		Unit(s, 1).NewClan(2);
 		s.info.global_unit[1].king = 1;
@@ -148,7 +137,7 @@ public class SaveTests
 	[Fact]
 	public void SavingFewerItemsClearsTheOldSlots()
 	{
-		MapScene s = NewCampaign();
+		MapScene s = Program.NewCampaign();
 		s.info.AddInventory(91);
 		s.info.AddInventory(92);
 		s.info.Save();
