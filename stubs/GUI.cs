@@ -5,35 +5,20 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
     [Serializable]
     public class GUIStyleState
     {
         Color _textColor = Color.black;
         internal bool colorSet;
-        public Texture2D background;
         public Color textColor { get => _textColor; set { _textColor = value; colorSet = true; } }
-        internal object Clone() => MemberwiseClone();
     }
 
     [Serializable]
     public class GUIStyle
     {
-        public string name = "";
         public int fontSize;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
+        public GUIStyleState normal = new GUIStyleState();
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other)
-        {
-            if (other == null) return;
-            name = other.name; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap;
-            normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active);
-        }
-        static GUIStyleState Copy(GUIStyleState s) => s == null ? new GUIStyleState() : (GUIStyleState)s.Clone();
-        public static GUIStyle none => new GUIStyle();
     }
 
     public class ScreenItem
@@ -95,10 +80,7 @@ namespace UnityEngine
 
         public static void Label(Rect r, string text) => Add("label", r, text, null);
         public static void Label(Rect r, string text, GUIStyle style) => Add("label", r, text, style);
-        public static void Label(Rect r, Texture image) { if (image) Add("label", r, Name(image), null); }
-        public static void Label(Rect r, Texture image, GUIStyle style) { if (image) Add("label", r, Name(image), style); }
         public static void Box(Rect r, string text) => Add("box", r, text, null);
-        public static void Box(Rect r, string text, GUIStyle style) => Add("box", r, text, style);
         public static void DrawTexture(Rect r, Texture image) { if (image) Add("texture", r, Name(image), null); }
 
         public static bool Button(Rect r, string text) => Button(r, text, null);
@@ -124,7 +106,6 @@ namespace UnityEngine
         }
 
         public static string TextField(Rect r, string text) => TextField(r, text, null);
-        public static string TextField(Rect r, string text, int maxLength) => TextField(r, text, null);
         public static string TextField(Rect r, string text, GUIStyle style)
         {
             var item = Add("field", r, text, style);
@@ -141,24 +122,15 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0 = 323, Mouse1, Mouse2,
+        None = 0,
+        Mouse0 = 323, Mouse1,
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position, deltaPosition;
-        public float deltaTime;
-        public int tapCount;
         public TouchPhase phase;
     }
 
@@ -172,25 +144,17 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches => (Touch[])_touches.Clone();
-        public static int touchCount => _touches.Length;
-        public static Touch GetTouch(int index) => _touches[index];
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
 
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
-        public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
 
         public static void SetMousePosition(Vector3 p) { mousePosition = p; }
         public static void PressKey(KeyCode k) { held.Add(k); nextDown.Add(k); nextUp.Remove(k); }
         public static void ReleaseKey(KeyCode k) { held.Remove(k); nextUp.Add(k); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
-        public static void SetTouches(Touch[] t) { _touches = t ?? new Touch[0]; }
 
         internal static void BeginFrame()
         {

@@ -29,7 +29,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.ApplyDestroy(obj); }
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
@@ -51,19 +50,14 @@ namespace UnityEngine
         public bool active { get => go != null && go.activeSelf; set => go?.SetActive(value); }
 
         public T GetComponent<T>() where T : class => go?.GetComponent<T>();
-        public Component GetComponent(Type type) => go?.GetComponent(type);
         public T GetComponentInChildren<T>() where T : class => go?.GetComponentInChildren<T>();
-        public T[] GetComponents<T>() where T : class => go?.GetComponents<T>();
 
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public AudioSource audio => GetComponent<AudioSource>();
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
-        public Camera camera => GetComponent<Camera>();
 
-        public void SendMessage(string methodName) => go?.SendMessage(methodName, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => go?.SendMessage(methodName, options);
-        public bool CompareTag(string t) => tag == t;
     }
 
     public class Behaviour : Component
@@ -78,7 +72,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -91,8 +84,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress { get; internal set; } = 1f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -101,7 +92,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.target == this && i.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -115,11 +105,6 @@ namespace UnityEngine
             else if (Engine.StepCoroutine(c)) Engine.coroutines.Add(c);
             return c;
         }
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Engine.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true;
-        }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class GameObject : Object
@@ -138,18 +123,12 @@ namespace UnityEngine
             Engine.Attach(this, _transform);
             Engine.objects.Add(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         public Transform transform => _transform;
-        public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
         public int layer { get; set; }
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => _tag == t;
 
         public void SetActive(bool value)
         {
@@ -167,17 +146,6 @@ namespace UnityEngine
         {
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
-        }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() where T : class
-        {
-            var l = new List<T>();
-            foreach (var c in components) if (!c.destroyed && c is T t) l.Add(t);
-            return l.ToArray();
         }
         public T GetComponentInChildren<T>() where T : class
         {
@@ -203,7 +171,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             if (isAsset || destroyed || !activeInHierarchy) return;
@@ -226,12 +193,6 @@ namespace UnityEngine
                 if (!g.destroyed && !g.isAsset && g.name == name && g.activeInHierarchy) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (var g in Engine.objects)
-                if (!g.destroyed && !g.isAsset && g.tag == tag && g.activeInHierarchy) return g;
-            return null;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -240,8 +201,6 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -249,11 +208,5 @@ namespace UnityEngine
         public RequireComponent(Type type) { m_Type0 = type; }
         public RequireComponent(Type type, Type type2) { m_Type0 = type; m_Type1 = type2; }
         public RequireComponent(Type type, Type type2, Type type3) { m_Type0 = type; m_Type1 = type2; m_Type2 = type3; }
-    }
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
     }
 }
