@@ -41,13 +41,13 @@ namespace UnityEngine
         internal static Vector2? nextClick, click, nextTypePoint, typePoint;
         internal static string nextTypeText, typeText;
 
-        public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+        public static Color color = Color.white;
         public static int depth;
         public static bool enabled = true;
 
         internal static void ResetState()
         {
-            color = backgroundColor = contentColor = Color.white;
+            color = Color.white;
             depth = 0;
             enabled = true;
         }

@@ -241,10 +241,9 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double now, real;
+        internal static double now;
         static float _timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time => (float)now;
         public static int frameCount { get; internal set; }
         public static float timeScale
@@ -252,6 +251,6 @@ namespace UnityEngine
             get => _timeScale;
             set { if (value < 0) throw new ArgumentException("Time.timeScale must be >= 0"); _timeScale = value; }
         }
-        internal static void Reset() { now = 0; real = 0; deltaTime = 0; unscaledDeltaTime = 0; frameCount = 0; _timeScale = 1f; }
+        internal static void Reset() { now = 0; deltaTime = 0; frameCount = 0; _timeScale = 1f; }
     }
 }

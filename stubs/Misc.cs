@@ -105,7 +105,7 @@ namespace UnityEngine
         {
             if (!enabled || gameObject == null || !gameObject.activeInHierarchy)
             {
-                Debug.LogWarning("Can not play a disabled audio source");
+                Debug.Log("Can not play a disabled audio source");
                 return;
             }
             if (clip != null) Engine.sounds.Add(clip);
@@ -155,8 +155,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     public static class Gizmos

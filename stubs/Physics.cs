@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         bool _enabled = true;
         public bool enabled { get => _enabled; set => _enabled = value; }
-        public bool isTrigger;
         public Rigidbody attachedRigidbody
         {
             get { for (var t = transform; t != null; t = t.parent) { var r = t.GetComponent<Rigidbody>(); if (r) return r; } return null; }
@@ -72,17 +71,11 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force = 0, Impulse = 1 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public float mass = 1f;
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity += mode == ForceMode.Force || mode == ForceMode.Impulse ? force / (mass > 0 ? mass : 1f) : force;
-        }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force, ForceMode.Force);
+        public void AddForceAtPosition(Vector3 force, Vector3 position) => velocity += force / (mass > 0 ? mass : 1f);
     }
 
     public static class Physics
@@ -90,12 +83,12 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~4;
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        static IEnumerable<Collider> Colliders(int mask, bool triggers)
+        static IEnumerable<Collider> Colliders(int mask)
         {
             var all = Engine.components;
             for (int i = 0; i < all.Count; i++)
             {
-                if (!(all[i] is Collider col) || col.destroyed || !col.enabled || (col.isTrigger && !triggers)) continue;
+                if (!(all[i] is Collider col) || col.destroyed || !col.enabled) continue;
                 var g = col.gameObject;
                 if (g.destroyed || g.isAsset || !g.activeInHierarchy || ((1 << g.layer) & mask) == 0) continue;
                 yield return col;
@@ -108,7 +101,7 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             if (d.sqrMagnitude == 0) return false;
             bool found = false;
-            foreach (var c in Colliders(layerMask, false))
+            foreach (var c in Colliders(layerMask))
             {
                 if (!c.IntersectRay(origin, d, out float t, out Vector3 n) || t > maxDistance) continue;
                 if (found && t >= hit.distance) continue;

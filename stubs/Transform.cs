@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             if (ReferenceEquals(p, _parent)) return;
             for (var t = p; t != null; t = t._parent)
-                if (ReferenceEquals(t, this)) { Debug.LogError("Cannot make a transform a child of itself or its descendant"); return; }
+                if (ReferenceEquals(t, this)) { Engine.ReportError("Cannot make a transform a child of itself or its descendant"); return; }
             Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
             _parent?.children.Remove(this);
             _parent = p;

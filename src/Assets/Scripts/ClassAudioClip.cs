@@ -1,8 +1,6 @@
 using System;
-using UnityEngine;
 
 [Serializable]
 public class ClassAudioClip
 {
-	public AudioClip[] clip;
 }
