@@ -87,6 +87,34 @@ public static class Host
 		}
 	}
 
+	public static int Sounds(string name)
+	{
+		return Engine.sounds.FindAll(c => c.name == name).Count;
+	}
+
+	public static void Key(KeyCode key, float seconds)
+	{
+		Input.PressKey(key);
+		Engine.Run(seconds);
+		Input.ReleaseKey(key);
+	}
+
+	public static void Turn(Transform camera, float yaw)
+	{
+		Input.SetAxis("Mouse X", Mathf.DeltaAngle(camera.eulerAngles.y, yaw) / camera.GetComponent<sc_camera2>().speed);
+		Engine.Frame();
+		Input.SetAxis("Mouse X", 0);
+	}
+
+	public static void Saved(params object[] keys)
+	{
+		PlayerPrefs.DeleteAll();
+		for (int i = 0; i < keys.Length; i += 2)
+		{
+			PlayerPrefs.SetInt((string)keys[i], (int)keys[i + 1]);
+		}
+	}
+
 	public static void Print(string title)
 	{
 		Console.WriteLine("--- " + title + " (t=" + Time.time.ToString("f1") + ")");

@@ -68,39 +68,20 @@ public static class Program
 				+ "; dead " + s.game.death_units.Count + "; health bars on screen: " + Bars(Color.green) + " green, " + Bars(Color.red) + " red");
 		}
 		Console.WriteLine(Living(s.game, 1) == 0 ? "green wins" : Living(s.game, 0) == 0 ? "red wins" : "undecided");
-		OldSoldiers(false);
-		OldSoldiers(true);
+		OldSoldiers();
 		Range();
 		Soldier();
 	}
 
-	static int Sounds(string name)
-	{
-		return Engine.sounds.FindAll(c => c.name == name).Count;
-	}
-
-	static void OldSoldiers(bool siege)
+	static void OldSoldiers()
 	{
 		PlayerPrefs.DeleteAll();
 		BattleScene s = Scenes.Battle(true);
-		List<sc_bot> bots = new List<sc_bot>();
-		foreach (GameObject go in Engine.SceneObjects())
-		{
-			if (go.GetComponent<sc_bot>())
-			{
-				bots.Add(go.GetComponent<sc_bot>());
-				Set(go.GetComponent<sc_bot>(), "script_fight", s.fight, "castle", siege, "tactic_defence", siege);
-			}
-		}
+		List<sc_bot> bots = Engine.SceneObjects().Select(g => g.GetComponent<sc_bot>()).Where(b => b).ToList();
 		Engine.Frame();
-		Console.WriteLine(siege ? "siege: old soldiers A-C hold the walls for green, D-F (red) attack" : "old soldiers (sc_man with sc_bot): A-C green, D-F red, and the player");
+		Console.WriteLine("old soldiers (sc_man with sc_bot): A-C green, D-F red, and the player");
 		for (int i = 1; i <= 24 && Living(s.game, 0) > 0 && Living(s.game, 1) > 0; i++)
 		{
-			if (siege && i == 5)
-			{
-				s.fight.can_attack = true;
-				Console.WriteLine("the gate falls (sc_fight.can_attack)");
-			}
 			Engine.Run(5);
 			string line = "t=" + Time.time.ToString("f0") + " s: living green " + Living(s.game, 0) + ", red " + Living(s.game, 1)
 				+ "; blows " + Sounds("attack") + ", blocked " + Sounds("hit shield") + ", arrows " + Sounds("shot bow") + " |";
@@ -608,23 +589,29 @@ public static class Program
 		return text;
 	}
 
-	static void Range()
+	public static BattleScene RangeWithBow()
 	{
-		PlayerPrefs.DeleteAll();
+		Saved("save", 1, "accuracy", 100, "power", 100, "armor3", 11, "stamina", 10);
 		BattleScene s = Scenes.Range();
 		Engine.Frame();
+		return s;
+	}
+
+	static void Range()
+	{
+		BattleScene s = RangeWithBow();
 		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
 		Transform target = GameObject.Find("Target").transform;
-		Console.WriteLine("range: the player (a bow) stands " + Vector3.Distance(man.transform.position, target.position) + " m before a practice target");
-		for (int i = 1; i <= 3; i++)
+		Console.WriteLine("range: the player (a bow, stamina " + s.player.stamina + ") stands " + Vector3.Distance(man.transform.position, target.position) + " m before a practice target");
+		foreach (float yaw in new[] { 90f, 0f, 0f })
 		{
-			man.target_position = s.game.CalcArrow(man.transform.position, target.position);
-			man.Kick();
-			int hits = Engine.sounds.FindAll(c => c.name == "arrow hit target").Count;
-			Engine.Run(1.5f);
-			string points = s.game.help_text[s.game.help_text.Count - 1];
-			Console.WriteLine("shot " + i + ": " + (Engine.sounds.FindAll(c => c.name == "arrow hit target").Count > hits
-				? "the target is hit (sound), the screen shows " + (Find(points, "label") != null ? points + " points" : "no points") : "missed the target"));
+			Turn(s.camera.transform, yaw);
+			int hits = Sounds("arrow hit target");
+			Key(KeyCode.Mouse0, 1.5f);
+			string points = s.game.help_text.Count > 0 ? s.game.help_text[s.game.help_text.Count - 1] : "";
+			Console.WriteLine("camera turned to " + s.camera.transform.eulerAngles.y.ToString("f0") + ", left click: " + (Sounds("arrow hit target") > hits
+				? "the target is hit (sound), the screen shows " + (Find(points, "label") != null ? points : "no") + " points, experience " + s.info.experience
+				: "the arrow flies past the target") + "; stamina " + s.player.stamina);
 		}
 		Transform tower = GameObject.Find("Tower(Clone)").transform;
 		Console.WriteLine("castle tower at " + tower.position + ": body " + tower.renderer.material.name + ", roof '" + tower.FindChild("Roof 1").name + "' "
@@ -634,11 +621,17 @@ public static class Program
 		{
 			Engine.Run(2);
 			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: red archers' health " + Health(s.game, 1) + "; siege engines: " + Engines(s.game)
-				+ "; bow shots heard: " + Engine.sounds.FindAll(c => c.name == "shot bow").Count);
+				+ "; bow shots heard: " + Sounds("shot bow"));
 		}
-		s.game.Restart();
-		Engine.Run(2);
-		Console.WriteLine("after restart: siege engines: " + Engines(s.game));
+		Input.SetAxis("Horizontal", 1);
+		Engine.Run(1);
+		Input.SetAxis("Horizontal", 0);
+		sc_man_new foe = s.game.team_units[1]._transform.OrderBy(t => Vector3.Distance(t.position, man.transform.position)).First().GetComponent<sc_man_new>();
+		float away = Vector3.Distance(foe.transform.position, man.transform.position);
+		Turn(s.camera.transform, Quaternion.LookRotation(foe.transform.position - man.transform.position).eulerAngles.y);
+		Key(KeyCode.Mouse0, 3);
+		Console.WriteLine("the player steps aside to x " + man.transform.position.x.ToString("f0") + ", turns the camera to the nearest red archer " + away.ToString("f0") + " m away, left click: his health " + foe.health
+			+ (foe.death ? ", he falls" : "") + "; the player's experience " + s.info.experience + ", inventory [" + string.Join(", ", s.info.inventory) + "]");
 	}
 
 	static string Posts(BattleScene s, int team)
@@ -660,10 +653,27 @@ public static class Program
 		return living + " men, " + posts + " at their posts facing " + (team == s.fight.tactic_team ? "-90" : "90") + ", " + holding + " holding, mean x " + (x / Mathf.Max(living, 1)).ToString("f0");
 	}
 
+	public static BattleScene SiegeScene()
+	{
+		Saved("stamina", 10);
+		return Scenes.Siege();
+	}
+
+	public static sc_man_new WalkToGate(BattleScene s)
+	{
+		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
+		Input.SetAxis("Vertical", 1);
+		while (man.transform.position.x < -3)
+		{
+			Engine.Frame();
+		}
+		Input.SetAxis("Vertical", 0);
+		return man;
+	}
+
 	static void Siege()
 	{
-		PlayerPrefs.DeleteAll();
-		BattleScene s = Scenes.Siege();
+		BattleScene s = SiegeScene();
 		Engine.Frame();
 		Transform castle = GameObject.Find("Castle").transform;
 		Console.WriteLine("siege: the castle takes type " + GameObject.Find("FightInfo").GetComponent<sc_fight_info>().type_castle + " from FightInfo: walls "
@@ -675,18 +685,13 @@ public static class Program
 		}
 		Engine.Run(30);
 		Console.WriteLine("t=30 s, can_attack " + s.fight.can_attack + ": defenders " + Posts(s, 1) + "; attackers " + Posts(s, 0));
-		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
-		while (man.transform.position.x < -3)
-		{
-			man.Run(Vector3.forward, 90, true);
-			Engine.Frame();
-		}
-		Console.WriteLine("t=" + Time.time.ToString("f0") + " s: the player reaches the gate, health " + man.health);
+		sc_man_new man = WalkToGate(s);
+		Console.WriteLine("t=" + Time.time.ToString("f0") + " s: the player walks (Vertical axis) to the gate, health " + man.health + ", stamina " + s.player.stamina);
 		sc_gate gate = GameObject.Find("Gate").GetComponent<sc_gate>();
 		while (gate)
 		{
-			man.Kick();
-			Engine.Run(1.1f);
+			Key(KeyCode.Mouse0, 1.1f);
+			Console.Write("left click, stamina " + s.player.stamina + ", ");
 			ScreenItem bar = Engine.screen.Find(i => i.text == "health" && i.color == Color.blue);
 			Console.WriteLine("blow: " + (gate ? "gate health " + gate.health + ", bar " + bar.rect.width.ToString("f0") + " px of " + Find("health back").rect.width + ", leaves pushed at "
 				+ gate.gate_0.rigidbody.velocity.magnitude.ToString("f0") + " m/s" : "the gate breaks: " + string.Join(", ", Engine.sounds.ConvertAll(c => c.name).FindAll(n => n.StartsWith("gate")))
@@ -698,10 +703,11 @@ public static class Program
 			Console.WriteLine("t=" + Time.time.ToString("f0") + " s: attackers " + Posts(s, 0) + "; defenders " + Posts(s, 1) + "; dead " + s.game.death_units.Count + " (the player's health " + man.health + ")"
 				+ "; broken gate " + (GameObject.Find("Broken gate") ? "lies" : "gone"));
 		}
+		Transform model = GameObject.Find("default").transform;
 		s.game.DestroyShield(GameObject.Find("Shield").transform);
+		string smashed = "host: sc_game.DestroyShield(Shield): its model " + (model.parent ? "stays on the shield" : "comes off") + " tagged " + model.tag + " for the Exploder";
 		Engine.Frame();
-		Console.WriteLine("a shield is smashed: sound " + Engine.sounds.Exists(c => c.name == "destroy shield") + ", shield " + (GameObject.Find("Shield") ? "stays" : "gone")
-			+ ", its model " + (GameObject.Find("default") ? "stays" : "broken apart"));
+		Console.WriteLine(smashed + ", sound " + (Sounds("destroy shield") > 0) + ", shield " + (GameObject.Find("Shield") ? "stays" : "gone"));
 	}
 
 	static string Soldier(sc_man_new me, BattleScene s)
@@ -712,11 +718,7 @@ public static class Program
 
 	static void Soldier()
 	{
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetInt("save", 1);
-		PlayerPrefs.SetInt("power", 100);
-		PlayerPrefs.SetInt("armor3", 10);
-		PlayerPrefs.SetInt("stamina", 3);
+		Saved("save", 1, "power", 100, "armor3", 10, "stamina", 3);
 		BattleScene s = Scenes.Battle();
 		Engine.Frame();
 		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
@@ -729,17 +731,17 @@ public static class Program
 				foe = !foe || Vector3.Distance(t.position, me.transform.position) < Vector3.Distance(foe.position, me.transform.position) ? t : foe;
 			}
 			Vector3 to = foe.position - me.transform.position;
-			Input.SetAxis("Mouse X", Mathf.DeltaAngle(s.camera.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y) / 3f);
 			Input.SetAxis("Vertical", to.magnitude > 2f ? 1f : 0.01f);
-			Engine.Frame();
-			Input.SetAxis("Mouse X", 0);
+			Turn(s.camera.transform, Quaternion.LookRotation(to).eulerAngles.y);
 			if (clicks < 5 && to.magnitude <= 2.2f && Mathf.Abs(Mathf.DeltaAngle(me.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y)) < 5f)
 			{
 				Input.SetAxis("Vertical", 0);
-				Input.PressKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
-				Engine.Run(clicks > 0 ? 1.1f : 5f);
-				Input.ReleaseKey(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
-				Console.WriteLine("t=" + Time.time.ToString("f1") + (clicks++ > 0 ? " left click " + (clicks - 1) : " 5 s behind the shield (right button), blows on it " + Engine.sounds.FindAll(c => c.name == "hit shield").Count)
+				for (int i = clicks == 1 ? 0 : 2; i < 2; i++)
+				{
+					Key(KeyCode.Mouse0, 0.05f);
+				}
+				Key(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1, clicks > 0 ? 1.1f : 5f);
+				Console.WriteLine("t=" + Time.time.ToString("f1") + (clicks++ > 0 ? " left click " + (clicks - 1) + (clicks == 2 ? " (three clicks in three frames)" : "") : " 5 s behind the shield (right button), blows on it " + Sounds("hit shield"))
 					+ ", a red man " + to.magnitude.ToString("f1") + " m ahead: " + Soldier(me, s)
 					+ (Engine.screen.Exists(i => i.text.StartsWith("+ ")) ? "; help shows \"" + Engine.screen.Find(i => i.text.StartsWith("+ ")).text + "\"" : ""));
 			}
@@ -747,19 +749,13 @@ public static class Program
 		Input.SetAxis("Vertical", 0);
 		Engine.Frame();
 		Print("the player falls");
+		Console.WriteLine("horses on the field " + Active("Horse") + ", the dead " + string.Join(", ", s.game.death_units.ConvertAll(t => t.GetComponent<sc_man_new>().unit.name + (t.GetComponent<sc_man_new>().horse ? " (rider)" : ""))));
 		Console.WriteLine("input object on " + s.game.input.gameObject.activeSelf);
 		Press("Restart");
 		Console.WriteLine("field after restart: units " + s.game.units.Count + ", dead " + s.game.death_units.Count);
 		Engine.Run(4);
-		Console.WriteLine("4 s later: green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + ", the player's body " + (s.player.player ? "back" : "gone") + ", game over shown " + s.game.lab_gameover.enabled);
-		s.windows.ActivateWindow(true, 0, 0, false, false);
-		Engine.Frame();
-		Console.WriteLine("window 0 open: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
-			+ ", sc_player on " + s.player.enabled);
-		s.windows.ActivateWindow(false, 0, 0, false, false);
-		Engine.Frame();
-		Console.WriteLine("window 0 closed: time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.player.player.gameObject.activeSelf
-			+ ", sc_player on " + s.player.enabled);
+		Console.WriteLine("4 s later: green " + Living(s.game, 0) + ", red " + Living(s.game, 1) + ", the player's body " + (s.player.player ? "back" : "gone") + ", game over shown " + s.game.lab_gameover.enabled
+			+ ", horses " + Active("Horse") + " for riders " + s.game.units.Count(t => t.GetComponent<sc_man_new>().horse));
 		Press("Exit");
 		Console.WriteLine("Exit: level asked " + Application.requestedLevel + "; script errors: " + string.Join("; ", Engine.errors));
 	}
@@ -779,6 +775,12 @@ public static class Program
 		AudioSource music = s.game.GetComponent<AudioSource>();
 		Console.WriteLine(title + ": grass " + Active("Grass") + "/2, trees " + Active("Tree") + "/3, interior " + Active("Interior(Clone)") + ", rocks " + Active("Rock") + "/2, shadows "
 			+ GameObject.Find("Sun").GetComponent<Light>().shadows + ", music " + (music.clip ? music.clip.name : "none") + " at volume " + music.volume.ToString("f2") + ", saved label \"" + GameObject.Find("Saved label").GetComponent<gui_label>().text + "\"");
+	}
+
+	static string Paused(BattleScene s)
+	{
+		return "time scale " + Time.timeScale + ", rain muted " + s.weather.mute + ", camera shown " + s.camera.gameObject.activeSelf + ", player shown " + s.game.player.gameObject.activeSelf
+			+ ", sc_player on " + s.player.enabled;
 	}
 
 	static void WalkIn(BattleScene s, string title)
@@ -801,18 +803,14 @@ public static class Program
 
 	static void Armourer()
 	{
-		PlayerPrefs.DeleteAll();
-		foreach (string option in new[] { "grass", "interior", "quality", "shadow" })
-		{
-			PlayerPrefs.SetInt(option, option == "grass" ? 5 : 1);
-		}
+		Saved("grass", 5, "interior", 1, "quality", 1, "shadow", 1);
 		BattleScene s = Scenes.Armourer();
 		Engine.Run(4.5f);
 		Options("armourer scene, options grass 5, interior 1, quality 1, shadow 1", s);
 		Console.WriteLine("the armourer: " + s.game.units[1].GetComponent<sc_man_new>().unit.name + " of clan 9; action button shown " + (Find("Talk", "button") != null));
 		WalkIn(s, "the player in the armourer's area");
 		Press("Talk");
-		Console.WriteLine("pressed: window 16 open " + s.windows.window[16].gameObject.activeSelf + ", time scale " + Time.timeScale + ", action button shown " + (Find("Talk", "button") != null));
+		Console.WriteLine("pressed: window 16 open " + s.windows.window[16].gameObject.activeSelf + ", " + Paused(s) + ", action button shown " + (Find("Talk", "button") != null));
 	}
 
 	static void Doctor()
@@ -820,19 +818,17 @@ public static class Program
 		PlayerPrefs.DeleteAll();
 		BattleScene s = Scenes.Doctor();
 		Engine.Run(4.5f);
-		Options("doctor scene, options off", s);
-		s.game.time = new Vector3(22, 0, 0);
-		Engine.Run(9);
-		Options("22 o'clock", s);
+		Options("doctor scene at 22 o'clock, options off", s);
 		sc_man_new me = s.game.player.GetComponent<sc_man_new>();
-		me.health = 20;
-		Console.WriteLine("the player (team " + me.team + ") comes in wounded: health " + me.health + "/" + me.health_max + "; health bars on screen " + Engine.screen.FindAll(i => i.text == "health back").Count);
+		Console.WriteLine("the player (team " + me.team + ") comes in: health " + me.health + "/" + me.health_max + "; health bars on screen " + Engine.screen.FindAll(i => i.text == "health back").Count);
 		WalkIn(s, "the player in the doctor's area");
 		Press("Talk");
-		Console.WriteLine("pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale);
-		GameObject.Find("Town").GetComponent<sc_doctor>().ActivateBody();
-		Engine.Frame();
-		Console.WriteLine("treatment: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale + ", patient shown " + (GameObject.Find("Patient") != null)
+		Print("Talk pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", " + Paused(s));
+		Press("Back", 3);
+		Console.WriteLine("Back pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", " + Paused(s) + ", action button shown " + (Find("Talk", "button") != null));
+		Press("Talk");
+		Press("OK");
+		Console.WriteLine("Talk, then OK pressed: window 17 open " + s.windows.window[17].gameObject.activeSelf + ", time scale " + Time.timeScale + ", patient shown " + (GameObject.Find("Patient") != null)
 			+ ", player shown " + me.gameObject.activeSelf + ", door open " + GameObject.Find("Door").GetComponent<sc_door>().open);
 		for (int i = 0; i < 3; i++)
 		{

@@ -502,6 +502,7 @@ public static class Scenes
 		s.camera = Add<Camera>(cam);
 
 		GameObject body = Prefab(Man("Body", Vector3.zero));
+		Add<sc_man>(body);
 		ClassObject[] objects = Objects();
 		objects[100].objects[0] = body.transform;
 
@@ -558,10 +559,6 @@ public static class Scenes
 			"points_sworder", Row(6, -10), "points_archer", Row(2, -14), "points_attack", Row(8, 10),
 			"team", new ClassFightTeam[] { Army(spawns, 0, 0, -20, 0, 1, 4, 2, 2, 3, 2), Army(spawns, 1, 1, 20, 180, 0, 4, 2, 2, 3, 2) });
 		Set(s.game, "scrip_fight", s.fight);
-		if (old_soldiers)
-		{
-			Add<sc_man>(s.info.objects[100].objects[0].gameObject);
-		}
 		for (int i = 0; old_soldiers && i < 6; i++)
 		{
 			OldSoldier(s, i);
@@ -605,10 +602,13 @@ public static class Scenes
 		BattleScene s = Town(out Transform town);
 		GameObject patient = Obj("Patient", town, new Vector3(2, 0, 5));
 		patient.SetActive(false);
-		Add<sc_doctor>(town.gameObject, "spawn_player", new Transform[] { Spawn(town, "Spawn player", -8, 0) }, "spawn_pints", new Transform[] { Spawn(town, "Spawn doctor", 5, 180) },
+		Set(s.game, "time", new Vector3(22, 0, 0));
+		sc_doctor doctor = Add<sc_doctor>(town.gameObject, "spawn_player", new Transform[] { Spawn(town, "Spawn player", -8, 0) }, "spawn_pints", new Transform[] { Spawn(town, "Spawn doctor", 5, 180) },
 			"body", patient.transform, "script_game", s.game, "script_player", s.player, "language", s.language, "script_windows", s.windows,
 			"door", Add<sc_door>(Obj("Door", town, new Vector3(0, 0, 0)), "script_player", s.player),
 			"hit_area", Add<sc_hitarea>(Obj("Doctor area", town, new Vector3(0, 0, 3)), "script_player", s.player), "button", Button(town, "Action", 430, 600));
+		Transform w = s.windows.window[17];
+		Add<gwn_doctor>(w.gameObject, "button_ok", Button(w, "Treat", 430, 300), "button_back", Button(w, "Back", 430, 340), "script_windows", s.windows, "script_doctor", doctor, "language", s.language);
 		Engine.EndLoad();
 		return s;
 	}

@@ -38,8 +38,12 @@ public class ArmourerDoctorTests
 		Assert.True(me.team == 1 && s.game.units[1].GetComponent<sc_man_new>().team == -1 && !Shows("health"));
 		me.health = 20;
 		Walk(s, 2);
+		Assert.True(s.windows.window[17].gameObject.activeSelf && s.weather.mute && me.gameObject.activeSelf && !s.player.enabled && !s.camera.GetComponent<sc_camera2>().enabled);
+		Press("Back", 3);
+		Assert.True(!s.windows.window[17].gameObject.activeSelf && Time.timeScale == 1 && !s.weather.mute && s.player.enabled && s.camera.GetComponent<sc_camera2>().enabled);
+		Press("Talk");
 		sc_door door = GameObject.Find("Door").GetComponent<sc_door>();
-		GameObject.Find("Town").GetComponent<sc_doctor>().ActivateBody();
+		Press("OK");
 		Engine.Run(4.9f);
 		Assert.True(!s.windows.window[17].gameObject.activeSelf && GameObject.Find("Patient") && !me.gameObject.activeSelf && door.open);
 		Engine.Run(0.2f);
@@ -68,8 +72,9 @@ public class ArmourerDoctorTests
 		}
 		AudioSource music = s.game.GetComponent<AudioSource>();
 		Assert.True(music.clip.name == "day music" && music.volume == 1 && GameObject.Find("Saved label").GetComponent<gui_label>().text == "Saved");
-		s.game.time.x = 22;
-		Engine.Run(9);
+		s = Scenes.Doctor();
+		Engine.Run(4.5f);
+		music = s.game.GetComponent<AudioSource>();
 		Assert.True(music.clip.name == "night music" && music.volume == 1);
 	}
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class BattleTests
 {
@@ -16,11 +17,6 @@ public class BattleTests
 	static sc_man_new Man(BattleScene s, int team, int index)
 	{
 		return s.game.team_units[team]._transform[index].GetComponent<sc_man_new>();
-	}
-
-	static int Sounds(string name)
-	{
-		return Engine.sounds.Count(c => c.name == name);
 	}
 
 	[Fact]

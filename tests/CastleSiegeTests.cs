@@ -6,8 +6,7 @@ public class CastleSiegeTests
 {
 	static BattleScene Start(bool fight_info = true)
 	{
-		PlayerPrefs.DeleteAll();
-		BattleScene s = Scenes.Siege();
+		BattleScene s = Program.SiegeScene();
 		GameObject.Find("FightInfo").SetActive(fight_info);
 		Engine.Frame();
 		return s;
@@ -56,22 +55,15 @@ public class CastleSiegeTests
 	{
 		BattleScene s = Start();
 		Engine.Run(30);
-		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
-		while (man.transform.position.x < -3)
-		{
-			man.Run(Vector3.forward, 90, true);
-			Engine.Frame();
-		}
+		Program.WalkToGate(s);
 		sc_gate gate = GameObject.Find("Gate").GetComponent<sc_gate>();
-		man.Kick();
-		Engine.Run(1);
+		Host.Key(KeyCode.Mouse0, 1);
 		Assert.Equal(75, gate.health);
 		Assert.Equal(59 * 0.75f, Engine.screen.Single(i => i.text == "health" && i.color == Color.blue).rect.width, 1);
 		Assert.True(gate.gate_0.rigidbody.velocity.x > 0 && gate.gate_1.rigidbody.velocity.x > 0);
 		for (int i = 0; i < 3; i++)
 		{
-			man.Kick();
-			Engine.Run(1.1f);
+			Host.Key(KeyCode.Mouse0, 1.1f);
 		}
 		Assert.False(gate);
 		Assert.True(s.fight.can_attack && !s.game.gate && GameObject.Find("Broken gate") && !GameObject.Find("Blocker") && !GameObject.Find("Gate model"));
@@ -87,10 +79,11 @@ public class CastleSiegeTests
 	public void ShieldIsBrokenApart()
 	{
 		BattleScene s = Start();
+		Transform model = GameObject.Find("default").transform;
 		s.game.DestroyShield(GameObject.Find("Shield").transform);
+		Assert.True(!model.parent && model.tag == "Exploder");
 		Engine.Frame();
 		Assert.Null(GameObject.Find("Shield"));
-		Assert.Null(GameObject.Find("default"));
 		Assert.Contains(Engine.sounds, c => c.name == "destroy shield");
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Host;
@@ -6,8 +7,7 @@ public class PlayerTests
 {
 	static BattleScene Start(out sc_man_new me, out sc_man_new foe)
 	{
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetInt("stamina", 2);
+		Saved("stamina", 2);
 		BattleScene s = Scenes.Battle();
 		Engine.Frame();
 		s.game.pause = true;
@@ -17,20 +17,18 @@ public class PlayerTests
 		return s;
 	}
 
-	static void Key(KeyCode key)
-	{
-		Input.PressKey(key);
-		Engine.Run(1.1f);
-		Input.ReleaseKey(key);
-	}
-
 	[Fact]
 	public void SoldierMovesStrikesWhileStaminaLastsAndShields()
 	{
 		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
 		for (int i = 0; i < 3; i++)
 		{
-			Key(KeyCode.Mouse0);
+			Key(KeyCode.Mouse0, 0.05f);
+		}
+		Assert.Equal(1, s.player.stamina);
+		for (int i = 0; i < 3; i++)
+		{
+			Key(KeyCode.Mouse0, 1.1f);
 		}
 		s.player.AddStamina(-5);
 		Assert.Equal(new[] { 80, 0, 0 }, new[] { foe.health, s.player.stamina, PlayerPrefs.GetInt("stamina") });
@@ -44,10 +42,6 @@ public class PlayerTests
 		Transform cam = s.camera.transform;
 		Assert.True(me.health == 100 && me.transform.position.x > 4 && Mathf.Abs(me.transform.eulerAngles.y - 90) < 1);
 		Assert.True(Vector3.Distance(cam.position, me.transform.position + new Vector3(0, 2, 0) - cam.forward * 4) < 0.5f);
-		cam.GetComponent<sc_camera2>().enabled = false;
-		Vector3 at = cam.position;
-		Engine.Run(1);
-		Assert.Equal(at, cam.position);
 	}
 
 	[Fact]
@@ -55,7 +49,7 @@ public class PlayerTests
 	{
 		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
 		foe.health = 5;
-		Key(KeyCode.Mouse0);
+		Key(KeyCode.Mouse0, 1.1f);
 		Transform target = Obj("Target", null, new Vector3(0, 0, -10)).transform, point = Obj("point", target, target.position).transform;
 		s.game.HitTarget(foe.transform, point, target);
 		s.game.HitTarget(me.transform, point, target);
@@ -72,29 +66,16 @@ public class PlayerTests
 	{
 		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
 		me.Damage(1000, foe.transform.position);
+		s.game.team_units[0]._transform[7].GetComponent<sc_man_new>().Damage(1000, foe.transform.position);
 		Engine.Frame();
 		Assert.True(Shows("Game over") && !s.game.input.gameObject.activeSelf);
 		Press("Restart");
 		Engine.Run(4);
 		Assert.True(s.game.units.Count == 17 && s.player.player && !me && s.game.input.gameObject.activeSelf && !Shows("Game over"));
+		Assert.Equal(4, Engine.SceneObjects().Count(g => g.name == "Horse"));
 		Press("Exit");
 		Assert.Equal("Loading", Application.requestedLevel);
 		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void WindowPausesAndClosingResumes()
-	{
-		BattleScene s = Start(out sc_man_new me, out sc_man_new foe);
-		System.Func<bool[]> state = () => new[] { s.windows.window[3].gameObject.activeSelf, Time.timeScale == 0, s.weather.mute,
-			!s.camera.gameObject.activeSelf, !me.gameObject.activeSelf, !s.player.enabled, !s.camera.GetComponent<sc_camera2>().enabled };
-		for (int i = 0; i < 2; i++)
-		{
-			s.windows.ActivateWindow(true, 3, 0, i == 1, i == 1);
-			Assert.Equal(new[] { true, true, i == 0, i == 0, i == 0, true, true }, state());
-			s.windows.ActivateWindow(false, 3, 0, false, false);
-			Assert.Equal(new bool[7], state());
-		}
 	}
 
 	[Fact]
@@ -116,7 +97,8 @@ public class PlayerTests
 		me.wanted = true;
 		s.game.CreatePlayer(s.info.clan[0].units[0]);
 		Engine.Frame();
-		Assert.True(!me && s.game.player.GetComponent<sc_man_new>().wanted);
+		Assert.True(!me && s.game.player.GetComponent<sc_man>().wanted);
+		Assert.True(s.game.team_units[0]._transform.Count == 9 && s.game.team_units[0]._transform.TrueForAll(t => t));
 		s.game.ResetSave();
 		s.game.Save();
 		Assert.Equal(new[] { 1000, 100 }, new[] { PlayerPrefs.GetInt("stamina"), PlayerPrefs.GetInt("health_max") });

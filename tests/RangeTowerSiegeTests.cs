@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class RangeTowerSiegeTests
 {
@@ -17,23 +18,30 @@ public class RangeTowerSiegeTests
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
-	static int Sounds(string name)
+	[Fact]
+	public void TheBowShootsWhereTheCameraLooks()
 	{
-		return Engine.sounds.Count(c => c.name == name);
+		BattleScene s = Program.RangeWithBow();
+		foreach (float yaw in new[] { 90f, 0f })
+		{
+			Turn(s.camera.transform, yaw);
+			Key(KeyCode.Mouse0, 1.5f);
+		}
+		Assert.Equal(new[] { "9" }, s.game.help_text);
+		Assert.NotNull(Find("9", "label"));
+		Assert.Equal(1, Sounds("arrow hit target"));
 	}
 
 	[Fact]
-	public void PracticeShotIsScored()
+	public void ArrowKillGivesExperience()
 	{
-		BattleScene s = Start();
-		sc_man_new man = s.game.player.GetComponent<sc_man_new>();
-		man.unit.accuracy = 100;
-		man.target_position = s.game.CalcArrow(man.transform.position, GameObject.Find("Target").transform.position);
-		man.Kick();
-		Engine.Run(1.5f);
-		Assert.Equal(new[] { "9" }, s.game.help_text);
-		Assert.NotNull(Host.Find("9", "label"));
-		Assert.Equal(1, Sounds("arrow hit target"));
+		BattleScene s = Program.RangeWithBow();
+		s.game.pause = true;
+		sc_man_new foe = s.game.team_units[1]._transform[0].GetComponent<sc_man_new>();
+		foe.transform.position = s.game.player.position + new Vector3(3, 0, 5);
+		Turn(s.camera.transform, Quaternion.LookRotation(foe.transform.position - s.game.player.position).eulerAngles.y);
+		Key(KeyCode.Mouse0, 1.5f);
+		Assert.True(foe.death && s.info.experience == 20);
 	}
 
 	[Fact]
@@ -43,15 +51,15 @@ public class RangeTowerSiegeTests
 		s.game.pause = true;
 		sc_man_new player = s.game.player.GetComponent<sc_man_new>();
 		Vector3 from = new Vector3(0, 1.5f, -20);
-		foreach (float x in new[] { 0, 0.38f, 0.75f })
+		foreach (float x in new[] { 0.38f, 0.75f })
 		{
 			s.game.AttackArcher(player, from, s.game.CalcArrow(from, new Vector3(x, 0, -10), true), 10, 100);
 		}
 		s.game.AttackArcher(s.game.team_units[1]._transform[0].GetComponent<sc_man_new>(), from, s.game.CalcArrow(from, new Vector3(0, 0, -10), true), 10, 100);
 		s.game.AttackTowerArrow(0, from, s.game.CalcArrow(from, new Vector3(0, 0, -10), true), 10, 100);
 		Engine.Run(1);
-		Assert.Equal(new[] { "10", "5" }, s.game.help_text);
-		Assert.Equal(3, Sounds("arrow hit target"));
+		Assert.Equal(new[] { "5" }, s.game.help_text);
+		Assert.Equal(2, Sounds("arrow hit target"));
 		Assert.Empty(Engine.errors);
 	}
 

@@ -20,7 +20,7 @@ public class sc_arrow : MonoBehaviour {
 			sc_man_new man = hit.transform.root.GetComponent<sc_man_new>();
 			sc_siege siege = hit.transform.root.GetComponent<sc_siege>();
 			if( man && ( !root || man.team != root.team ) ){
-				man.Damage(power, hit.point - step);
+				man.Damage(power, hit.point - step, root);
 			}else if( siege && ( !root || siege.team != root.team ) ){
 				siege.health -= power;
 				if( siege.health <= 0 ){

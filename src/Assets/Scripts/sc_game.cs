@@ -277,8 +277,8 @@ public class sc_game : MonoBehaviour {
 		Transform temp_player = player;
 		Transform new_player = CreateUnit(_player, 0, 0, player.position, player.eulerAngles, true, team_player);
 
-		sc_man_new cr_man = temp_player.GetComponent<sc_man_new>();
-		sc_man_new pl_man = new_player.GetComponent<sc_man_new>();
+		sc_man cr_man = temp_player.GetComponent<sc_man>();
+		sc_man pl_man = new_player.GetComponent<sc_man>();
 		pl_man.wanted = cr_man.wanted;
 		pl_man.wanted_timer = cr_man.wanted_timer;
 
@@ -392,7 +392,7 @@ public class sc_game : MonoBehaviour {
 	}
 
 	public void HitTarget( Transform _man, Transform _bullet, Transform _hit ){
-		if( _man.GetComponent<sc_man_new>().player ){
+		if( _man.GetComponent<sc_man>().player ){
 			Transform hit = _hit.FindChild("point");
 			float dist = Vector3.Distance(_man.position, _hit.position);
 			if( hit ){

@@ -29,16 +29,13 @@ public class sc_man : sc_man_new {
 	}
 
 	public void Defence( bool _defence ){
-		defence = _defence;
-		if( _defence ){
-			Shield(0);
-		}else{
-			Shield(-1);
-		};
+		defence = true;
+		Shield(0);
 	}
 
 	public void Attack(){
-		Defence(false);
+		defence = false;
+		Shield(-1);
 		Kick();
 	}
 

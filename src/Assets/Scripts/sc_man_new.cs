@@ -110,8 +110,12 @@ public class sc_man_new : MonoBehaviour {
 		aim = new Vector3(_angle, _angle_y, 0);
 	}
 
+	public bool CanKick(){
+		return !death && Time.time >= kick_time;
+	}
+
 	public void Kick(){
-		if( death || Time.time < kick_time ){
+		if( !CanKick() ){
 			return;
 		};
 		if( weapon_current.type == 0 ){
@@ -134,11 +138,7 @@ public class sc_man_new : MonoBehaviour {
 		if( Physics.Raycast(transform.position + new Vector3(0, 1.5f, 0), dir, out hit, weapon_current.info.info[1] + 1.5f, script_game.layer_mask_kick) ){
 			sc_man_new man = hit.transform.root.GetComponent<sc_man_new>();
 			if( man && man.team != team ){
-				man.Damage(unit.power + (int)weapon_current.info.info[0], transform.position);
-				if( player && man.death ){
-					script_game.AddExperience(man.level * 10);
-					script_game.AddToInventoryDeath(System.Array.IndexOf(script_info.objects, man.weapon_current.info));
-				};
+				man.Damage(unit.power + (int)weapon_current.info.info[0], transform.position, this);
 			}else if( hit.transform.GetComponent<sc_gate>() ){
 				hit.transform.GetComponent<sc_gate>().Damage(unit.power + (int)weapon_current.info.info[0], dir.normalized);
 			};
@@ -151,7 +151,7 @@ public class sc_man_new : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(script_game.sound_shot_bow[Random.Range(0, script_game.sound_shot_bow.Length)], pos, 1);
 	}
 
-	public void Damage( int _power, Vector3 _from ){
+	public void Damage( int _power, Vector3 _from, sc_man_new _man = null ){
 		if( death ){
 			return;
 		};
@@ -184,6 +184,19 @@ public class sc_man_new : MonoBehaviour {
 		};
 		if( player ){
 			script_game.PlayerDeath();
+		};
+		if( _man && _man.player ){
+			script_game.AddExperience(level * 10);
+			script_game.AddToInventoryDeath(System.Array.IndexOf(script_info.objects, weapon_current.info));
+		};
+	}
+
+	void OnDestroy(){
+		if( team >= 0 ){
+			script_game.team_units[team]._transform.Remove(transform);
+		};
+		if( script_horse ){
+			Destroy(script_horse.gameObject);
 		};
 	}
 

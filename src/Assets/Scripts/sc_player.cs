@@ -39,7 +39,14 @@ public class sc_player : MonoBehaviour {
 		if( dir != Vector3.zero ){
 			man.Run(dir, script_game._camera.eulerAngles.y, true);
 		};
-		if( Input.GetMouseButtonDown(0) && script_game.PlayerAttack() ){
+		if( Input.GetMouseButtonDown(0) && man.CanKick() && script_game.PlayerAttack() ){
+			Vector3 eye = man.transform.position + new Vector3(0, 1.5f, 0);
+			Vector3 look = eye + script_game._camera.forward * 100;
+			RaycastHit hit;
+			if( Physics.Raycast(eye, script_game._camera.forward, out hit, 100) ){
+				look = hit.point;
+			};
+			man.target_position = script_game.CalcArrow(eye, look) - new Vector3(0, 1.5f, 0);
 			man.Kick();
 		};
 		if( Input.GetMouseButton(1) ){

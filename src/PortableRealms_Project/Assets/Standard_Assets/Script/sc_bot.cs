@@ -59,6 +59,7 @@ public class sc_bot : MonoBehaviour {
         _rigidbody = rigidbody;
         
         script_game = GameObject.Find("Game").GetComponent<sc_game>();
+        script_fight = script_game.scrip_fight;
         script_man = GetComponent<sc_man>();
         
         //NavMeshAgent
@@ -170,7 +171,7 @@ public class sc_bot : MonoBehaviour {
                             int num = Random.Range(0, 100);
                             defence = true;
                             if (num <= script_man.defence_num) {
-                                script_man.Defence(true);
+                                script_man.Defence(false);
                                 can_attack = true;
                             }
                         }
