@@ -736,8 +736,9 @@ public static class Program
 			if (clicks < 5 && to.magnitude <= 2.2f && Mathf.Abs(Mathf.DeltaAngle(me.transform.eulerAngles.y, Quaternion.LookRotation(to).eulerAngles.y)) < 5f)
 			{
 				Input.SetAxis("Vertical", 0);
-				for (int i = clicks == 1 ? 0 : 2; i < 2; i++)
+				if (clicks == 1)
 				{
+					Key(KeyCode.Mouse0, 0.05f);
 					Key(KeyCode.Mouse0, 0.05f);
 				}
 				Key(clicks > 0 ? KeyCode.Mouse0 : KeyCode.Mouse1, clicks > 0 ? 1.1f : 5f);
