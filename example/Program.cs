@@ -121,12 +121,9 @@ public static class Program
 		MapScene s = Scenes.Map();
 		Engine.Run(1);
 		Print("map: the new campaign window");
-		Console.WriteLine("money " + s.info.money + ", language object " + (GameObject.Find("Language") != null));
+		Console.WriteLine("money " + s.info.money);
 		MapCampaign(s);
-		PlayerPrefs.DeleteAll();
-		s = Scenes.Map();
-		Engine.Run(1);
-		Diplomacy(s);
+		Diplomacy();
 		MapSave();
 		MarketProfit();
 		MapFight();
@@ -135,11 +132,9 @@ public static class Program
 		Console.WriteLine("script errors: " + string.Join("; ", Engine.errors));
 	}
 
-	static void Diplomacy(MapScene s)
+	static void Diplomacy()
 	{
-		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Run(0.5f);
+		MapScene s = NewCampaign();
 		Press("Diplomacy");
 		Press("Declare war");
 		PrintColours("diplomacy: clans at peace with PlayerClan");
@@ -147,41 +142,42 @@ public static class Program
 		Print("diplomacy: Back");
 		PressBack();
 		WarPeace(s, "Declare war", 1);
-		WarPeace(s, "Declare war", 2);
+		WarPeace(s, "Declare war", 3);
 		Press("Diplomacy");
 		Press("Make peace");
 		PrintColours("diplomacy: clans at war with PlayerClan");
 		PressBack();
 		PressBack();
-		WarPeace(s, "Make peace", 2);
-		Console.WriteLine("host: Red Kingdom holds five more towns");
-		for (int i = 0; i < 5; i++)
-		{
-			s.info.clan[1].building.Add(s.info.clan[1].building[0]);
-		}
 		WarPeace(s, "Make peace", 1);
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Console.WriteLine("host: the player gets 40000 money");
-		s.info.AddMoney(40000);
-		WarPeace(s, "Make peace", 1);
+		WarPeace(s, "Make peace", 3);
+		PressBack(250, 750);
+		Console.WriteLine("host: the campaign saved with 45000 money, continued");
+		Save(45000);
+		s = Continue();
+		WarPeace(s, "Make peace", 3);
+	}
+
+	public static void Apply(string go, string clan)
+	{
+		Press("Diplomacy");
+		Press(go);
+		Press(clan);
+		Press(go);
 	}
 
 	static void WarPeace(MapScene s, string go, int clan)
 	{
-		Press("Diplomacy");
-		Press(go);
-		Press(s.info.clan[clan].name);
-		Press(go);
-		Print(go + ": " + s.info.clan[clan].name);
+		Apply(go, s.info.clan[clan].name);
+		Print(go + ": " + s.info.clan[clan].name + " holds " + s.info.clan[clan].building.Count + " towns");
 		Press("OK", 3);
 		PrintColours(s.windows.window[12].gameObject.activeSelf ? "OK: help window 12, help_index " + s.windows.help_index : "OK: the announcement");
 		Console.WriteLine("money " + s.info.money + ", respect " + s.info.respect + ", respect PlayerClan -> clans " + string.Join(" ", s.info.clan[0].respect) + ", " + s.info.clan[clan].name + " -> clans " + string.Join(" ", s.info.clan[clan].respect));
 		PressBack();
 	}
 
-	static void PressBack()
+	public static void PressBack(float x = 480, float y = 515)
 	{
-		Engine.Click(480, 515);
+		Engine.Click(x, y);
 		Engine.Frame();
 		Engine.Frame();
 	}
@@ -199,7 +195,7 @@ public static class Program
 	{
 		ClassTime t = s.game.time;
 		Console.WriteLine("money " + s.info.money + ", clock " + t.day + "." + t.mounth + "." + t.year + " " + t.hour + "h, Red to Blue " + s.info.clan[1].respect[2]);
-		for (int i = 0; i < s.info.global_unit.Count; i++)
+		for (int i = 0; i < 7; i++)
 		{
 			ClassGlobalMapUnit u = s.info.global_unit[i];
 			u.ColculateSolders();
@@ -214,9 +210,6 @@ public static class Program
 		Engine.Click(300, 500);
 		Engine.Run(6);
 		Console.WriteLine("the player walked to " + MapUnit(s, 0).transform.position.ToString("f1"));
-		s.info.AddMoney(750);
-		MapUnit(s, 3).NewClan(2);
-		Console.WriteLine("earned 750 (a fight's booty, issue 4), Greenvale taken by the Blue Kingdom (NewClan, issue 4)");
 		Press("Menu");
 		Print("map: the game menu");
 		Press("Return");
@@ -237,27 +230,47 @@ public static class Program
 		PrintCampaign(s);
 		Engine.Run(0.5f);
 		Print("map: the continued campaign");
-		MapUnit(s, 4).RemoveSolders(1);
-		MapUnit(s, 4).RemoveSolders(1);
-		MapUnit(s, 1).NewClan(2);
-		s.info.SaveUnits(new List<ClassGlobalMapUnit> { MapUnit(s, 4).global_unit });
-		s.info.SaveUnit(MapUnit(s, 1).global_unit);
-		Console.WriteLine("a fight (issue 4): Sir Roderic lost 2 soldiers (SaveUnits), Redburg went to the Blue Kingdom (SaveUnit); built again:");
-		s = Scenes.Map();
-		Engine.Frame();
-		PrintCampaign(s);
 		Obj("FightInfo");
 		Press("Menu");
 		Press("Exit to menu");
 		Console.WriteLine("Exit to menu: FightInfo " + (GameObject.Find("FightInfo") != null) + ", LoadLevel " + PlayerPrefs.GetInt("LoadLevel") + ", level asked " + Application.requestedLevel);
 	}
 
+	public static void Save(int money = 5000, params int[] inventory)
+	{
+		Press("Menu");
+		Press("Save");
+		Engine.Run(0.1f);
+		PlayerPrefs.SetInt("money", money);
+		for (int i = 0; i < inventory.Length; i++)
+		{
+			PlayerPrefs.SetInt("inventory" + i, inventory[i]);
+		}
+	}
+
+	public static MapScene Continue()
+	{
+		MapScene s = Scenes.Map();
+		Engine.Frame();
+		return s;
+	}
+
+	public static void Market(MapScene s)
+	{
+		ClickTown(MapUnit(s, 1));
+		Engine.Run(2);
+		Press("Market", 3);
+	}
+
 	static void MarketProfit()
 	{
-		MapScene s = NewCampaign();
-		s.info.inventory.AddRange(new int[] { 1, 10, 11, 91, 92 });
-		s.windows.ActivateWindow(true, 18, 0, true);
-		Engine.Frame();
+		Console.WriteLine("host: the campaign saved with 5000 money and the goods 1, 10, 11, 91, 92, continued");
+		NewCampaign();
+		Save(5000, 1, 10, 11, 91, 92);
+		MapScene s = Continue();
+		Market(s);
+		Print("town menu: Market, window " + OpenWindow(s));
+		Press("Sale");
 		Press("+");
 		Press("icon 1");
 		Press("Sell");
@@ -269,12 +282,24 @@ public static class Program
 		Print("sale: all unlocked items sold");
 		Engine.Click(480, 665);
 		Engine.Run(0.1f);
-		Console.WriteLine("sale window open " + s.windows.window[18].gameObject.activeSelf + ", map paused " + s.game.pause);
+		Console.WriteLine("sale's Back: window " + OpenWindow(s));
+		PressBack();
+		Console.WriteLine("market's Back: window " + OpenWindow(s));
+		PressBack();
+		Engine.Run(0.1f);
+		Console.WriteLine("town menu's Back: window " + OpenWindow(s) + ", map paused " + s.game.pause);
 		Console.WriteLine("inventory [" + string.Join(",", s.info.inventory) + "], money " + s.info.money + ", not_sell_index " + PlayerPrefs.GetInt("not_sell_index"));
 
-		s.info.global_unit[3].owner = 0;
 		int money = s.info.money;
-		for (int i = 0; i < 1000 && !s.windows.window[6].gameObject.activeSelf; i++)
+		Payday(s);
+		Engine.Click(480, 615);
+		Engine.Run(0.5f);
+		Console.WriteLine("money " + money + " -> " + s.info.money + ", saved money " + PlayerPrefs.GetInt("money") + ", save " + PlayerPrefs.GetInt("save") + ", map paused " + s.game.pause);
+	}
+
+	public static void Payday(MapScene s)
+	{
+		while (!s.windows.window[6].gameObject.activeSelf)
 		{
 			Engine.Frame(0.25f);
 		}
@@ -287,9 +312,6 @@ public static class Program
 				Console.WriteLine(row.text + " in " + (row.color == Color.yellow ? "yellow" : row.color == Color.red ? "red" : row.color.ToString()));
 			}
 		}
-		Engine.Click(480, 615);
-		Engine.Run(0.5f);
-		Console.WriteLine("money " + money + " -> " + s.info.money + ", saved money " + PlayerPrefs.GetInt("money") + ", save " + PlayerPrefs.GetInt("save") + ", map paused " + s.game.pause);
 	}
 
 	public static MapScene NewCampaign()
@@ -298,14 +320,13 @@ public static class Program
 		MapScene s = Scenes.Map();
 		Engine.Run(0.2f);
 		Press("Start");
-		s.windows.ActivateWindow(false, 0, 0, true);
-		Engine.Frame();
+		PressBack(250, 750);
 		return s;
 	}
 
 	public static void ClickTown(sc_global_unit town)
 	{
-		Engine.ClickWorld(town.transform.position + new Vector3(0, 0, town.global_unit.scale + 2));
+		Engine.ClickWorld(town.transform.position - new Vector3(0, 0, town.global_unit.scale + 2));
 	}
 
 	public static sc_global_unit MapUnit(MapScene s, int index)
@@ -316,39 +337,45 @@ public static class Program
 	static string Army(sc_global_unit u)
 	{
 		string text = u.global_unit.name + ": clan " + u.global_unit.clan + ", " + u.global_unit.unit_count + " soldiers, at (" + u.transform.position.x.ToString("f0") + ", " + u.transform.position.z.ToString("f0") + ")";
-		return text + (u.hide ? ", hidden" : "") + (u.fight ? ", fighting" : "") + (u.GetComponent<sc_global_move>() && !u.GetComponent<sc_global_move>().enabled ? ", stopped" : "");
+		return text + (u.hide ? ", hidden" : "") + (u.fight ? ", fighting" : "") + (u.GetComponent<sc_global_move>() && !u.GetComponent<sc_global_move>().enabled ? ", stopped" : "")
+			+ (u.GetComponent<sc_global_move>() && u.GetComponent<sc_global_move>().move ? ", walking" : "");
+	}
+
+	public static MapScene LordAlone()
+	{
+		NewCampaign();
+		Save();
+		PlayerPrefs.SetInt("gu_count0", 1);
+		return Continue();
+	}
+
+	public static void Join(sc_global_unit lord, sc_global_unit town)
+	{
+		Engine.ClickWorld(lord.transform.position + (lord.transform.position - town.transform.position).normalized * 3.9f);
 	}
 
 	static void MapFight()
 	{
-		MapScene s = NewCampaign();
-		sc_global_unit player = MapUnit(s, 0), redburg = MapUnit(s, 1), roderic = MapUnit(s, 4), maren = MapUnit(s, 5);
-		ClickTown(redburg);
-		Engine.Run(2);
-		Print("map: the player reaches Redburg (clan " + redburg.global_unit.clan + ")");
-		Press("Back");
-
-		while (!roderic.fight)
+		Console.WriteLine("host: the campaign saved with the player down to his lord, continued");
+		MapScene s = LordAlone();
+		sc_global_unit player = MapUnit(s, 0), redburg = MapUnit(s, 1), roderic = MapUnit(s, 4), aldric = MapUnit(s, 6);
+		WarPeace(s, "Declare war", 1);
+		Console.WriteLine(Army(player) + " | " + Army(roderic) + " | " + Army(aldric));
+		while (!aldric.fight)
 		{
 			Engine.Frame();
 		}
 		Engine.Frame();
-		Print("map: Sir Roderic and Lady Maren meet");
-		Console.WriteLine(Army(roderic) + "\n" + Army(maren) + "\nfight object at " + roderic.fight.position);
-		while (roderic.fight)
+		Print("map: a fight on the map");
+		Join(aldric, redburg);
+		while (aldric.fight)
 		{
-			Engine.Run(2);
-			Console.WriteLine("round: " + Army(roderic) + " | " + Army(maren));
+			Engine.Run(1);
+			Console.WriteLine("t=" + Time.time.ToString("f0") + ": " + Army(player) + " | " + Army(roderic) + " | " + Army(aldric) + " | " + Army(redburg));
 		}
-		Console.WriteLine("fight object left: " + (GameObject.Find("GlobalFight(Clone)") != null) + ", lord_death " + roderic.global_unit.lord_death + ", Sir Roderic's stacks " + roderic.global_unit.unit.Count + " (lord " + roderic.global_unit.unit[0].lord + ")");
-
-		player.global_unit.king = 1;
-		redburg.AddUnits(false, new List<ClassGlobalTypeUnit>(redburg.global_unit.unit));
-		redburg.Loss(player.global_unit);
-		Console.WriteLine("the king's clan takes Redburg: " + Army(redburg) + ", owner " + redburg.global_unit.owner + ", money " + s.info.money);
-		ClickTown(redburg);
-		Engine.Run(1);
-		Print("map: the player reaches Redburg, now a town of his clan");
+		Console.WriteLine("fight object left: " + (GameObject.Find("GlobalFight(Clone)") != null) + ", the player's lord_death " + player.global_unit.lord_death + ", stacks " + player.global_unit.unit.Count);
+		Engine.Run(5);
+		Console.WriteLine("5 s later: " + Army(player) + " | " + Army(roderic) + " | " + Army(aldric));
 		Console.WriteLine("script errors: " + Engine.errors.Count);
 	}
 
@@ -378,15 +405,6 @@ public static class Program
 		Engine.Run(frames * 0.05f);
 	}
 
-	public static void Confirm(MapScene s)
-	{
-		s.windows.apply = true;
-		s.windows.ActivateWindow(false, 0, 0, true);
-		s.windows.ActivateWindow(true, s.windows.back_level, 0, true);
-		s.windows.back_level = -1;
-		Engine.Run(0.1f);
-	}
-
 	static void MenuButtons(MapScene s, params string[] buttons)
 	{
 		foreach (string button in buttons)
@@ -395,8 +413,7 @@ public static class Program
 			global_windows w = s.windows;
 			Console.WriteLine(button + " -> window " + OpenWindow(s) + (OpenWindow(s) == 12 ? ", help_index " + w.help_index : "")
 				+ (OpenWindow(s) == 2 ? ", pool of " + w.global_unit.unit.Count + " stacks, units_recruit " + w.units_recruit + ", unit_price " + w.unit_price : ""));
-			w.Back();
-			Engine.Frame();
+			PressBack(250, 750);
 		}
 	}
 
@@ -408,26 +425,54 @@ public static class Program
 		Engine.Run(2);
 		Print("town menu: Redburg, a town of another clan");
 		MenuButtons(s, "Recruit", "Mercenaries", "Market", "Attack");
-		Press("Oath");
-		Console.WriteLine("Oath -> window " + OpenWindow(s) + ", help_index " + s.windows.help_index + ", apply_index " + s.windows.apply_index + ", back_level " + s.windows.back_level);
-		Confirm(s);
-		Console.WriteLine("oath given: player clan " + player.global_unit.clan + ", king " + player.global_unit.king + ", window " + OpenWindow(s) + ", button \"" + (Shows("My soldiers") ? "My soldiers" : "Attack") + "\"");
-		Press("Oath");
+		Press("Oath", 3);
+		Print("Oath -> window " + OpenWindow(s) + ", help_index " + s.windows.help_index + ", apply_index " + s.windows.apply_index + ", back_level " + s.windows.back_level);
+		PressWindow("Back");
+		Console.WriteLine("Back: window " + OpenWindow(s) + ", player clan " + player.global_unit.clan);
+		Press("Oath", 3);
+		Press("OK", 3);
+		Console.WriteLine("OK: oath given: player clan " + player.global_unit.clan + ", king " + player.global_unit.king + ", window " + OpenWindow(s) + ", button \"" + (Shows("My soldiers") ? "My soldiers" : "Attack") + "\"");
+		Press("Oath", 3);
 		Console.WriteLine("Oath -> window " + OpenWindow(s) + ", help_index " + s.windows.help_index);
-		Confirm(s);
-		Print("own kingdom founded: player clan " + player.global_unit.clan + ", king " + player.global_unit.king + ", Red Kingdom respect to him " + s.info.clan[1].respect[0] + ", window " + OpenWindow(s));
+		Press("OK");
+		Print("OK: own kingdom founded: player clan " + player.global_unit.clan + ", king " + player.global_unit.king + ", Red Kingdom respect to him " + s.info.clan[1].respect[0] + ", window " + OpenWindow(s));
 		PressWindow("Back");
 		Console.WriteLine("Back -> window " + OpenWindow(s));
+		Conquest(s);
+	}
+
+	static void Conquest(MapScene s)
+	{
+		sc_global_unit redburg = MapUnit(s, 1), aldric = MapUnit(s, 6);
+		Console.WriteLine(Army(aldric) + " | " + Army(redburg) + ", owner " + redburg.global_unit.owner);
+		int money = s.info.money;
+		while (redburg.global_unit.clan != 0)
+		{
+			money = s.info.money;
+			bool fight = redburg.fight;
+			Engine.Frame();
+			if (redburg.fight && !fight)
+			{
+				Console.WriteLine("t=" + Time.time.ToString("f1") + " a fight at Redburg: " + Army(aldric) + " | " + Army(redburg));
+			}
+		}
+		Console.WriteLine("t=" + Time.time.ToString("f1") + " Sir Aldric takes Redburg: " + Army(redburg) + ", owner " + redburg.global_unit.owner + ", money " + money + " -> " + s.info.money);
+		Payday(s);
+	}
+
+	public static void Sworn(MapScene s)
+	{
+		ClickTown(MapUnit(s, 1));
+		Engine.Run(2);
+		Press("Oath", 3);
+		Press("OK");
 	}
 
 	static void SoldierExchange()
 	{
 		MapScene s = NewCampaign();
 		sc_global_unit player = MapUnit(s, 0), redburg = MapUnit(s, 1);
-		ClickTown(redburg);
-		Engine.Run(2);
-		Press("Oath");
-		Confirm(s);
+		Sworn(s);
 		PressWindow("Back");
 		Engine.Frame();
 		Console.WriteLine("Back: window " + OpenWindow(s) + ", saving label " + Shows("Saving...") + ", save " + PlayerPrefs.GetInt("save"));
@@ -482,9 +527,9 @@ public static class Program
 		Press("Start");
 		Engine.Frame();
 		Console.WriteLine("window 24 open " + s.windows.window[24].gameObject.activeSelf + ", clan AIs " + s.info.clan_ai.Count + ", clan 0 \"" + s.info.clan[0].name + "\"");
-		s.windows.ActivateWindow(false, 0, 0, true);
+		PressBack(250, 750);
 		Engine.Run(0.5f);
-		Print("map: window 24 closed");
+		Print("map: window 24 closed with the HUD's Back");
 		MapUnits(s);
 		Transform player = s.player.player;
 		Vector3 maren = s.game.unit[5].position, town = s.game.unit[2].position;
@@ -495,7 +540,7 @@ public static class Program
 		{
 			Console.WriteLine("  " + u.global_unit.name);
 		}
-		s.windows.ActivateWindow(false, 0, 0, true);
+		PressBack(250, 750);
 		Engine.ClickWorld(player.position + new Vector3(-20, 0, 10));
 		Engine.Run(0.5f);
 		Console.WriteLine("ground click: player goes to " + s.player.script_move.target_position + ", marker " + s.player.target.gameObject.activeSelf + " at " + s.player.target.position + ", icon runs " + player.GetComponentInChildren<sc_global_anim>().run);
@@ -541,18 +586,19 @@ public static class Program
 		Console.WriteLine("OK: map open " + s.windows.window[3].gameObject.activeSelf + ", paused " + s.game.pause + ", time scale " + Time.timeScale);
 		Press("Diplomacy");
 		Press("Map");
-		Engine.Click(250, 750);
+		PressBack(250, 750);
 		Engine.Run(0.1f);
 		Print("HUD Diplomacy, HUD Map, then HUD Back");
-		Engine.Click(480, 515);
+		PressBack();
 		Engine.Run(0.1f);
 		Console.WriteLine("Diplomacy's Back: window 4 open " + s.windows.window[4].gameObject.activeSelf + ", paused " + s.game.pause);
 		Press("Diplomacy");
 		Console.WriteLine("HUD Diplomacy again: window 4 open " + s.windows.window[4].gameObject.activeSelf);
-		s.windows.ActivateWindow(true, 20, 0, true);
-		Engine.Click(480, 515);
+		Press("Lordship");
+		Console.WriteLine("HUD Lordship: window " + OpenWindow(s) + ", paused " + s.game.pause);
+		PressBack();
 		Engine.Run(0.1f);
-		Console.WriteLine("Self lord's Back: window 20 open " + s.windows.window[20].gameObject.activeSelf + ", paused " + s.game.pause);
+		Console.WriteLine("Lordship's Back: window 20 open " + s.windows.window[20].gameObject.activeSelf + ", paused " + s.game.pause);
 	}
 
 	static void MapUnits(MapScene s)

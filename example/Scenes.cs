@@ -65,7 +65,7 @@ public static class Scenes
 			"gwn_profit", Text("Income", "Soldiers' pay"),
 			"object_info", Text("Armour", "Damage", "Range", "Damage", "Reach", "arrows", "bolts", "Food", "Heals", "at once", "over time"),
 			"object_name", Text("Nothing", "Helmet", "Mail", "Boots", "Sword", "Bow", "Shield", "Silver cup", "Fur", "Body", "Horse"),
-			"gwn_open_windows", new ClassLanguage[] { Text("Menu", "Map", "Diplomacy"), Text("Declare war", "Make peace") });
+			"gwn_open_windows", new ClassLanguage[] { Text("Menu", "Map", "Diplomacy", "Lordship"), Text("Declare war", "Make peace"), Text("Sale") });
 	}
 
 	static ClassObject Item(int name_index, int type, int price, float info0, float info1)
@@ -167,13 +167,15 @@ public static class Scenes
 	static List<ClassGlobalMapUnit> MapUnits()
 	{
 		ClassGlobalMapUnit player = MapUnit("Player", 0, 0, -1, 0, 0);
+		player.commander.lord = true;
 		player.unit.Add(player.commander);
 		player.unit.Add(new ClassGlobalTypeUnit { clan = 0, type = 1, count = 5 });
 		ClassGlobalMapUnit redburg = MapUnit("Redburg", 1, 1, -1, 0, 30);
 		redburg.recruit = 1;
+		redburg.profit = 1000;
 		ClassGlobalMapUnit bluefort = MapUnit("Bluefort", 1, 2, -1, 1, 30);
 		bluefort.recruit = 1;
-		ClassGlobalMapUnit greenvale = MapUnit("Greenvale", 1, 1, -1, 2, 20);
+		ClassGlobalMapUnit greenvale = MapUnit("Greenvale", 1, 3, -1, 2, 20);
 		greenvale.owner = -1;
 		greenvale.recruit = 1;
 		greenvale.profit = 3000;
@@ -181,7 +183,16 @@ public static class Scenes
 		roderic.horses = 1;
 		ClassGlobalMapUnit maren = MapUnit("Lady Maren", 0, 2, 2, 0, 40);
 		maren.horses = 1;
-		return new List<ClassGlobalMapUnit> { player, redburg, bluefort, greenvale, roderic, maren };
+		ClassGlobalMapUnit aldric = MapUnit("Sir Aldric", 0, 0, 1, 0, 60);
+		aldric.horses = 2;
+		List<ClassGlobalMapUnit> units = new List<ClassGlobalMapUnit> { player, redburg, bluefort, greenvale, roderic, maren, aldric };
+		for (int i = 3; i < 8; i++)
+		{
+			ClassGlobalMapUnit town = MapUnit("Gold town " + i, 1, 3, -1, i, 20);
+			town.owner = -1;
+			units.Add(town);
+		}
+		return units;
 	}
 
 	static GameObject Icon()
@@ -235,11 +246,17 @@ public static class Scenes
 		GameObject clan_ai_ob = Prefab(Obj("ClanAI"));
 		Add<sc_clan_ai>(clan_ai_ob);
 
+		List<ClassClan> clans = Clans();
+		clans.Add(Clan("Gold Empire", Color.yellow, 3, new int[] { 0, 0, 0, 1 }));
+		foreach (ClassClan c in clans)
+		{
+			System.Array.Resize(ref c.respect, 4);
+		}
 		s.info = Add<sc_info>(Obj("Info"),
 			"language", s.language.transform,
 			"clans", new int[] { 1, 2 },
-			"all_clans", new int[] { 0, 1, 2 },
-			"clan", Clans(),
+			"all_clans", new int[] { 0, 1, 2, 3 },
+			"clan", clans,
 			"icon", new Transform[] { Icon().transform },
 			"global_unit_ob", unit_ob.transform,
 			"global_unit", MapUnits(),
@@ -248,11 +265,11 @@ public static class Scenes
 
 		GameObject global = Obj("GlobalGame");
 		s.game = Add<sc_global_game>(global);
-		Transform[] points = new Transform[3];
+		Transform[] points = new Transform[8];
 		Vector3[] point_pos = { new Vector3(0, 0, 40), new Vector3(80, 0, -20), new Vector3(-60, 0, -30) };
 		for (int i = 0; i < points.Length; i++)
 		{
-			points[i] = Obj("Point " + i, global.transform, point_pos[i]).transform;
+			points[i] = Obj("Point " + i, global.transform, i < 3 ? point_pos[i] : new Vector3(300 + i * 40, 0, 300)).transform;
 			Add<sc_point_radius>(points[i].gameObject, "radius", 5f);
 		}
 		Add<sc_global_place>(Obj("Place 0", global.transform, new Vector3(0, 0, 0)), "size", new Vector2(30, 30), "target", new ClassTarget());
@@ -275,8 +292,8 @@ public static class Scenes
 
 		gwn_open_window launcher = Add<gwn_open_window>(hud.gameObject,
 			"button_back", Button(hud, "HUD back", 170, 735),
-			"button", new gui_button2[] { Button(hud, "HUD menu", 340, 735), Button(hud, "HUD map", 510, 735), Button(hud, "HUD diplomacy", 680, 735) },
-			"window", new int[] { 0, 3, 4 }, "index", 0);
+			"button", new gui_button2[] { Button(hud, "HUD menu", 340, 735), Button(hud, "HUD map", 510, 735), Button(hud, "HUD diplomacy", 680, 735), Button(hud, "HUD lord", 850, 735) },
+			"window", new int[] { 0, 3, 4, 20 }, "index", 0);
 		Windows(s);
 		Set(launcher, "script_windows", s.windows, "language", s.language, "script_info", s.info);
 
@@ -304,10 +321,22 @@ public static class Scenes
 		}
 	}
 
+	static void Launcher(MapScene s, int index, string name, int text, int[] windows, params string[] buttons)
+	{
+		gwn_open_window launcher = Window<gwn_open_window>(s.windows, index, name);
+		gui_button2[] button = new gui_button2[buttons.Length];
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			button[i] = Button(launcher.transform, buttons[i], 400, 200 + 40 * i);
+		}
+		Set(launcher, "button_back", Button(launcher.transform, "Back", 400, 500), "button", button, "window", windows, "index", text);
+		Common(launcher, s);
+	}
+
 	static void Windows(MapScene s)
 	{
 		global_windows w = s.windows;
-		foreach (int empty in new int[] { 2, 5, 7, 9, 12, 16, 17, 24, 33 })
+		foreach (int empty in new int[] { 2, 5, 7, 12, 17, 24, 33 })
 		{
 			w.window[empty] = Obj("Window " + empty, w.transform).transform;
 		}
@@ -338,12 +367,12 @@ public static class Scenes
 			"_camera", map_camera, "gui_style", new GUIStyle());
 		Common(map, s);
 
-		gwn_open_window kingdom = Window<gwn_open_window>(w, 4, "Diplomacy");
-		t = kingdom.transform;
-		Set(kingdom, "button_back", Button(t, "Back", 400, 500),
-			"button", new gui_button2[] { Button(t, "Declare war", 400, 200), Button(t, "Make peace", 400, 240) },
-			"window", new int[] { 13, 14 }, "index", 1);
-		Common(kingdom, s);
+		Launcher(s, 4, "Diplomacy", 1, new int[] { 13, 14 }, "Declare war", "Make peace");
+		Launcher(s, 16, "Market", 2, new int[] { 18 }, "Sale");
+
+		gwn_apply apply = Window<gwn_apply>(w, 9, "Confirm");
+		Set(apply, "button_ok", Button(apply.transform, "OK", 400, 460), "button_back", Button(apply.transform, "Back", 400, 500));
+		Common(apply, s);
 
 		gwn_profit profit = Window<gwn_profit>(w, 6, "Profit");
 		t = profit.transform;

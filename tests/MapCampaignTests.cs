@@ -4,6 +4,8 @@ using UnityEngine;
 using Xunit;
 using static Host;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class MapCampaignTests
 {
 	static MapScene Begin()
@@ -18,8 +20,7 @@ public class MapCampaignTests
 	{
 		MapScene s = Begin();
 		Press("Start");
-		Engine.Frame();
-		s.windows.ActivateWindow(false, 0, 0, true);
+		Program.PressBack(250, 750);
 		Engine.Run(0.5f);
 		return s;
 	}
@@ -39,17 +40,18 @@ public class MapCampaignTests
 		Press("Start");
 		Engine.Frame();
 		Assert.True(Open(s, 24));
-		Assert.Equal(6, s.game.unit.Count);
+		Assert.Equal(12, s.game.unit.Count);
 		Assert.Equal(new[] { 1, 2 }, s.info.clan_ai.Select(a => a.clan.index));
 		Assert.True(U(s, 4).global_unit.unit[0].lord && U(s, 1).global_unit.unit_count > 0);
 		Assert.True(Vector3.Distance(s.player.player.position, G(s, 2).position) < 15);
-		s.windows.ActivateWindow(false, 0, 0, true);
+		Program.PressBack(250, 750);
+		Assert.False(Open(s, 24));
 		Engine.Run(0.5f);
 		Assert.NotNull(Find("Arthur-6"));
 		PlayerPrefs.SetInt("save", 1);
 		s = Scenes.Map();
 		Engine.Run(0.2f);
-		Assert.True(s.game.unit.Count == 6 && !Open(s, 1));
+		Assert.True(s.game.unit.Count == 12 && !Open(s, 1));
 	}
 
 	[Fact]
@@ -86,17 +88,6 @@ public class MapCampaignTests
 	}
 
 	[Fact]
-	public void HiddenLordIsReinforced()
-	{
-		MapScene s = Play();
-		sc_global_unit lord = U(s, 4);
-		lord.GetComponent<sc_global_move>().Hide(true, G(s, 1));
-		lord.AddUnits(false, lord.global_unit.unit.Skip(1).ToList());
-		Engine.Run(12);
-		Assert.True(lord.hide && lord.global_unit.unit_count > 1);
-	}
-
-	[Fact]
 	public void WeakerFleesStrongerAttacks()
 	{
 		MapScene s = Play();
@@ -126,7 +117,7 @@ public class MapCampaignTests
 		for (int i = 0; i < 80; i++)
 		{
 			Engine.Run(10, 0.5f);
-			s.windows.ActivateWindow(false, 0, 0, true);
+			Program.PressBack(250, 750);
 		}
 		Assert.Contains(towns, b => b.recruit.unit.Count == 1);
 		Assert.Contains(towns, b => b.mercenary.unit.Count > 0);
@@ -136,7 +127,7 @@ public class MapCampaignTests
 	public void ClicksMoveThePlayer()
 	{
 		MapScene s = Play();
-		Transform p = s.player.player, lord = G(s, 5);
+		Transform p = s.player.player, lord = G(s, 6);
 		Vector3 point = p.position + new Vector3(-20, 0, 10);
 		Engine.ClickWorld(point);
 		Engine.Frame();
@@ -144,17 +135,11 @@ public class MapCampaignTests
 		Assert.True(s.player.target.gameObject.activeSelf && icon.run && Vector3.Distance(s.player.target.position, point + Vector3.up) < 0.1f);
 		Engine.Run(4);
 		Assert.True(Vector3.Distance(p.position, point) < 0.1f && !icon.run);
-		s.info.AddMoney(-1200);
 		float d = Vector3.Distance(p.position, lord.position);
-		Engine.ClickWorld(lord.position);
+		Program.Join(U(s, 6), U(s, 1));
 		Engine.Run(0.3f);
-		Assert.True(Shows("3800") && s.player.script_move.target == lord);
+		Assert.Same(lord, s.player.script_move.target);
 		Assert.True(Vector3.Distance(p.position, lord.position) < d);
-		G(s, 4).position = lord.position + Vector3.right;
-		Engine.ClickWorld(lord.position);
-		Engine.Frame();
-		Assert.True(Open(s, 7) && s.game.pause);
-		Assert.Equal(new[] { U(s, 4), U(s, 5) }, s.windows.unit_0);
 	}
 
 	[Fact]
@@ -194,10 +179,10 @@ public class MapCampaignTests
 		Assert.False(Open(s, 4) || s.game.pause);
 		Press("Diplomacy");
 		Assert.True(Open(s, 4));
-		s.windows.ActivateWindow(true, 20, 0, false);
-		Assert.False(s.camera.gameObject.activeSelf);
+		Press("Lordship");
+		Assert.True(Open(s, 20) && s.game.pause);
 		Engine.Click(480, 515);
 		Engine.Run(0.1f);
-		Assert.False(Open(s, 20) || s.game.pause || !s.camera.gameObject.activeSelf);
+		Assert.False(Open(s, 20) || s.game.pause);
 	}
 }

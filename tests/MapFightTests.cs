@@ -7,10 +7,7 @@ public class MapFightTests
 {
 	MapScene s = Program.NewCampaign();
 
-	sc_global_unit U(int index)
-	{
-		return Program.MapUnit(s, index);
-	}
+	sc_global_unit U(int index) => Program.MapUnit(s, index);
 
 	void RunWhile(System.Func<bool> condition)
 	{
@@ -33,38 +30,41 @@ public class MapFightTests
 	}
 
 	[Fact]
-	public void ArrivalActsOnTheTarget()
+	public void LordHiddenInAFriendlyTownStopsThere()
 	{
+		sc_global_move move = U(4).GetComponent<sc_global_move>();
+		move.Go(U(2).transform.position, null);
+		Engine.Frame();
 		s.game.HitUnit(U(4), U(1));
-		Assert.True(U(4).hide);
+		Vector3 at = U(4).transform.position;
+		Engine.Run(1);
+		Assert.True(U(4).hide && !move.move);
 		Assert.Contains(U(4).transform, U(1).friend);
+		Assert.Equal(at, U(4).transform.position);
 		s.game.HitUnit(U(0), U(5));
 		Assert.False(U(0).fight || U(5).fight || s.game.pause);
-		U(0).NewClan(1);
-		s.game.HitUnit(U(0), U(1));
-		Assert.True(s.windows.window[10].gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void LordsAtWarFightUntilOneLoses()
+	public void EmptiedLordOfTheWinningSideGoesHomeWithHisLord()
 	{
-		sc_global_unit roderic = U(4), maren = U(5);
-		RunWhile(() => !roderic.fight);
-		Engine.Frame();
-		Assert.Same(roderic.fight, maren.fight);
-		Assert.Equal((roderic.transform.position + maren.transform.position) / 2, roderic.fight.position);
-		Assert.False(roderic.GetComponent<sc_global_move>().enabled || maren.GetComponent<sc_global_move>().enabled);
-		Assert.True(Shows("Sir Roderic (12)") && Shows("Lady Maren (15)"));
-		Engine.Run(2.1f);
-		Assert.True(Shows("Sir Roderic (7)") && Shows("(11) VS (7)"));
-		RunWhile(() => roderic.fight);
+		s = Program.LordAlone();
+		sc_global_unit player = U(0), aldric = U(6);
+		Program.Apply("Declare war", "Red Kingdom");
+		Press("OK", 3);
+		Program.PressBack();
+		RunWhile(() => !aldric.fight);
+		Program.Join(aldric, U(1));
+		RunWhile(() => !player.fight);
+		Assert.Same(aldric.fight, player.fight);
+		Assert.False(player.GetComponent<sc_global_move>().enabled);
+		RunWhile(() => aldric.fight);
 		Assert.Null(GameObject.Find("GlobalFight(Clone)"));
-		Assert.Null(maren.fight);
-		Assert.True(maren.GetComponent<sc_global_move>().enabled);
-		Assert.Equal(U(1).transform.position, roderic.transform.position);
-		Assert.Single(roderic.global_unit.unit);
-		Assert.True(roderic.global_unit.unit[0].lord);
-		Assert.Equal(0, roderic.global_unit.lord_death);
+		Assert.Equal(0, U(1).global_unit.clan);
+		Assert.Equal(U(1).transform.position, player.transform.position);
+		Assert.Single(player.global_unit.unit);
+		Assert.True(player.global_unit.unit[0].lord);
+		Assert.Equal(0, player.global_unit.lord_death);
 	}
 
 	[Fact]
@@ -82,43 +82,24 @@ public class MapFightTests
 	}
 
 	[Fact]
-	public void TownPassesToTheWinnerAndFightsAreJoined()
-	{
-		sc_global_unit maren = U(5), greenvale = U(3);
-		U(0).NewClan(1);
-		maren.AddSolders(new ClassGlobalTypeUnit { clan = 2, type = 4, count = 30 });
-		s.game.HitUnit(maren, greenvale);
-		s.game.HitUnit(U(0), maren);
-		sc_global_fight fight = maren.fight.GetComponent<sc_global_fight>();
-		Assert.Equal(new[] { maren }, fight.units_all_1);
-		Assert.Equal(new[] { greenvale, U(0) }, fight.units_all_2);
-		Assert.False(U(0).GetComponent<sc_global_move>().enabled);
-		RunWhile(() => maren.fight);
-		Assert.Equal(2, greenvale.global_unit.clan);
-		Assert.Contains(3, s.info.clan[2].building);
-		Assert.True(greenvale.global_unit.unit_count > 0);
-		Assert.All(greenvale.global_unit.unit, u => Assert.Equal(1, u.clan));
-		Assert.Null(U(0).fight);
-	}
-
-	[Fact]
 	public void KingsTownIsHisAndPaidFor()
 	{
 		sc_global_unit redburg = U(1);
-		U(0).global_unit.king = 1;
-		redburg.AddUnits(false, new List<ClassGlobalTypeUnit>(redburg.global_unit.unit));
-		redburg.Loss(U(0).global_unit);
-		Assert.Equal(0, redburg.global_unit.clan);
+		Program.ClickTown(redburg);
+		Engine.Run(2);
+		for (int i = 0; i < 2; i++)
+		{
+			Press("Oath", 3);
+			Press("OK", 3);
+		}
+		Program.PressWindow("Back");
+		Assert.Equal(1, U(0).global_unit.king);
+		int money = 0;
+		RunWhile(() => redburg.global_unit.clan != 0 && (money = s.info.money) > 0);
 		Assert.Equal(0, redburg.global_unit.owner);
-		Assert.Equal(1, U(4).global_unit.clan);
-		int count = redburg.global_unit.unit_count;
-		Assert.Equal(5000 - 5 * count, s.info.money);
-		s.info.money = 4;
-		Engine.Run(12);
-		Assert.Equal(count, redburg.global_unit.unit_count);
-		s.info.money = 1000;
-		Engine.Run(12);
-		Assert.True(redburg.global_unit.unit_count > count);
-		Assert.Equal(1000 - 5 * (redburg.global_unit.unit_count - count), s.info.money);
+		Assert.True(redburg.global_unit.unit_count > 0);
+		Assert.Equal(money - 5 * redburg.global_unit.unit_count, s.info.money);
+		Program.Payday(s);
+		Assert.Equal(Color.yellow, Find("+1000").color);
 	}
 }

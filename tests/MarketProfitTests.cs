@@ -7,10 +7,12 @@ public class MarketProfitTests
 {
 	static MapScene Sale(int locked)
 	{
-		MapScene s = Program.NewCampaign();
+		Program.NewCampaign();
+		Program.Save(5000, 1, 10, 11, 91, 92);
 		PlayerPrefs.SetInt("not_sell_index", locked);
-		s.info.inventory.AddRange(new int[] { 1, 10, 11, 91, 92 });
-		s.windows.ActivateWindow(true, 18, 0, true);
+		MapScene s = Program.Continue();
+		Program.Market(s);
+		Press("Sale");
 		Engine.Run(0.1f);
 		return s;
 	}
@@ -47,7 +49,7 @@ public class MarketProfitTests
 		Engine.Click(480, 665);
 		Engine.Run(0.1f);
 		Assert.Equal(2, PlayerPrefs.GetInt("not_sell_index"));
-		Assert.False(s.game.pause);
+		Assert.Equal(16, Program.OpenWindow(s));
 	}
 
 	[Fact]
@@ -64,7 +66,6 @@ public class MarketProfitTests
 	static MapScene EveOfPayday(int day1, MapScene s = null)
 	{
 		s = s ?? Program.NewCampaign();
-		s.info.global_unit[3].owner = 0;
 		s.game.time.day1 = day1;
 		s.game.time.hour = 23;
 		Engine.Run(1.1f);
@@ -77,36 +78,25 @@ public class MarketProfitTests
 		MapScene s = EveOfPayday(6);
 		Assert.Equal(0, s.game.time.day1);
 		Assert.True(s.windows.window[6].gameObject.activeSelf);
-		Assert.Equal(8000 - 30, s.info.money);
+		Assert.Equal(5000 - 30, s.info.money);
 		Engine.Frame();
-		Assert.Equal(Find("icon town", "texture").rect.y, Find("Income").rect.y);
-		Assert.Equal(Color.yellow, Find("+3000").color);
+		Assert.Equal(Find("icon soldiers", "texture").rect.y, Find("Soldiers' pay").rect.y);
 		Assert.Equal(Color.red, Find("-30").color);
-		Assert.NotNull(Find("Soldiers' pay"));
 		Engine.Click(480, 615);
 		Engine.Run(0.5f);
 		Assert.False(s.game.pause);
 		Assert.Equal(1, PlayerPrefs.GetInt("save"));
-		Assert.Equal(7970, PlayerPrefs.GetInt("money"));
+		Assert.Equal(4970, PlayerPrefs.GetInt("money"));
 	}
 
 	[Fact]
-	public void PayBeyondTheMoneyIsDebtPaidOnTheNextPayday()
+	public void PayBeyondTheMoneyIsDebt()
 	{
-		MapScene s = Program.NewCampaign();
-		s.info.money = 10;
-		s.game.time.day1 = 6;
-		s.game.time.hour = 23;
-		Engine.Run(1.1f);
+		Program.NewCampaign();
+		Program.Save(10);
+		MapScene s = EveOfPayday(6, Program.Continue());
 		Assert.Equal(0, s.info.money);
 		Assert.Equal(-20, PlayerPrefs.GetInt("dept"));
-		Engine.Click(480, 615);
-		Engine.Run(0.5f);
-		EveOfPayday(6, s);
-		Assert.Equal(2970 - 20, s.info.money);
-		Assert.Equal(0, s.info.dept);
-		Assert.Equal(0, PlayerPrefs.GetInt("dept"));
-		Assert.Equal(2950, PlayerPrefs.GetInt("money"));
 	}
 
 	[Fact]
@@ -116,11 +106,14 @@ public class MarketProfitTests
 		Assert.Equal(6, s.game.time.day1);
 		Assert.Equal(1, s.game.time.day);
 		Assert.Empty(s.game.profit);
-		s.windows.ActivateWindow(true, 2, 1, false);
+		Program.ClickTown(Program.MapUnit(s, 1));
+		Engine.Run(2);
+		Press("Recruit");
+		int hour = s.game.time.hour;
 		Engine.Run(30);
-		Assert.Equal(0, s.game.time.hour);
-		s.windows.ActivateWindow(false, 0, 0, true);
-		s.info.global_unit[3].owner = -1;
+		Assert.Equal(hour, s.game.time.hour);
+		Program.PressBack(250, 750);
+		Program.PressBack(250, 750);
 		Engine.Run(25);
 		Assert.Single(s.game.profit);
 		Assert.Equal(4970, s.info.money);

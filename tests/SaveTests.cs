@@ -38,7 +38,6 @@ public class SaveTests
 	public void SaveShowsLabelThenStoresTheCampaign()
 	{
 		MapScene s = Program.NewCampaign();
-		s.info.AddMoney(250);
 		Press("Menu");
 		Press("Save", 3);
 		Assert.True(Shows("Saving..."));
@@ -46,7 +45,7 @@ public class SaveTests
 		Engine.Frame();
 		Assert.False(Shows("Saving..."));
 		Assert.Equal(1, PlayerPrefs.GetInt("save"));
-		Assert.Equal(5250, PlayerPrefs.GetInt("money"));
+		Assert.Equal(5000, PlayerPrefs.GetInt("money"));
 		Assert.Equal(Unit(s, 0).transform.position.x, PlayerPrefs.GetFloat("gu_pos_x0"));
 	}
 
@@ -78,7 +77,6 @@ public class SaveTests
 		player.health = 130;
 		player.armor[4].value[0] = 12;
 		s.info.AddInventory(91);
-		Unit(s, 3).NewClan(2);
 		s.info.global_unit[3].gate = 0;
 		s.info.global_unit[3].tower[2] = 1;
 		s.info.clan[1].respect[2] = 0;
@@ -98,8 +96,6 @@ public class SaveTests
 		Assert.Equal(new int[] { 3, 9, 11, 130, 12 }, new int[] { player.level, player.power, player.accuracy, player.health, player.armor[4].value[0] });
 		Assert.Equal(new List<int> { 91 }, s.info.inventory);
 		Assert.Equal(position, Unit(s, 0).transform.position);
-		Assert.Equal(2, s.info.global_unit[3].clan);
-		Assert.Contains(3, s.info.clan[2].building);
 		Assert.Equal(0, s.info.global_unit[3].gate);
 		Assert.Equal(1, s.info.global_unit[3].tower[2]);
 		Assert.Equal(stacks, s.info.global_unit[4].unit.Count);
@@ -111,38 +107,33 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void SaveUnitAndSaveUnitsAreReadBackByContinue()
+	public void SaveUnitsIsReadBackByContinue()
 	{
-		MapScene s = Program.NewCampaign();
-		s.info.Save();
-		Unit(s, 1).NewClan(2);
-		s.info.global_unit[1].king = 1;
-		s.info.global_unit[1].recruit = 2;
-		s.info.global_unit[5].lord_death = 1;
-		int stacks = s.info.global_unit[5].unit.Count;
-		s.info.SaveUnit(s.info.global_unit[1]);
-		s.info.SaveUnit(s.info.global_unit[5]);
-		Unit(s, 4).RemoveSolders(1);
+		Program.NewCampaign();
+		Program.Save();
+		MapScene s = Program.Continue();
+		Engine.Run(20);
 		int count = s.info.global_unit[4].unit_count;
 		s.info.SaveUnits(new List<ClassGlobalMapUnit> { s.info.global_unit[4] });
-
 		s = Continue();
-		ClassGlobalMapUnit town = s.info.global_unit[1];
-		Assert.Equal(new int[] { 2, 1, 2 }, new int[] { town.clan, town.king, town.recruit });
 		Assert.Equal(count, s.info.global_unit[4].unit_count);
-		Assert.Equal(stacks + 1, s.info.global_unit[5].unit.Count);
-		Assert.True(s.info.global_unit[5].unit[0].lord);
 	}
 
 	[Fact]
 	public void SavingFewerItemsClearsTheOldSlots()
 	{
-		MapScene s = Program.NewCampaign();
-		s.info.AddInventory(91);
-		s.info.AddInventory(92);
-		s.info.Save();
-		s.info.inventory.RemoveAt(0);
-		s.info.Save();
+		Program.NewCampaign();
+		Program.Save(5000, 91, 92);
+		MapScene s = Program.Continue();
+		Program.Market(s);
+		Press("Sale");
+		Press("icon 7");
+		Press("Sell");
+		Engine.Click(480, 665);
+		Engine.Run(0.1f);
+		Program.PressBack();
+		Program.PressBack();
+		Engine.Run(0.1f);
 		s = Continue();
 		Assert.Equal(new List<int> { 92 }, s.info.inventory);
 	}

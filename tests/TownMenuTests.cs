@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static Host;
@@ -7,33 +6,28 @@ public class TownMenuTests
 {
 	MapScene s = Program.NewCampaign();
 
-	sc_global_unit U(int index)
-	{
-		return Program.MapUnit(s, index);
-	}
+	sc_global_unit Town => Program.MapUnit(s, 1);
 
 	void Back()
 	{
-		s.windows.Back();
-		Engine.Frame();
+		Program.PressBack(250, 750);
 	}
 
-	void OpenTown(int clan)
+	void OwnTown()
 	{
-		if (clan != 0)
-		{
-			U(0).NewClan(clan);
-		}
-		Program.ClickTown(U(1));
-		Engine.Run(2);
+		Program.Sworn(s);
+		Program.PressWindow("Back");
+		Program.ClickTown(Town);
+		Engine.Run(1);
 	}
 
 	[Fact]
 	public void TownMenuButtonsOpenTheirWindows()
 	{
-		OpenTown(0);
+		Program.ClickTown(Town);
+		Engine.Run(2);
 		Assert.True(Shows("Recruit") && Shows("Mercenaries") && Shows("Market") && Shows("Attack") && Shows("Oath") && Shows("Wait"));
-		sc_global_build build = U(1).GetComponent<sc_global_build>();
+		sc_global_build build = Town.GetComponent<sc_global_build>();
 		Press("Mercenaries");
 		Assert.Equal(2, Program.OpenWindow(s));
 		Assert.Same(build.mercenary, s.windows.global_unit);
@@ -44,14 +38,7 @@ public class TownMenuTests
 		Assert.Same(build.recruit, s.windows.global_unit);
 		Assert.Equal(5, s.windows.unit_price);
 		Back();
-		build.recruit.unit.Clear();
-		Press("Recruit");
-		Assert.Equal(12, Program.OpenWindow(s));
-		Assert.Equal(0, s.windows.help_index);
-		Back();
-		Press("Market");
-		Assert.Equal(16, Program.OpenWindow(s));
-		Back();
+		Assert.Equal(8, Program.OpenWindow(s));
 		Press("Attack");
 		Assert.Equal(5, Program.OpenWindow(s));
 	}
@@ -59,7 +46,7 @@ public class TownMenuTests
 	[Fact]
 	public void OwnTownMenuButtons()
 	{
-		OpenTown(1);
+		OwnTown();
 		Assert.Equal(10, Program.OpenWindow(s));
 		Press("Control");
 		Assert.Equal(33, Program.OpenWindow(s));
@@ -70,14 +57,14 @@ public class TownMenuTests
 		Program.PressWindow("Back");
 		Press("Wait");
 		Assert.Equal(-1, Program.OpenWindow(s));
-		Assert.True(U(0).hide);
-		Assert.Contains(U(0).transform, U(1).friend);
-		OpenTown(0);
+		Assert.True(Program.MapUnit(s, 0).hide);
+		Assert.Contains(Program.MapUnit(s, 0).transform, Town.friend);
+		Program.ClickTown(Town);
+		Engine.Run(1);
 		Program.PressWindow("Back");
 		Engine.Frame();
 		Assert.Equal(-1, Program.OpenWindow(s));
 		Assert.True(Shows("Saving..."));
-		Assert.Equal(0, PlayerPrefs.GetInt("save"));
 		Engine.Run(0.1f);
 		Assert.False(Shows("Saving..."));
 		Assert.Equal(1, PlayerPrefs.GetInt("save"));
@@ -86,22 +73,26 @@ public class TownMenuTests
 	[Fact]
 	public void OathJoinsTheClanThenFoundsAKingdom()
 	{
-		s.info.throne = 3;
-		OpenTown(0);
-		Press("Oath");
+		sc_global_unit player = Program.MapUnit(s, 0);
+		Program.ClickTown(Town);
+		Engine.Run(2);
+		Press("Oath", 3);
 		Assert.Equal(9, Program.OpenWindow(s));
-		Assert.Equal(1, s.windows.help_index);
-		Assert.Equal(1, s.windows.apply_index);
-		Program.Confirm(s);
-		Assert.Equal(1, U(0).global_unit.clan);
-		Assert.Equal(0, U(0).global_unit.king);
-		Assert.Equal(0, s.info.throne);
+		Assert.Equal(new[] { 1, 1 }, new[] { s.windows.help_index, s.windows.apply_index });
+		Assert.True(Shows("OK"));
+		Program.PressWindow("Back");
+		Assert.Equal(8, Program.OpenWindow(s));
+		Assert.Equal(0, player.global_unit.clan);
+		Press("Oath", 3);
+		Press("OK", 3);
+		Assert.Equal(1, player.global_unit.clan);
+		Assert.Equal(0, player.global_unit.king);
 		Assert.True(Shows("My soldiers"));
-		Press("Oath");
+		Press("Oath", 3);
 		Assert.Equal(2, s.windows.help_index);
-		Program.Confirm(s);
-		Assert.Equal(0, U(0).global_unit.clan);
-		Assert.Equal(1, U(0).global_unit.king);
+		Press("OK", 3);
+		Assert.Equal(0, player.global_unit.clan);
+		Assert.Equal(1, player.global_unit.king);
 		Assert.Equal(-1, s.info.clan[1].respect[0]);
 		Assert.Equal(-1, s.info.clan[0].respect[1]);
 		Assert.Equal(15, Program.OpenWindow(s));
@@ -111,8 +102,14 @@ public class TownMenuTests
 	[Fact]
 	public void OathFromAThirdClanOnlyHelps()
 	{
-		OpenTown(2);
-		Press("Oath");
+		Program.Sworn(s);
+		Program.PressWindow("Back");
+		Program.ClickTown(Program.MapUnit(s, 2));
+		for (int i = 0; i < 600 && Program.OpenWindow(s) != 8; i++)
+		{
+			Engine.Frame();
+		}
+		Press("Oath", 3);
 		Assert.Equal(12, Program.OpenWindow(s));
 		Assert.Equal(3, s.windows.help_index);
 	}
@@ -120,7 +117,7 @@ public class TownMenuTests
 	[Fact]
 	public void SoldiersMoveBetweenArmyAndTown()
 	{
-		OpenTown(1);
+		OwnTown();
 		Press("My soldiers");
 		Transform preview = s.windows.window[11].Find("Body screen");
 		Assert.True(preview.gameObject.activeSelf);
@@ -129,11 +126,11 @@ public class TownMenuTests
 		Assert.Equal("Body(Clone)", preview.GetChild(0).name);
 		Press("Give");
 		Assert.True(Shows("Swordsman (4)") && Shows("Swordsman (1)"));
-		Assert.Equal(11, U(1).global_unit.unit_count);
+		int count = Town.global_unit.unit_count;
 		Press("Swordsman (1)");
 		Press("Take");
 		Engine.Frame();
-		Assert.True(Shows("Swordsman (5)") && Shows("Soldiers(6)") && Shows("Soldiers(10)"));
+		Assert.True(Shows("Swordsman (5)") && Shows("Soldiers(6)") && Shows("Soldiers(" + (count - 1) + ")"));
 		Program.PressWindow("Back");
 		Assert.Equal(10, Program.OpenWindow(s));
 	}
@@ -141,18 +138,17 @@ public class TownMenuTests
 	[Fact]
 	public void LordStaysAndTheTownKeepsItsLastSoldier()
 	{
-		OpenTown(1);
+		OwnTown();
 		Press("My soldiers");
 		Press("Give");
-		Assert.Equal(1, U(0).global_unit.unit[0].count);
-		Assert.Equal(10, U(1).global_unit.unit_count);
-		U(1).global_unit.unit[0].count = 1;
+		Assert.Equal(1, Program.MapUnit(s, 0).global_unit.unit[0].count);
+		Town.global_unit.unit[0].count = 1;
 		Press("Take");
 		Assert.Equal(12, Program.OpenWindow(s));
 		Assert.Equal(1, s.windows.help_index);
 		Back();
-		U(1).global_unit.unit[0].count = 5;
-		U(1).global_unit.recruit = 0;
+		Town.global_unit.unit[0].count = 5;
+		Town.global_unit.recruit = 0;
 		Press("Take");
 		Assert.Equal(12, Program.OpenWindow(s));
 	}

@@ -107,7 +107,7 @@ public class sc_global_game : MonoBehaviour
 	
 	public void GoTo(Transform _who, Transform _target)
 	{
-		_who.GetComponent<sc_global_move>().Go(_target.position, _target);
+		_who.GetComponent<sc_global_player>().script_move.Go(_target.position, _target);
 	}
 	
 	public Vector3 GetRandomPlace()
@@ -168,6 +168,7 @@ public class sc_global_game : MonoBehaviour
 		}
 		else if(_target.global_unit.type == 1)
 		{
+			_unit.GetComponent<sc_global_move>().Stop();
 			_unit.GetComponent<sc_global_move>().Hide(true, _target.transform);
 		}
 	}
@@ -234,13 +235,7 @@ public class sc_global_game : MonoBehaviour
 		{
 			return;
 		}
-		List<sc_global_unit> losers = _units_all_2;
-		sc_global_unit winner = _units1.Count > 0 ? _units1[0] : null;
-		if(_units1.Count == 0)
-		{
-			losers = _units_all_1;
-			winner = _units2.Count > 0 ? _units2[0] : _units_all_2[0];
-		}
+		sc_global_unit winner = _units1.Count > 0 ? _units1[0] : _units2.Count > 0 ? _units2[0] : _units_all_2[0];
 		foreach(sc_global_unit u in _units_all_1)
 		{
 			u.fight = null;
@@ -249,11 +244,20 @@ public class sc_global_game : MonoBehaviour
 		{
 			u.fight = null;
 		}
-		foreach(sc_global_unit u in losers)
-		{
-			u.Loss(winner.global_unit);
-		}
+		Loss(_units_all_1, _units1.Count == 0, winner.global_unit);
+		Loss(_units_all_2, _units1.Count > 0, winner.global_unit);
 		_fight.GetComponent<sc_global_fight>().End();
+	}
+	
+	private void Loss(List<sc_global_unit> _units, bool _lost, ClassGlobalMapUnit _winner)
+	{
+		foreach(sc_global_unit u in _units)
+		{
+			if(_lost || (u.global_unit.type == 0 && u.global_unit.unit_count <= 0))
+			{
+				u.Loss(_winner);
+			}
+		}
 	}
 	
 	private void RemoveEmpty(List<sc_global_unit> _units)

@@ -67,7 +67,7 @@ public class sc_global_player : MonoBehaviour
                         }
                         else if (near_unit.Count == 1)
                         {
-                            script_game.GoTo(player, near_unit[0].transform);
+                            script_game.GoTo(transform, near_unit[0].transform);
                         }
                         else
                         {
