@@ -546,16 +546,30 @@ public static class Program
 		Console.WriteLine("ground click: player goes to " + s.player.script_move.target_position + ", marker " + s.player.target.gameObject.activeSelf + " at " + s.player.target.position + ", icon runs " + player.GetComponentInChildren<sc_global_anim>().run);
 		Engine.Run(3);
 		Console.WriteLine("3 s later the player stands at " + player.position + ", moving " + s.player.script_move.move);
-		Transform lord = s.game.unit[5];
+		Transform lord = s.game.unit[6];
 		Engine.ClickWorld(lord.position);
 		Engine.Run(0.5f);
 		Console.WriteLine("click on " + lord.GetComponent<sc_global_unit>().global_unit.name + ": the player goes to " + s.player.script_move.target.GetComponent<sc_global_unit>().global_unit.name + ", marker at " + s.player.target.position);
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 2; i++)
 		{
-			Engine.Run(i < 2 ? 3 : 50);
+			Engine.Run(3);
 			Console.WriteLine("--- the living map (t=" + Time.time.ToString("f1") + ")");
 			MapUnits(s);
 		}
+		sc_global_unit roderic = MapUnit(s, 4);
+		while (!roderic.fight)
+		{
+			Engine.Frame();
+		}
+		Console.WriteLine("t=" + Time.time.ToString("f1") + ": " + Army(roderic) + " | " + Army(MapUnit(s, 5)));
+		while (roderic.fight)
+		{
+			Engine.Frame();
+		}
+		Console.WriteLine("t=" + Time.time.ToString("f1") + ", the fight is over: " + Army(roderic) + " | " + Army(MapUnit(s, 5)));
+		Engine.Run(5);
+		Console.WriteLine("--- the living map 5 s later (t=" + Time.time.ToString("f1") + ")");
+		MapUnits(s);
 		MapWindows(s);
 	}
 
