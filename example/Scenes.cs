@@ -321,6 +321,17 @@ public static class Scenes
 		}
 	}
 
+	static void Menu<T>(MapScene s, int index, string name, params string[] buttons) where T : Component
+	{
+		T menu = Window<T>(s.windows, index, name);
+		Set(menu, "button_back", Button(menu.transform, "Back", 400, 500));
+		for (int i = 0; i < buttons.Length; i += 2)
+		{
+			Set(menu, buttons[i], Button(menu.transform, buttons[i + 1], 400, 200 + 20 * i));
+		}
+		Common(menu, s);
+	}
+
 	static void Launcher(MapScene s, int index, string name, int text, int[] windows, params string[] buttons)
 	{
 		gwn_open_window launcher = Window<gwn_open_window>(s.windows, index, name);
@@ -370,9 +381,7 @@ public static class Scenes
 		Launcher(s, 4, "Diplomacy", 1, new int[] { 13, 14 }, "Declare war", "Make peace");
 		Launcher(s, 16, "Market", 2, new int[] { 18 }, "Sale");
 
-		gwn_apply apply = Window<gwn_apply>(w, 9, "Confirm");
-		Set(apply, "button_ok", Button(apply.transform, "OK", 400, 460), "button_back", Button(apply.transform, "Back", 400, 500));
-		Common(apply, s);
+		Menu<gwn_apply>(s, 9, "Confirm", "button_ok", "OK");
 
 		gwn_profit profit = Window<gwn_profit>(w, 6, "Profit");
 		t = profit.transform;
@@ -382,19 +391,10 @@ public static class Scenes
 		Set(w, "icons_profit", new Texture2D[] { new Texture2D { name = "icon town" }, new Texture2D { name = "icon soldiers" } });
 		Set(s.game, "window_profit", 6);
 
-		gwn_menu_town menu_town = Window<gwn_menu_town>(w, 8, "Town menu");
-		t = menu_town.transform;
-		Set(menu_town, "button_back", Button(t, "Back", 400, 500), "button_recruit", Button(t, "Recruit", 400, 200),
-			"button_mercenary", Button(t, "Mercenaries", 400, 240), "button_market", Button(t, "Market", 400, 280),
-			"button_fight", Button(t, "Attack", 400, 320), "button_oath", Button(t, "Oath", 400, 360), "button_wait", Button(t, "Wait", 400, 400));
-		Common(menu_town, s);
-
-		gwn_menu_st menu_st = Window<gwn_menu_st>(w, 10, "Own town menu");
-		t = menu_st.transform;
-		Set(menu_st, "button_back", Button(t, "Back", 400, 500), "button_recruit", Button(t, "Recruit", 400, 200),
-			"button_mercenary", Button(t, "Mercenaries", 400, 240), "button_market", Button(t, "Market", 400, 280),
-			"button_solders", Button(t, "My soldiers", 400, 320), "button_control", Button(t, "Control", 400, 360), "button_wait", Button(t, "Wait", 400, 400));
-		Common(menu_st, s);
+		Menu<gwn_menu_town>(s, 8, "Town menu", "button_recruit", "Recruit", "button_mercenary", "Mercenaries", "button_market", "Market",
+			"button_fight", "Attack", "button_oath", "Oath", "button_wait", "Wait");
+		Menu<gwn_menu_st>(s, 10, "Own town menu", "button_recruit", "Recruit", "button_mercenary", "Mercenaries", "button_market", "Market",
+			"button_solders", "My soldiers", "button_control", "Control", "button_wait", "Wait");
 
 		gwn_units_town units_town = Window<gwn_units_town>(w, 11, "Soldiers");
 		t = units_town.transform;
@@ -437,9 +437,7 @@ public static class Scenes
 			"info", Label(t, "Info", 650, 160), "label", labels);
 		Common(sale, s);
 
-		gwn_self_lord self_lord = Window<gwn_self_lord>(w, 20, "Self lord");
-		Set(self_lord, "button_back", Button(self_lord.transform, "Back", 400, 500));
-		Common(self_lord, s);
+		Menu<gwn_self_lord>(s, 20, "Self lord");
 
 		gwn_wp_aply aply = Window<gwn_wp_aply>(w, 32, "War or peace");
 		t = aply.transform;

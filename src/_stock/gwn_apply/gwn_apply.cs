@@ -8,10 +8,6 @@ public class gwn_apply : MonoBehaviour
 	[SerializeField] private global_windows script_windows;
 	[SerializeField] private sc_language language;
 	
-	private void Start()
-	{
-	}
-	
 	private void Update()
 	{
 		button_ok.text = language.menu_button.language[language.language].text[0];
