@@ -373,7 +373,8 @@ public static class Program
 			Engine.Run(1);
 			Console.WriteLine("t=" + Time.time.ToString("f0") + ": " + Army(player) + " | " + Army(roderic) + " | " + Army(aldric) + " | " + Army(redburg));
 		}
-		Console.WriteLine("fight object left: " + (GameObject.Find("GlobalFight(Clone)") != null) + ", the player's lord_death " + player.global_unit.lord_death + ", stacks " + player.global_unit.unit.Count);
+		Console.WriteLine("fight object left: " + (GameObject.Find("GlobalFight(Clone)") != null) + "; the player's lord fell on the winning side: he stands at Redburg " + (player.transform.position == redburg.transform.position)
+			+ ", lord_death " + player.global_unit.lord_death + ", stacks " + player.global_unit.unit.Count + " (lord " + player.global_unit.unit[0].lord + ")");
 		Engine.Run(5);
 		Console.WriteLine("5 s later: " + Army(player) + " | " + Army(roderic) + " | " + Army(aldric));
 		Console.WriteLine("script errors: " + Engine.errors.Count);
