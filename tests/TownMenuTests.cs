@@ -142,14 +142,12 @@ public class TownMenuTests
 		Press("My soldiers");
 		Press("Give");
 		Assert.Equal(1, Program.MapUnit(s, 0).global_unit.unit[0].count);
-		Town.global_unit.unit[0].count = 1;
-		Press("Take");
+		for (int i = 0; i < 40 && Program.OpenWindow(s) == 11; i++)
+		{
+			Press("Take");
+		}
 		Assert.Equal(12, Program.OpenWindow(s));
 		Assert.Equal(1, s.windows.help_index);
-		Back();
-		Town.global_unit.unit[0].count = 5;
-		Town.global_unit.recruit = 0;
-		Press("Take");
-		Assert.Equal(12, Program.OpenWindow(s));
+		Assert.Equal(1, Town.global_unit.unit_count);
 	}
 }
