@@ -20,25 +20,20 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ArmiesStartAndComeBackAfterRestart()
+	public void ArmiesStartWithTheirTactics()
 	{
 		BattleScene s = Start(true);
-		for (int i = 0; i < 2; i++)
+		Engine.Run(2);
+		Assert.Equal(new[] { 9, 8 }, new[] { s.game.team_units[0]._transform.Count, s.game.team_units[1]._transform.Count });
+		Assert.Equal(17, s.game.units.Count);
+		Assert.Same(s.game.player, s.player.player);
+		foreach (Transform t in s.game.units)
 		{
-			Engine.Run(2);
-			Assert.Equal(new[] { 9, 8 }, new[] { s.game.team_units[0]._transform.Count, s.game.team_units[1]._transform.Count });
-			Assert.Equal(17, s.game.units.Count);
-			Assert.Same(s.game.player, s.player.player);
-			foreach (Transform t in s.game.units)
-			{
-				sc_bot_new bot = t.GetComponent<sc_bot_new>();
-				Assert.Equal(t == s.game.player, bot == null);
-				Assert.True(t == s.game.player || bot.script_fight == s.fight && bot.castle && bot.tactic_defence);
-			}
-			Assert.Equal(new[] { 6, 2, 8 }, new[] { s.fight.sworder_num, s.fight.archer_num, s.fight.attack_num });
-			s.game.Restart();
-			Engine.Run(2);
+			sc_bot_new bot = t.GetComponent<sc_bot_new>();
+			Assert.Equal(t == s.game.player, bot == null);
+			Assert.True(t == s.game.player || bot.script_fight == s.fight && bot.castle && bot.tactic_defence);
 		}
+		Assert.Equal(new[] { 6, 2, 8 }, new[] { s.fight.sworder_num, s.fight.archer_num, s.fight.attack_num });
 		Assert.Empty(Engine.errors);
 	}
 

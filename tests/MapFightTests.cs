@@ -30,6 +30,33 @@ public class MapFightTests
 	}
 
 	[Fact]
+	public void LordsAtWarFightUntilOneLoses()
+	{
+		sc_global_unit roderic = U(4), maren = U(5);
+		RunWhile(() => !roderic.fight);
+		Engine.Frame();
+		Assert.Same(roderic.fight, maren.fight);
+		Assert.Equal((roderic.transform.position + maren.transform.position) / 2, roderic.fight.position);
+		Assert.False(roderic.GetComponent<sc_global_move>().enabled || maren.GetComponent<sc_global_move>().enabled);
+		int r = roderic.global_unit.unit_count, m = maren.global_unit.unit_count;
+		Assert.True(Shows("Sir Roderic (" + r + ")") && Shows("Lady Maren (" + m + ")"));
+		Engine.Run(2.1f);
+		Assert.True(roderic.global_unit.unit_count < r && maren.global_unit.unit_count < m);
+		Assert.True(Shows("(" + maren.global_unit.unit_count + ") VS (" + roderic.global_unit.unit_count + ")"));
+		RunWhile(() => roderic.fight);
+		Assert.Null(GameObject.Find("GlobalFight(Clone)"));
+		Assert.Null(maren.fight);
+		Assert.True(maren.GetComponent<sc_global_move>().enabled);
+		Assert.Equal(U(1).transform.position, roderic.transform.position);
+		Assert.Single(roderic.global_unit.unit);
+		Assert.True(roderic.global_unit.unit[0].lord);
+		Assert.Equal(0, roderic.global_unit.lord_death);
+		Engine.Run(12);
+		Assert.True(roderic.hide && roderic.global_unit.unit_count > 1);
+		Assert.Equal(U(1).transform.position, roderic.transform.position);
+	}
+
+	[Fact]
 	public void LordHiddenInAFriendlyTownStopsThere()
 	{
 		sc_global_move move = U(4).GetComponent<sc_global_move>();
