@@ -108,6 +108,7 @@ public static class Program
 		MapSave();
 		MarketProfit();
 		MapFight();
+		Recruits();
 		TownMenus();
 		SoldierExchange();
 		Console.WriteLine("script errors: " + string.Join("; ", Engine.errors));
@@ -406,7 +407,7 @@ public static class Program
 		ClickTown(redburg);
 		Engine.Run(2);
 		Print("town menu: Redburg, a town of another clan");
-		MenuButtons(s, "Recruit", "Mercenaries", "Market", "Attack");
+		MenuButtons(s, "Market", "Attack");
 		Press("Oath", 3);
 		Print("Oath -> window " + OpenWindow(s) + ", help_index " + s.windows.help_index + ", apply_index " + s.windows.apply_index + ", back_level " + s.windows.back_level);
 		PressWindow("Back");
@@ -421,6 +422,37 @@ public static class Program
 		PressWindow("Back");
 		Console.WriteLine("Back -> window " + OpenWindow(s));
 		Conquest(s);
+	}
+
+	static void Recruits()
+	{
+		Console.WriteLine("host: the campaign saved with 110 money, continued");
+		NewCampaign();
+		Save(110);
+		MapScene s = Continue();
+		sc_global_unit player = MapUnit(s, 0), bluefort = MapUnit(s, 2);
+		string[] buttons = { "Recruit", "Mercenaries" };
+		int[] hires = { 2, 3 };
+		ClickTown(bluefort);
+		while (OpenWindow(s) != 8)
+		{
+			Engine.Frame();
+		}
+		Engine.Frame();
+		for (int b = 0; b < buttons.Length; b++)
+		{
+			Press(buttons[b], 3);
+			Print(buttons[b] + " at Bluefort: window " + OpenWindow(s) + ", unit_price " + s.windows.unit_price);
+			for (int i = 0; i < hires[b]; i++)
+			{
+				int money = s.info.money, army = player.global_unit.unit_count, pool = s.windows.global_unit.unit.Sum(u => u.count);
+				Press("Hire");
+				Console.WriteLine("Hire: money " + money + " -> " + s.info.money + ", army " + army + " -> " + player.global_unit.unit_count
+					+ ", pool " + pool + " -> " + s.windows.global_unit.unit.Sum(u => u.count) + ", window " + OpenWindow(s) + (OpenWindow(s) == 12 ? ", help_index " + s.windows.help_index : ""));
+			}
+			PressBack(250, 750);
+			Console.WriteLine("HUD's Back -> window " + OpenWindow(s));
+		}
 	}
 
 	static void Conquest(MapScene s)
@@ -517,12 +549,13 @@ public static class Program
 		Vector3 maren = s.game.unit[5].position, town = s.game.unit[2].position;
 		Engine.ClickWorld(maren + (town - maren).normalized * 3.5f);
 		Engine.Frame();
-		Console.WriteLine("click between Lady Maren and Bluefort: window 7 open " + s.windows.window[7].gameObject.activeSelf + ", paused " + s.game.pause + ", unit_0:");
-		foreach (sc_global_unit u in s.windows.unit_0)
-		{
-			Console.WriteLine("  " + u.global_unit.name);
-		}
-		PressBack(250, 750);
+		Print("click between Lady Maren and Bluefort: window " + OpenWindow(s) + ", paused " + s.game.pause);
+		Vector3 start = player.position;
+		Press("Bluefort");
+		Press("OK");
+		Engine.Frame();
+		Print("OK: the player went from " + start + " to " + s.windows.global_unit_1.global_unit.name + " at " + town + ": window " + OpenWindow(s));
+		PressWindow("Back");
 		Engine.ClickWorld(player.position + new Vector3(-20, 0, 10));
 		Engine.Run(0.5f);
 		Console.WriteLine("ground click: player goes to " + s.player.script_move.target_position + ", marker " + s.player.target.gameObject.activeSelf + " at " + s.player.target.position + ", icon runs " + player.GetComponentInChildren<sc_global_anim>().run);

@@ -58,7 +58,7 @@ public static class Scenes
 			"other", Text(Filler(20, 4, "Price", 6, "Talk", 7, "Sell", 8, "Sale price", 9, "Empty", 17, "Saved")),
 			"gwn_king", Text("Kingdom", "Declare war", "Make peace"),
 			"gwn_other", Text(Filler(26, 0, "New game", 11, "Give", 12, "Take", 13, "Soldiers", 15, "Sell all", 16, "Quick sale", 18, "Start", 25, "Pay and")),
-			"gwn_town", Text("Recruit", "Mercenaries", "Market", "Oath", "Attack", "Wait", "Control"),
+			"gwn_town", Text("Recruit", "Mercenaries", "Market", "Oath", "Attack", "Wait", "Control", "Hire"),
 			"global_menu", Text("Map", "Kingdom", "My soldiers"),
 			"game_menu", Text("Return", "Save", "Exit to menu", "Exit"),
 			"gwn_war", Text("declares war on", "makes peace with"),
@@ -321,7 +321,7 @@ public static class Scenes
 		}
 	}
 
-	static void Menu<T>(MapScene s, int index, string name, params string[] buttons) where T : Component
+	static T Menu<T>(MapScene s, int index, string name, params string[] buttons) where T : Component
 	{
 		T menu = Window<T>(s.windows, index, name);
 		Set(menu, "button_back", Button(menu.transform, "Back", 400, 500));
@@ -330,6 +330,7 @@ public static class Scenes
 			Set(menu, buttons[i], Button(menu.transform, buttons[i + 1], 400, 200 + 20 * i));
 		}
 		Common(menu, s);
+		return menu;
 	}
 
 	static void Launcher(MapScene s, int index, string name, int text, int[] windows, params string[] buttons)
@@ -347,7 +348,7 @@ public static class Scenes
 	static void Windows(MapScene s)
 	{
 		global_windows w = s.windows;
-		foreach (int empty in new int[] { 2, 5, 7, 12, 17, 24, 33 })
+		foreach (int empty in new int[] { 5, 12, 17, 24, 33 })
 		{
 			w.window[empty] = Obj("Window " + empty, w.transform).transform;
 		}
@@ -382,6 +383,11 @@ public static class Scenes
 		Launcher(s, 16, "Market", 2, new int[] { 18 }, "Sale");
 
 		Menu<gwn_apply>(s, 9, "Confirm", "button_ok", "OK");
+		gwn_select_unit select = Menu<gwn_select_unit>(s, 7, "Choice", "button_ok", "OK");
+		Set(select, "list", Widget<gui_list>(select.transform, "Units", 400, 100, 200, 30, "script_windows", w));
+		gwn_units_recruit recruit = Menu<gwn_units_recruit>(s, 2, "Recruits", "button_take", "Hire");
+		Set(recruit, "list", Widget<gui_units>(recruit.transform, "Pool", 100, 200, 250, 30, "list", 0, "script_windows", w, "script_info", s.info),
+			"label_count", Label(recruit.transform, "Army count", 100, 160));
 
 		gwn_profit profit = Window<gwn_profit>(w, 6, "Profit");
 		t = profit.transform;

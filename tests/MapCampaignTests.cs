@@ -124,6 +124,27 @@ public class MapCampaignTests
 	}
 
 	[Fact]
+	public void ChoiceWindowSendsThePlayerToTheChosenUnit()
+	{
+		MapScene s = Play();
+		Vector3 maren = G(s, 5).position, town = G(s, 2).position, point = maren + (town - maren).normalized * 3.5f;
+		Engine.ClickWorld(point);
+		Engine.Frame();
+		Assert.True(Open(s, 7) && s.game.pause);
+		Program.PressBack();
+		Assert.Equal(-1, Program.OpenWindow(s));
+		Assert.False(s.player.script_move.move);
+		Engine.ClickWorld(point);
+		Engine.Frame();
+		Press("Bluefort");
+		Press("OK");
+		Assert.Same(G(s, 2), s.player.script_move.target);
+		Engine.Run(10);
+		Assert.Equal(8, Program.OpenWindow(s));
+		Assert.Same(U(s, 2), s.windows.global_unit_1);
+	}
+
+	[Fact]
 	public void ClicksMoveThePlayer()
 	{
 		MapScene s = Play();

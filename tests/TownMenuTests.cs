@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Host;
@@ -149,5 +150,39 @@ public class TownMenuTests
 		Assert.Equal(12, Program.OpenWindow(s));
 		Assert.Equal(1, s.windows.help_index);
 		Assert.Equal(1, Town.global_unit.unit_count);
+	}
+
+	[Fact]
+	public void HiringPaysForEachSoldierUntilTheMoneyIsShort()
+	{
+		Program.Save(110);
+		s = Program.Continue();
+		sc_global_unit player = Program.MapUnit(s, 0), bluefort = Program.MapUnit(s, 2);
+		Program.ClickTown(bluefort);
+		for (int i = 0; i < 600 && Program.OpenWindow(s) != 8; i++)
+		{
+			Engine.Frame();
+		}
+		Engine.Frame();
+		Press("Recruit", 3);
+		ClassGlobalMapUnit pool = bluefort.GetComponent<sc_global_build>().recruit;
+		int army = player.global_unit.unit_count, count = pool.unit[0].count;
+		for (int i = 0; i < count; i++)
+		{
+			Press("Hire");
+		}
+		Assert.Empty(pool.unit);
+		Assert.Equal(army + count, player.global_unit.unit_count);
+		Assert.Equal(110 - 5 * count, s.info.money);
+		Back();
+		Press("Mercenaries", 3);
+		int money = s.info.money;
+		army = player.global_unit.unit_count;
+		count = s.windows.global_unit.unit.Sum(u => u.count);
+		Press("Hire");
+		Press("Hire");
+		Assert.Equal(12, Program.OpenWindow(s));
+		Assert.Equal(0, s.windows.help_index);
+		Assert.Equal(new[] { money - 50, army + 1, count - 1 }, new[] { s.info.money, player.global_unit.unit_count, s.windows.global_unit.unit.Sum(u => u.count) });
 	}
 }
