@@ -136,6 +136,11 @@ public class MapCampaignTests
 		Assert.False(s.player.script_move.move);
 		Engine.ClickWorld(point);
 		Engine.Frame();
+		Press("Lady Maren");
+		Press("OK");
+		Assert.Same(G(s, 5), s.player.script_move.target);
+		Engine.ClickWorld(point);
+		Engine.Frame();
 		Press("Bluefort");
 		Press("OK");
 		Assert.Same(G(s, 2), s.player.script_move.target);
