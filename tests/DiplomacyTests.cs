@@ -9,6 +9,10 @@ public class DiplomacyTests
 	{
 		MapScene s = Program.NewCampaign();
 		Press("Diplomacy");
+		Press("Make peace");
+		Press("Make peace");
+		Assert.True(s.windows.window[14].gameObject.activeSelf);
+		Program.PressBack();
 		Press("Declare war");
 		Assert.Equal(Color.red, Find("Red Kingdom", "button").color);
 		Assert.Equal(Color.blue, Find("Blue Kingdom", "button").color);

@@ -99,6 +99,8 @@ public class SaveTests
 		Assert.Equal(0, s.info.global_unit[3].gate);
 		Assert.Equal(1, s.info.global_unit[3].tower[2]);
 		Assert.Equal(stacks, s.info.global_unit[4].unit.Count);
+		ClassGlobalTypeUnit stack = s.info.global_unit[4].unit[1];
+		Assert.Equal(s.info.clan[stack.clan].units[stack.type].level * 100, stack.experience_max);
 		Assert.Equal(0, s.info.clan[1].respect[2]);
 		Assert.Equal(1, s.info.clan[1].respect[1]);
 		Assert.Equal(new int[] { 14, 3, 2, 1 }, new int[] { s.game.time.hour, s.game.time.day, s.game.time.mounth, s.game.time.year });

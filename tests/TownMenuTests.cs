@@ -137,6 +137,24 @@ public class TownMenuTests
 	}
 
 	[Fact]
+	public void SoldiersCanBeGivenToAnEmptyGarrison()
+	{
+		Program.Sworn(s);
+		Program.PressWindow("Back");
+		Program.Save();
+		PlayerPrefs.SetInt("gu_count1", 0);
+		s = Program.Continue();
+		Program.ClickTown(Town);
+		Engine.Run(1);
+		Press("My soldiers");
+		Press("Swordsman (5)");
+		Press("Give");
+		Engine.Frame();
+		Assert.True(Shows("Swordsman (4)") && Shows("Swordsman (1)"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void LordStaysAndTheTownKeepsItsLastSoldier()
 	{
 		OwnTown();

@@ -38,7 +38,7 @@ public class gwn_war_peace : MonoBehaviour
             script_windows.Back();
         }
 
-        if(button_go.down_pressed)
+        if(button_go.down_pressed && clan.Count > 0)
         {
             button_go.down_pressed = false;
 

@@ -41,17 +41,18 @@ public class gwn_units_town : MonoBehaviour
             script_windows.list_index_0 = script_windows.global_unit_0.global_unit.unit.Count -1;
 
         if (script_windows.list_index_1 >= script_windows.global_unit_1.global_unit.unit.Count)
-            script_windows.list_index_1 = script_windows.global_unit_1.global_unit.unit.Count - 1;
+            script_windows.list_index_1 = Mathf.Max(script_windows.global_unit_1.global_unit.unit.Count - 1, 0);
 
         unit_0 = script_info.clan[script_windows.global_unit_0.global_unit.unit[script_windows.list_index_0].clan].units[script_windows.global_unit_0.global_unit.unit[script_windows.list_index_0].type];        
-        unit_1 = script_info.clan[script_windows.global_unit_1.global_unit.unit[script_windows.list_index_1].clan].units[script_windows.global_unit_1.global_unit.unit[script_windows.list_index_1].type];
+        if (script_windows.global_unit_1.global_unit.unit.Count > 0)
+            unit_1 = script_info.clan[script_windows.global_unit_1.global_unit.unit[script_windows.list_index_1].clan].units[script_windows.global_unit_1.global_unit.unit[script_windows.list_index_1].type];
        
         if(script_windows.select_list_0)
         {
             body_screen.CreateUnit(unit_0,true,true,true,false,false);
             script_windows.select_list_0 = false;
         }
-        if(script_windows.select_list_1)
+        if(script_windows.select_list_1 && script_windows.global_unit_1.global_unit.unit.Count > 0)
         {
             body_screen.CreateUnit(unit_1,true,true,true,false,false);
             script_windows.select_list_1 = false;

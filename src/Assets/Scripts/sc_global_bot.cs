@@ -105,6 +105,7 @@ public class sc_global_bot : MonoBehaviour {
         enemy=null;
         for (int i=0;i<script_game.unit.Count;i++) {
             u = script_game.unit[i];
+            if (!u) continue;
             script = u.GetComponent<sc_global_unit>();
             if (script.fight) {
                 sc_global_fight script_fight = script.fight.GetComponent<sc_global_fight>();

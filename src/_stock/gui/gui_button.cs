@@ -4,10 +4,19 @@ public class gui_button : MonoBehaviour
 {
 	public Rect rect;
 	public string text;
-	public bool pressed;
+	
+	private int click_frame = -1;
+	
+	public bool pressed
+	{
+		get { return click_frame == Time.frameCount - 1; }
+	}
 	
 	private void OnGUI()
 	{
-		pressed = GUI.Button(rect, text);
+		if(GUI.Button(rect, text))
+		{
+			click_frame = Time.frameCount;
+		}
 	}
 }

@@ -163,6 +163,10 @@ public class sc_global_unit : MonoBehaviour
 
     public void AddSolders(ClassGlobalTypeUnit _solders)
     {
+        if (_solders.count <= 0)
+        {
+            return;
+        }
         for (int n = 0; n < global_unit.unit.Count; n++)
         {
             if (global_unit.unit[n].clan == _solders.clan && global_unit.unit[n].type == _solders.type && global_unit.unit[n].lord == _solders.lord)

@@ -172,6 +172,7 @@ public class sc_info : MonoBehaviour
 					unit.type = PlayerPrefs.GetInt ("gu_unit_type"+a+"_"+b);
 					unit.count = PlayerPrefs.GetInt ("gu_unit_count"+a+"_"+b);
 					unit.experience = PlayerPrefs.GetInt ("gu_unit_experience"+a+"_"+b);
+					unit.experience_max = clan[unit.clan].units[unit.type].level * 100;
 					
 					u.unit.Add (unit);
 				}

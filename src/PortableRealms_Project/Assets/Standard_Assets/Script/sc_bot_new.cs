@@ -436,6 +436,9 @@ public class sc_bot_new : MonoBehaviour {
         float range = 0;
         float range_max = 90f;
         
+        if (script_siege) {
+            enemy = script_siege.transform;
+        }
         if (enemy && script_siege) {
             range = Vector3.Distance(enemy.position, transform.position);
             if (range < range_max) {
