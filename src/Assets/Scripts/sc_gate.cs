@@ -32,7 +32,7 @@ public class sc_gate : MonoBehaviour {
 		gate_0.rigidbody.AddForceAtPosition(_direction*1000, transform.position+new Vector3(0, 5, 0));
 		gate_1.rigidbody.AddForceAtPosition(_direction*1000, transform.position+new Vector3(0, 5, 0));
 		if( health <= 0 ){
-			tag = "Untagget";
+			tag = "Untagged";
 			gate.gameObject.SetActive(false);
 			gate_destoy.gameObject.SetActive(true);
 			stop_ob.gameObject.SetActive(false);
