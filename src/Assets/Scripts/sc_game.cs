@@ -342,8 +342,8 @@ public class sc_game : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(sound_weapon_select[Random.Range(0, sound_weapon_select.Length)], _position, 1);
 	}
 	
-	public void AttackArcher( sc_man_new _man, Vector3 _position, Vector3 _rotation, int _power, int _metkost, int _arrow = 0 ){
-		float fl = 2 - _metkost*0.02f;
+	public void AttackArcher( sc_man_new _man, Vector3 _position, Vector3 _rotation, int _power, int _accuracy, int _arrow = 0 ){
+		float fl = 2 - _accuracy*0.02f;
 		sc_arrow sc = null;
 		Transform tr = Instantiate(arrow[_arrow], _position, Quaternion.Euler(_rotation)) as Transform;
 		sc = tr.GetComponent<sc_arrow>();
@@ -352,8 +352,8 @@ public class sc_game : MonoBehaviour {
 		tr.localEulerAngles += new Vector3(Random.Range(-fl, fl), Random.Range(-fl, fl), 0);
 	}
 
-	public void AttackTowerArrow( int _arrow, Vector3 _position, Vector3 _rotation, int _power, int _metkost ){
-		float fl = 2 - _metkost*0.02f;
+	public void AttackTowerArrow( int _arrow, Vector3 _position, Vector3 _rotation, int _power, int _accuracy ){
+		float fl = 2 - _accuracy*0.02f;
 		sc_arrow sc = null;
 		Transform tr = Instantiate(arrow[_arrow], _position, Quaternion.Euler(_rotation)) as Transform;
 		sc = tr.GetComponent<sc_arrow>();
