@@ -5,21 +5,21 @@ public class sc_global_place : MonoBehaviour
     public Vector2 size;
     public ClassTarget target;
 
-    private sc_global_game script_path;
+    private sc_global_game script_game;
 
     void Start()
     {
-        Invoke("RecPar", 0.001f);
+        Invoke("AddTarget", 0.001f);
     }
 
-    private void RecPar()
+    private void AddTarget()
     {
-        script_path = GameObject.Find("GlobalGame").GetComponent<sc_global_game>();
-        target.index = script_path.target.Count;
+        script_game = GameObject.Find("GlobalGame").GetComponent<sc_global_game>();
+        target.index = script_game.target.Count;
         target._position = transform.position;
         target.size = size;
 
-        script_path.target.Add(target);
+        script_game.target.Add(target);
     }
 
     void OnDrawGizmos()
