@@ -203,7 +203,7 @@ public class sc_global_move : MonoBehaviour
 
     private void FindNearPoint(Vector3 _position)
     {
-        bool fined = false;
+        bool found = false;
         float dist;
         float min = 50;
 
@@ -215,11 +215,11 @@ public class sc_global_move : MonoBehaviour
             {
                 min = dist;
                 temp = _point;
-                fined = true;
+                found = true;
             }
         }
 
-        if (fined)
+        if (found)
         {
             point = temp;
             point_position = point._position + new Vector3(Random.Range(-point.radius, point.radius), 0, Random.Range(-point.radius, point.radius));
@@ -230,7 +230,7 @@ public class sc_global_move : MonoBehaviour
 
     private void NextPoint()
     {
-        bool fined = false;
+        bool found = false;
         float angle;
         float angle_max = 360;
         int next_point = 0;
@@ -243,10 +243,10 @@ public class sc_global_move : MonoBehaviour
             {
                 angle_max = angle;
                 temp_point = index;
-                fined = true;
+                found = true;
             }
         }
-        if (fined)
+        if (found)
         {
             next_point = temp_point;
         }
