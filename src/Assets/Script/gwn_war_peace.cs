@@ -68,8 +68,7 @@ public class gwn_war_peace : MonoBehaviour
         {            
             if( script_info.clan[player_clan].respect[script_info.all_clans[i]] == -1)
             {
-                string nam = script_info.clan[script_info.all_clans[i]].name;
-                list.names.Add(nam);
+                list.names.Add(script_info.clan[script_info.all_clans[i]].name);
                 list.colors.Add(script_info.clan[script_info.all_clans[i]].color);
                 clan.Add(script_info.all_clans[i]);
             }      
@@ -87,8 +86,7 @@ public class gwn_war_peace : MonoBehaviour
         {
             if( script_info.clan[player_clan].respect[script_info.all_clans[i]] == 0)
             {
-                string nam = script_info.clan[script_info.all_clans[i]].name;
-                list.names.Add(nam);
+                list.names.Add(script_info.clan[script_info.all_clans[i]].name);
                 list.colors.Add(script_info.clan[script_info.all_clans[i]].color);
                 clan.Add(script_info.all_clans[i]);
             }

@@ -88,7 +88,6 @@ public class sc_global_fight : MonoBehaviour {
             if (sp.z>0) {
                 if (back_round) GUI.DrawTexture(rect,back_round);
                 if (fon) GUI.DrawTexture(rect_fon,fon);
-                float h = Screen.height/20;
                 
                 for (int i=0;i<units1.Count;i++) {
                     gui_style.normal.textColor = new Color(units1[i].color.r,units1[i].color.g,units1[i].color.b);

@@ -43,8 +43,7 @@ public class gwn_player_menu : MonoBehaviour
 		list_clan.Reset();
 		for(int i = 0; i < clan.Length; i++)
 		{
-			var text = script_info.clan[clan[i]].name;
-			list_clan.names.Add(text);
+			list_clan.names.Add(script_info.clan[clan[i]].name);
 			list_clan.colors.Add(script_info.clan[clan[i]].color);
 		}
 		
